@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+
+using FennoTia.WebApps;
+
+using GALTAVO.Framework.Extensions;
+using GALTAVO.Framework.WebApps;
+
+public partial class AJAX_Tile_Delete_Item : System.Web.UI.Page
+{
+	protected void Page_Load(Object oSender, EventArgs oArguments)
+	{
+		Operator oOperator = Operator.Load(this.Page);
+
+		oOperator.OpenConnection();
+
+		if (!oOperator.IsValidRequest())
+		{
+			return;
+		}
+
+		Int32 iTileId = Extensions.RequestHelper.GetFormInteger(Request, "TileId");
+		Int32 iItemId = Extensions.RequestHelper.GetFormInteger(Request, "ItemId");
+
+		String sSuffix = Extensions.RequestHelper.GetFormValue(Request, "Suffix");
+		String sType = ((sSuffix.Equals("Reminders")) ? "reminder" : "option");
+
+		String sQuery = "set_tile_" + sType + "_delete";
+
+		String sError = "An error occurred when attempting to delete the " + sType + ".\n\nThe error is as follows:\n\n";
+
+		if ((iTileId < 0) || (iItemId < 0))
+		{
+			oOperator.SetErrorResponse(sError + "An improper request was detected.");
+			return;
+		}
+
+		Dictionary<String, Object> oParameters = new Dictionary<String, Object>();
+
+		oParameters.Add("@tile_id", iTileId);
+		oParameters.Add("@item_id", iItemId);
+
+		IO.SetDatabase(oOperator, sError, sQuery, oParameters);
+	}
+}

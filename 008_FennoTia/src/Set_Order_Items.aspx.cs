@@ -1,0 +1,123 @@
+using System;
+using System.Data.Common;
+using System.Web.Profile;
+using System.Collections.Generic;
+using GALTAVO.Framework.WebApps.Extensions;
+using GALTAVO.Framework.DataAccess;
+using GALTAVO.Framework.Extensions;
+using FennoTia.WebApps;
+
+public partial class AJAX_Checklist_Set_Order_Items : System.Web.UI.Page
+{
+	#region protected DefaultProfile Profile
+	protected DefaultProfile Profile { get { return (DefaultProfile)Context.Profile; } }
+	#endregion
+	#region protected ASP.global_asax ApplicationInstance
+	protected ASP.global_asax ApplicationInstance { get { return (ASP.global_asax)Context.ApplicationInstance; } }
+	#endregion
+
+	#region protected void Page_Load(Object oSender, EventArgs oArguments)
+	protected void Page_Load(Object oSender, EventArgs oArguments)
+	{
+        Operator OPV_O = Operator.Load(this.Page);
+        OPV_O.OpenConnection();
+
+        //## ------------------------------
+        //## ANALYZE REQUEST
+        //## ------------------------------
+        Boolean boValidate = OPV_O.IsValidRequest(true, null, Privileges.ProjectUpdate);
+        if(boValidate == false)
+        {
+            return;
+        }
+        //## ------------------------------
+
+
+        Int32    iId_P             = Request.GetFormInteger("ProjectId",-1,Int32.MinValue,Int32.MaxValue);
+        String   stOrder           = Request.GetFormValue("Order");
+        String[] lOrder            = stOrder.Split('|');
+        String   stDatabaseError   = "An error occurred when attempting to save the checklist item order.\n\nThe error is as follows:\n\n";
+
+
+        if(iId_P < 0 || lOrder.Length < 1)
+        {
+            //## ------------------
+            //## RESPONSE
+            //## ------------------
+            OPV_O.SetErrorResponse(stDatabaseError + "An improper request was detected.", null, '!', false);
+            return;
+            //## ------------------
+        }
+
+        String    stError      = null;
+        Int32     iOrderId     = 10;
+        //## ------------------
+        //## UPDATE
+        //## -----------------
+        DbTransaction oTransaction = OPV_O.Connection.BeginTransaction();
+        foreach(String stOrder_Item in lOrder)
+        {
+            Int32  iOrder_Item = stOrder_Item.ToInteger(-1);
+            stError = _SetOrderHelper(oTransaction, iId_P, OPV_O.UserId, iOrder_Item, iOrderId);
+            if(stError != null)
+            {
+                break;
+            }
+            iOrderId += 10;
+        }
+        if(stError != null)
+        {
+            oTransaction.Rollback();
+            OPV_O.SetErrorResponse(stDatabaseError + stError, null, '!', false);
+            return;
+        }
+        oTransaction.Commit();
+        //## ------------------
+
+        //## ------------------
+        //## SUCCESS
+        //## ------------------
+        OPV_O.CloseConnection();
+        OPV_O.Page.Response.Write("$");
+        //## ------------------
+        //## ------------------
+	}
+	#endregion
+	#region private String _SetOrderHelper(DbTransaction oTransaction, Int32 iProjectId, Int32 iUserId, Int32 iItemId, Int32 iOrderId)
+	/// <returns>NULL = SUCCESS, OTHERWISE ERROR MESSAGE OR INFORMATIONAL MESSAGE</returns>
+	private String _SetOrderHelper(DbTransaction oTransaction, Int32 iProjectId, Int32 iUserId, Int32 iItemId, Int32 iOrderId)
+	{
+        //## ----------------------------------------------
+        //## STORED PROCEDURE
+        //## ----------------------------------------------
+        const String PROCEDURE_SET = "set_project_checklist_items_order";
+        //## ----------------------------------------------
+
+        //## ----------------------------------------------
+        //## INSERT
+        //## ----------------------------------------------
+        if(iItemId < 0)
+        {
+            return null;
+        }
+        Dictionary<String,Object> lParameters_Org = new Dictionary<String,Object>();
+        lParameters_Org.Add("@project_id"           , iProjectId);
+        lParameters_Org.Add("@user_id"              , iUserId);
+        lParameters_Org.Add("@item_id"              , iItemId);
+        lParameters_Org.Add("@order_id"             , iOrderId);
+        String stExecute_Org = DataBase.GetQuery(PROCEDURE_SET, lParameters_Org);
+        try
+        {
+            DataBase.Execute(oTransaction, stExecute_Org, lParameters_Org);
+        }
+        catch(Exception oException)
+        {
+            return Operator.GetErrorMessage(oException);
+        }
+        //## ----------------------------------------------
+        
+        return null;
+	}
+	#endregion
+	
+}
