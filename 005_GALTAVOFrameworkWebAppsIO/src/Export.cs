@@ -16,7 +16,7 @@ namespace GALTAVO.Framework.WebApps.IO
     /// </summary>
     public sealed class Export
     {
-        public enum Extension : int { Csv = 0, Galtavo = 1, GZip = 2, Html = 3, Pdf = 4, Txt = 5, Xls = 6, Xlsx = 7, Zip = 8 }
+        public enum Extension : int { Unknown = -1, Csv = 0, Galtavo = 1, GZip = 2, Html = 3, Pdf = 4, Txt = 5, Xls = 6, Xlsx = 7, Zip = 8 }
 
         public Extension FileExtension = Extension.Xls;
         public string CustomFileExtension = "";

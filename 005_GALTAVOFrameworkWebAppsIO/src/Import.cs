@@ -7,6 +7,7 @@ using System.Data;
 using GALTAVO.Framework.WebApps.Context;
 using GALTAVO.Framework.DataAccess;
 using GALTAVO.Framework.Extensions;
+using Directory = System.IO.Directory;
 
 namespace GALTAVO.Framework.WebApps.IO
 {
