@@ -228,42 +228,40 @@ namespace GALTAVO.Framework.DataAccess
       // Byte 0 is the revision, which gives the "S-1" prefix.
       sbSid.Append(oSid[0].ToString());
 
-      // Bytes 1 to 6 hold the 48-bit identifier authority, stored most significant byte first.
+      // Bytes 2 to 7 hold the 48-bit identifier authority, stored most significant byte first.
       string sNumber;
-      // Byte 1 is added as the low byte and byte 4 as the high byte, so the order is the reverse
-      // of how the authority is stored.
       long lNumber;
-      // Only bytes 5 and 6 decide which form is used; a non-zero value in either selects the
-      // hexadecimal form.
-      if ((oSid[6] != 0 || oSid[5] != 0)) {
+      // An authority that does not fit in 32 bits (byte 2 or 3 non-zero) is written in
+      // hexadecimal.
+      if ((oSid[2] != 0 || oSid[3] != 0)) {
         sNumber = string.Format
         (
-          "0x{0:2x}{1:2x}{2:2x}{3:2x}{4:2x}{5:2x}",
-          (Int16)oSid[1],
+          "0x{0:x2}{1:x2}{2:x2}{3:x2}{4:x2}{5:x2}",
           (Int16)oSid[2],
           (Int16)oSid[3],
           (Int16)oSid[4],
           (Int16)oSid[5],
-          (Int16)oSid[6]
+          (Int16)oSid[6],
+          (Int16)oSid[7]
         );
 
         sbSid.Append("-");
         sbSid.Append(sNumber);
       } else {
         lNumber = (
-                  oSid[1]
-                  + (oSid[2] << 8)
-                  + (oSid[3] << 16)
-                  + (oSid[4] << 24)
+                  oSid[7]
+                  + (oSid[6] << 8)
+                  + (oSid[5] << 16)
+                  + ((long)oSid[4] << 24)
                   );
 
         sbSid.Append("-");
         sbSid.Append(lNumber.ToString());
       }
 
-      // Byte 7 is the number of subauthorities; each one is a 4-byte little-endian value starting
+      // Byte 1 is the number of subauthorities; each one is a 4-byte little-endian value starting
       // at offset 8.
-      int iSubAuthorityCount = Convert.ToInt32(oSid[7]);
+      int iSubAuthorityCount = Convert.ToInt32(oSid[1]);
       int iStartPosition = 0;
       int iLoopCounter;
       uint iSubAuthority;

@@ -153,8 +153,8 @@ namespace GALTAVO.Framework.DataAccess
       try { oReader = new MemoryStream(oByteArray); }
       catch { }
 
-      // Rehydrate the memory stream into target object using the XML formatting.
-      object oTarget = Load(oObject, oReader);
+      // Rehydrate the memory stream into target object using the binary formatting, as UnloadToBytes writes it.
+      object oTarget = Load(oObject, oReader, SerializationFormat.Binary);
 
       // Close the memory stream resource.
       try { oReader.Close(); }
