@@ -149,8 +149,7 @@ namespace GALTAVO.Framework.Extensions
         }
 
         /// <summary>
-        /// Expects the query to start with "?"; the first character is dropped without being
-        /// checked. Matching on the name ignores case.
+        /// A leading "?" is optional. Matching on the name ignores case.
         /// </summary>
         public static string RemoveParameter(this string sQuery, string sParameter)
         {
@@ -160,7 +159,7 @@ namespace GALTAVO.Framework.Extensions
             if (sQuery.IsEmpty() || sParameter.IsEmpty())
                 return sQuery;
 
-            sQuery = sQuery.Substring(1);
+            sQuery = sQuery.StartsWith("?") ? sQuery.Substring(1) : sQuery;
             string sHash = "";
 
             int iHashLocation = sQuery.IndexOf("#");
@@ -189,9 +188,7 @@ namespace GALTAVO.Framework.Extensions
         }
 
         /// <summary>
-        /// Example: " //a//b/ " with both flags set becomes "/a/b/". The separator goes into a
-        /// regex unescaped, so a regex metacharacter used as the separator will not be treated
-        /// literally.
+        /// Example: " //a//b/ " with both flags set becomes "/a/b/".
         /// </summary>
         public static string ToPath(this string sInput, bool bIncludeLeadingSlash = false, bool bIncludeTrailingSlash = false, char cSeparator = '/')
         {
@@ -203,7 +200,7 @@ namespace GALTAVO.Framework.Extensions
 
             string sSeparator = cSeparator.ToString();
 
-            string sPattern = sSeparator + "+";
+            string sPattern = Regex.Escape(sSeparator) + "+";
 
             // leading and trailing characters
             string sLeading = (bIncludeLeadingSlash) ? sSeparator : "";

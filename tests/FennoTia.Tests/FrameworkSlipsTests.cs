@@ -43,4 +43,19 @@ namespace FennoTia.Tests
             Assert.Equal(12, oPart.Count);
         }
     }
+
+    public class ExtensionsSlipsTests
+    {
+        [Fact]
+        public void PathSeparatorIsTakenLiterally()
+        {
+            Assert.Equal("a.b", "a..b".ToPath(false, false, '.'));
+        }
+
+        [Fact]
+        public void ParameterIsRemovedFromQueryWithoutQuestionMark()
+        {
+            Assert.Equal("?a=1", "a=1&b=2".RemoveParameter("b"));
+        }
+    }
 }
