@@ -45,11 +45,11 @@ namespace GALTAVO.Framework.Utilities
 		}
 
 		/// <summary>
-		/// Each instance keeps its counts and buffer between calls, so Create is meant to be called
-		/// once per instance.
+		/// The counts start again at zero on each call.
 		/// </summary>
 		public String Create()
 		{
+			_LowerCount = _UpperCount = _NumericCount = _SpecialCount = 0;
 			_ValidateMinimumLength();
 			_FillMinimumCharacters();
 			_FillRemainingCharacters();

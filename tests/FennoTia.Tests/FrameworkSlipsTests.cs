@@ -58,4 +58,17 @@ namespace FennoTia.Tests
             Assert.Equal("?a=1", "a=1&b=2".RemoveParameter("b"));
         }
     }
+
+    public class UtilitiesSlipsTests
+    {
+        [Fact]
+        public void SecondPasswordFromOneGenerator()
+        {
+            PasswordGenerator oGenerator = new PasswordGenerator(10);
+            Assert.Equal(10, oGenerator.Create().Length);
+            Task<string> oSecond = Task.Run(() => oGenerator.Create());
+            Assert.True(oSecond.Wait(5000), "the second Create() did not return");
+            Assert.Equal(10, oSecond.Result.Length);
+        }
+    }
 }
