@@ -73,7 +73,8 @@ namespace GALTAVO.Framework.WebApps.Extensions
 
         public static string PeekLastUrl( this HttpSessionState Session, HttpRequest Request, string sDefaultUrl = null, string sDefaultQuery = null )
         {
-            Stack<_Url> oHistory = _GetUrlHistoryStack( Session );
+            // A copy in the same order, so the session's own history keeps the entry peeked at.
+            Stack<_Url> oHistory = new Stack<_Url>( new Stack<_Url>( _GetUrlHistoryStack( Session ) ) );
             _Url oLastUrl = _GetLastHistoryUrl( Request, oHistory );
             // The given defaults are used only when history has no usable entry; the app folder
             // URL is the last fallback.

@@ -115,7 +115,7 @@ namespace GALTAVO.Framework.WebApps.Utilities
 			oWriter.Write( "<td>" );
             // Year 1 hides back-one-year, since year 0 is not valid.
             if ( PreviousYear > 0 && !NavigationFunction.IsEmpty() )
-				oWriter.Write( "<img src=\"" + _AppRoot + "Images/Calendar/last_year.gif\" width=\"12\" height=\"19\" border=\"0\" title=\"Go back one year\" onclick=\"" + HttpUtility.HtmlEncode( NavigationFunction ) + "( " + PreviousYear + ", " + _ThisMonthDate.Month + " );\" class=\"hand\" />" );
+				oWriter.Write( "<img src=\"" + _AppRoot + cPath + "last_year.gif\" width=\"12\" height=\"19\" border=\"0\" title=\"Go back one year\" onclick=\"" + HttpUtility.HtmlEncode( NavigationFunction ) + "( " + PreviousYear + ", " + _ThisMonthDate.Month + " );\" class=\"hand\" />" );
 			else
 				oWriter.Write( "<div style=\"width: 12px; height: 19px;\"></div>" );
 			oWriter.WriteLine( "</td>" );

@@ -1221,6 +1221,8 @@ namespace GALTAVO.Framework.WebApps.Utilities {
 			// otherwise. It is assigned before any markup is built because the open tag and the
 			// sort script use it.
 			Id = (IsNull(Id) ? TableType : Id.Trim());
+			// Each render or export sums the rows anew.
+			foreach (string sSumColumn in new List<string>(ColumnSums.Keys)) ColumnSums[sSumColumn] = 0;
 			if (ColumnSourceType == ColumnSourceTypes.SourceDefined) {
 				// For source-defined tables the column list is rebuilt from the source on each
 				// render, so columns added earlier through _AddColumn are replaced by the source

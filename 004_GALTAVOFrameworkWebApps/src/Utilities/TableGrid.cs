@@ -75,6 +75,8 @@
   			try { oSortParts = sPipeDelimitedSortExpression.Split('|'); iSortColumn = oSortParts[0].ToInteger(iSortColumn); bSortDirection = oSortParts[1].ToBoolean(false); } catch { }
   			
   			string sDefaultSort = sDefaultColumn + " " + ((oDefaultDirection == SortingDirections.Ascending)? "asc" : "desc");
+  			// A source-defined grid fills its column list in PreRender, so the index needs it first.
+  			PreRender();
   			string sSortColumn = GetColumnName(iSortColumn);
   			string sSortExpression = sDefaultSort;
   			
@@ -588,8 +590,7 @@
   					// Text that does not parse as a double adds 0 to the sum.
   					iColumnSumValue = (double.TryParse(sCellValue, out iColumnSumValue) ? iColumnSumValue : 0 );
   					
-  					// Sums grow on every call. Rendering the same row twice, for the page and
-  					// again for export, counts it twice.
+  					// PreRender sets the sums back to zero before the rows of a render or export.
   					ColumnSums[sSourceColumn]	= ( ColumnSums[sSourceColumn] + iColumnSumValue );
   				}
   				

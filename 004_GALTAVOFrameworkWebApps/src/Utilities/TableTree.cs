@@ -163,6 +163,10 @@ namespace GALTAVO.Framework.WebApps.Utilities
         /// </summary>
         int IndentStartLevel;
         /// <summary>
+        /// StartCollapseLevel counted from IndentStartLevel, set on the first rendered row.
+        /// </summary>
+        int CollapseLevel;
+        /// <summary>
         /// Running count of rendered rows, incremented once per emitted row. It drives row ids, the
         /// alternate-row classes, and the ExpandState index, so rows must be requested in order,
         /// once each.
@@ -821,20 +825,19 @@ namespace GALTAVO.Framework.WebApps.Utilities
             if (iRowCount == 1)
             {
                 IndentStartLevel = iIndentLevel;
-                // StartCollapseLevel is rewritten relative to the first row's level here. For
-                // example, a first level of 2 with a setting of 2 becomes 3, so the threshold
-                // matches the one GetExpandState computes. A second rendering pass would shift it
-                // again.
-                StartCollapseLevel = (IndentStartLevel - 1) + (StartCollapseLevel > 1 ? StartCollapseLevel : 1);
+                // The collapse level is counted from the first row's level here. For example, a
+                // first level of 2 with a setting of 2 gives 3, the threshold GetExpandState
+                // computes.
+                CollapseLevel = (IndentStartLevel - 1) + (StartCollapseLevel > 1 ? StartCollapseLevel : 1);
                 // With a saved state, only the start level is visible at first. Otherwise,
                 // everything up to the collapse threshold is visible.
-                DrawLevel = (HasExpandState ? IndentStartLevel : StartCollapseLevel);
+                DrawLevel = (HasExpandState ? IndentStartLevel : CollapseLevel);
             }
 
             // A row with no deeper next row has no children. It gets the item image and cannot be
             // expanded.
             bNodeLastChild = (iNextIndentLevel <= iIndentLevel);
-            bool bCollapsedStateDefault = (!StartCollapsed || (StartCollapsed && iIndentLevel < StartCollapseLevel));
+            bool bCollapsedStateDefault = (!StartCollapsed || (StartCollapsed && iIndentLevel < CollapseLevel));
             bool bExpanded = (HasExpandState ? ExpandState[iRowIdx] : bCollapsedStateDefault);
             string sImageExpaned = (bExpanded ? CollapseImagePath : ExpandImagePath);
             string sImage = (bNodeLastChild ? ItemImagePath : sImageExpaned);

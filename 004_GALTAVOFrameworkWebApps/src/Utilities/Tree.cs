@@ -409,8 +409,9 @@ namespace GALTAVO.Framework.WebApps.Utilities
 				if ( bDoRender )
 				{ _RenderNode( oThisNode, abConnectors, i, iLastLevel ); }
 
-				// keep track of the last node's level
-				iLastLevel = oThisNode.NestLevel;
+				// keep track of the last node's level; a node inside a hidden subtree opened no
+				// div, so it counts no deeper than the hidden node
+				iLastLevel = ( bDoRender ) ? oThisNode.NestLevel : Math.Min( oThisNode.NestLevel, iPreviousRenderLevel );
 
 			} //for i
 

@@ -33,7 +33,7 @@ namespace GALTAVO.Framework.WebApps.WebControls
 			// image appears and the page keeps no placeholder of the configured size.
 			if ( !Calculate() )
 			{
-				oWriter.Write( "<span class=\"nowrap;\">" );
+				oWriter.Write( "<span class=\"nowrap\">" );
 				oWriter.Write( _ErrorMessage );
 				oWriter.Write( "</span>" );
 

@@ -33,10 +33,11 @@ namespace GALTAVO.Framework.WebApps.WebControls
 			}
 
 
-			// Non-empty properties overwrite the assigned calendar's functions; they are written
-			// into that object and stay set after rendering.
+			// Non-empty properties, and EnableWeekends once set, overwrite the assigned calendar's
+			// settings; they are written into that object and stay set after rendering.
 			_Calendar.NavigationFunction	= NavigationFunction.IsEmpty() ? _Calendar.NavigationFunction : NavigationFunction;
 			_Calendar.ReturnFunction		= ReturnFunction.IsEmpty() ? _Calendar.ReturnFunction : ReturnFunction;
+			_Calendar.EnableWeekends		= ViewState[ "EnableWeekends" ].IsNull() ? _Calendar.EnableWeekends : EnableWeekends;
 
 
 			_Calendar.Render( oWriter );  

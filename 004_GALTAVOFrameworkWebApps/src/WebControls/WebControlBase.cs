@@ -11,10 +11,15 @@ using GALTAVO.Framework.Extensions;
 namespace GALTAVO.Framework.WebApps.WebControls {
     /// <summary>
     /// Base for controls that write their own HTML attributes. _AttributeKeys records names already
-    /// written so that the Add methods emit each attribute only once.
+    /// written so that the Add methods emit each attribute only once per rendering.
     /// </summary>
     public abstract class WebControlBase : WebControl {
         protected List<string> _AttributeKeys = new List<string>();
+
+        /// <summary>
+        /// Each rendering writes its attributes anew.
+        /// </summary>
+        public override void RenderControl(HtmlTextWriter oWriter) { _AttributeKeys.Clear(); base.RenderControl(oWriter); }
 
         [DefaultValue("")]
         [Localizable(true)]
