@@ -6,7 +6,6 @@ using System.Web.UI;
 using FennoTia.Common;
 using GALTAVO.Framework.Extensions;
 using GALTAVO.Framework.DataAccess;
-using Style = FennoTia.Common.Style;
 using System.Collections.Generic;
 using GALTAVO.Framework.WebApps.Extensions;
 

@@ -168,7 +168,7 @@ namespace FennoTia.WebApps
 				oCommand.Prepare();
 
 				oAdapter					= new SqlDataAdapter();
-				oAdapter.UpdateBatchSize	= Context.AppConfiguration.GetValue( "Database:BatchSize" ).ToInteger( 100 );
+				oAdapter.UpdateBatchSize	= GALTAVO.Framework.WebApps.Context.AppConfiguration.GetValue( "Database:BatchSize" ).ToInteger( 100 );
 				oAdapter.InsertCommand		= oCommand;
 				oAdapter.Update( oTable );
 

@@ -257,7 +257,7 @@ namespace FennoTia.WebApps
 		/// <summary>
 		/// Each call renders again, running the converter and rebuilding every temporary file.
 		/// </summary>
-		public void Stream(Stream oOutputStream = null)
+		public override void Stream(Stream oOutputStream = null)
 		{
 			_GeneratePdfBytes();
 

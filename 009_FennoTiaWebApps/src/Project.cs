@@ -112,7 +112,7 @@ namespace FennoTia.WebApps
 		/// </summary>
 		public string QuotedDesignation
 		{
-			get { return ProjectHelper.GetQuotedDesignation(PropertyValues[Properties.Designation]); }
+			get { return ProjectHelper.GetQuotedDesignation(PropertyValues[Properties.ProductDesignation]); }
 		}
 		#endregion
 
@@ -217,7 +217,7 @@ namespace FennoTia.WebApps
 
 					switch (oProperty)
 					{
-						case Properties.PreparedFor:
+						case Properties.ClientName:
 
 							PreparedFor = oRow1["title_value"].AsString("");
 							DisplayPreparedFor = bDisplay;
@@ -245,7 +245,7 @@ namespace FennoTia.WebApps
 
 							break;
 
-						case Properties.FindingsNote:
+						case Properties.PostFindingsNote:
 
 							FindingsNoteLabel = oRow1["title_value"].AsString("");
 							DisplayFindingsNote = bDisplay;
@@ -265,8 +265,8 @@ namespace FennoTia.WebApps
 
 			// Names are built only after every property is collected, using the naming order from
 			// settings.
-			ScreenTitle = ProjectHelper.GetName(PropertyValues, oSettings.SupportProjectNamingOrder, ProjectHelper.NameTypes.OperatorScreen);
-			PublishTitle = ProjectHelper.GetName(PropertyValues, oSettings.SupportProjectNamingOrder, ProjectHelper.NameTypes.Publishing);
+			ScreenTitle = ProjectHelper.GetName(PropertyValues, oSettings.SupportProjectNamingOrder, ProjectHelper.NameTypes.ScreenTitle);
+			PublishTitle = ProjectHelper.GetName(PropertyValues, oSettings.SupportProjectNamingOrder, ProjectHelper.NameTypes.PublishTitle);
 		}
 		#endregion
 
@@ -294,7 +294,7 @@ namespace FennoTia.WebApps
 			oProjectName.InnerText = this.ScreenTitle;
 			oProjectName.Attributes["title"] = this.ScreenTitle;
 
-			string[] sClients = this.GetPropertyArray(Properties.ProjectClient);
+			string[] sClients = this.GetPropertyArray(Properties.ClientName);
 
 			// With more than one client, a fixed label replaces the individual names.
 			oProjectClient.InnerText = sClients.Length > 1 ? "Multiple Clients" : sClients[0];

@@ -681,8 +681,8 @@ namespace FennoTia.WebApps
 
             sClassType = "conducted";
             oContainer = _AppendTitleGetContainer( sClassType + sImage );
-            _AppendTitleElement( oContainer, FennoTia.Common.Properties.Inspectors, sClassType, _Operator.Project.ConductedBy, _Operator.Project.DisplayConductedBy );
-            _AppendTitleElement( oContainer, FennoTia.Common.Properties.Inspectors, "inspectors", _Operator.Project.GetProperty( FennoTia.Common.Properties.Inspectors, "\n" ), _Operator.Project.DisplayConductedBy, false );
+            _AppendTitleElement( oContainer, FennoTia.Common.Properties.InspectedBy, sClassType, _Operator.Project.ConductedBy, _Operator.Project.DisplayConductedBy );
+            _AppendTitleElement( oContainer, FennoTia.Common.Properties.InspectedBy, "inspectors", _Operator.Project.GetProperty( FennoTia.Common.Properties.InspectedBy, "\n" ), _Operator.Project.DisplayConductedBy, false );
             _AppendTitleElement( oContainer, "company", _Operator.Settings.CompanyName, _Operator.Project.DisplayConductedBy );
             _AppendInCurrentNode( oContainer );
 
@@ -690,16 +690,16 @@ namespace FennoTia.WebApps
 
             sClassType = "prepared";
             oContainer = _AppendTitleGetContainer( sClassType + sImage );
-            _AppendTitleElement( oContainer, FennoTia.Common.Properties.Clients, sClassType, _Operator.Project.PreparedFor, _Operator.Project.DisplayPreparedFor );
-            _AppendTitleElement( oContainer, FennoTia.Common.Properties.Clients, "clients", _Operator.Project.GetProperty( FennoTia.Common.Properties.Clients, "\n" ), _Operator.Project.DisplayPreparedFor, false );
-            _AppendTitleElement( oContainer, FennoTia.Common.Properties.ReportDate, "dates", _Operator.Project.GetProperty( FennoTia.Common.Properties.ReportDate, "\n" ), _Operator.Project.DisplayPreparedFor, false );
+            _AppendTitleElement( oContainer, FennoTia.Common.Properties.ClientName, sClassType, _Operator.Project.PreparedFor, _Operator.Project.DisplayPreparedFor );
+            _AppendTitleElement( oContainer, FennoTia.Common.Properties.ClientName, "clients", _Operator.Project.GetProperty( FennoTia.Common.Properties.ClientName, "\n" ), _Operator.Project.DisplayPreparedFor, false );
+            _AppendTitleElement( oContainer, FennoTia.Common.Properties.InspectionDate, "dates", _Operator.Project.GetProperty( FennoTia.Common.Properties.InspectionDate, "\n" ), _Operator.Project.DisplayPreparedFor, false );
             _AppendInCurrentNode( oContainer );
 
             // Custom footer
 
             sClassType = "footer";
             oContainer = _AppendTitleGetContainer( sClassType );
-            _AppendTitleElement( oContainer, FennoTia.Common.Properties.FooterText, sClassType, _Operator.Project.PropertyValues[ FennoTia.Common.Properties.FooterText ], true, false );
+            _AppendTitleElement( oContainer, FennoTia.Common.Properties.TitleFooter, sClassType, _Operator.Project.PropertyValues[ FennoTia.Common.Properties.TitleFooter ], true, false );
             _AppendInCurrentNode( oContainer );
         }
 
@@ -1312,7 +1312,7 @@ namespace FennoTia.WebApps
             PublishNode oNode;
             bool bShowTools = !_IsExportAppendixOnly;
             string sFindingsLeadIn = _Operator.Project.PropertyValues[ FennoTia.Common.Properties.FindingsLeadIn ];
-            string sFindingsNote = _Operator.Project.PropertyValues[ FennoTia.Common.Properties.FindingsNote ];
+            string sFindingsNote = _Operator.Project.PropertyValues[ FennoTia.Common.Properties.PostFindingsNote ];
             bool bIncludeLeadIn = ! sFindingsLeadIn.Trim().IsEmpty();
             bool bIncludeNote = ! sFindingsNote.Trim().IsEmpty();
             bool bRenderedAFinding = false;
@@ -1398,7 +1398,7 @@ namespace FennoTia.WebApps
             }
             else
             {
-                sNodeId = "t:1:" + (int)FennoTia.Common.Properties.FindingsNote + ":" + _NodeCount;
+                sNodeId = "t:1:" + (int)FennoTia.Common.Properties.PostFindingsNote + ":" + _NodeCount;
                 _AppendControlScreenTree( "tile", "h4", sNodeId, _Operator.Project.FindingsNoteLabel );
                 _AppendElementValue( sFindingsNote, "publish-tile-value" );
                 _ContainerEnd( "tile" );
@@ -1946,7 +1946,7 @@ namespace FennoTia.WebApps
             Div oCell2 = new Div( true );
             Span oDesc = new Span( false );
             List<int> oPhotos = _GetPhotoIdList( 200, -1 );
-            string sDescription = _Operator.Project.PropertyValues[ FennoTia.Common.Properties.ProductDescription ].IfNull( "" ).Trim();
+            string sDescription = _Operator.Project.PropertyValues[ FennoTia.Common.Properties.CoverPage ].IfNull( "" ).Trim();
             string sNum = "p:0:" + 200 + ":";
             bool bUseFilm = ! oPhotos.IsNull() && oPhotos.Count > 0;
             bool bUseName = !_Operator.Project.QuotedDesignation.IsEmpty() && _Operator.Project.PropertyDisplay[FennoTia.Common.Properties.ProductDesignation];

@@ -3,7 +3,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using GALTAVO.Framework.Extensions;
 using FennoTia.Common;
-using Style = FennoTia.Common.Style;
 
 namespace FennoTia.WebApps
 {

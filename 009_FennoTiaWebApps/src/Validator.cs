@@ -148,11 +148,11 @@ namespace FennoTia.WebApps
             get
             {
                 return string.Concat(
-                    _Operator.Project.GetProperty(Properties.ProjectDesignator, "").Trim(),
+                    _Operator.Project.GetProperty(Properties.ProductDesignation, "").Trim(),
                     (char)1,
-                    _Operator.Project.GetProperty(Properties.Customer, ((char)2).ToString()).Trim(),
+                    _Operator.Project.GetProperty(Properties.ClientName, ((char)2).ToString()).Trim(),
                     (char)1,
-                    _Operator.Project.GetProperty(Properties.DateSelected, ((char)2).ToString()).Trim());
+                    _Operator.Project.GetProperty(Properties.InspectionDate, ((char)2).ToString()).Trim());
             }
         }
 
@@ -203,13 +203,13 @@ namespace FennoTia.WebApps
                 oPostData["password"] = _Password;
                 oPostData["project_id"] = _Operator.Project.Id;
                 oPostData["create_date"] = _Operator.Project.CreateDate;
-                oPostData["client_name"] = _Operator.Project.GetProperty(Properties.Customer, ", ").Trim();
-                oPostData["year"] = _Operator.Project.GetProperty(Properties.Year, "").Trim();
-                oPostData["make"] = _Operator.Project.GetProperty(Properties.Make, "").Trim();
-                oPostData["model"] = _Operator.Project.GetProperty(Properties.Model, "").Trim();
-                oPostData["style"] = _Operator.Project.GetProperty(Properties.Style, "").Trim();
-                oPostData["designation"] = _Operator.Project.GetProperty(Properties.ProjectDesignator, "").Trim();
-                oPostData["inspect_date"] = _Operator.Project.GetProperty(Properties.DateSelected, ", ").Trim();
+                oPostData["client_name"] = _Operator.Project.GetProperty(Properties.ClientName, ", ").Trim();
+                oPostData["year"] = _Operator.Project.GetProperty(Properties.ProductYear, "").Trim();
+                oPostData["make"] = _Operator.Project.GetProperty(Properties.ProductManufacturer, "").Trim();
+                oPostData["model"] = _Operator.Project.GetProperty(Properties.ProductModel, "").Trim();
+                oPostData["style"] = _Operator.Project.GetProperty(Properties.ProductStyle, "").Trim();
+                oPostData["designation"] = _Operator.Project.GetProperty(Properties.ProductDesignation, "").Trim();
+                oPostData["inspect_date"] = _Operator.Project.GetProperty(Properties.InspectionDate, ", ").Trim();
                 oPostData["is_free"] = _InputIsFree;
                 oPostData["coupon_code"] = _InputCouponCode;
                 oPostData["grand_total"] = _InputGrandTotal;
@@ -225,7 +225,7 @@ namespace FennoTia.WebApps
         }
 
         // Public Methods
-        public Validator(Operator oOperator, ValidationActions oAction)
+        public Validator(Operator oOperator, ValidationActions oAction = ValidationActions.CheckStatus)
         {
             _Operator = oOperator;
             _InputAction = oAction;
@@ -260,7 +260,7 @@ namespace FennoTia.WebApps
                 _Persist = (sApplicationValues.IsNull() ? false : sApplicationValues[2].IfNull("").Equals("1"));
 
                 // Check persistance
-                if ((_InputAction == ValidationActions.GetStatus) && !_Persist)
+                if ((_InputAction == ValidationActions.CheckStatus) && !_Persist)
                 {
                     _Password = "";
                 }
@@ -485,11 +485,11 @@ namespace FennoTia.WebApps
             }
             catch
             {
-                _OutputStatus = ValidationStatuses.Invalid;
+                _OutputStatus = ValidationStatuses.Error;
             }
 
             // Follow through using status
-            if (_OutputStatus == ValidationStatuses.Invalid)
+            if (_OutputStatus == ValidationStatuses.Error)
             {
                 if (oTable.Rows.Count > 0 && oTable.Columns.Contains("error_message"))
                 {
@@ -500,7 +500,7 @@ namespace FennoTia.WebApps
                     _OutputError = "An unspecified error occurred.";
                 }
             }
-            else if (_OutputStatus == ValidationStatuses.Blocked)
+            else if (_OutputStatus == ValidationStatuses.InvalidUsername)
             {
                 _SetCredentials(null, null);
             }
@@ -508,13 +508,13 @@ namespace FennoTia.WebApps
             {
                 _SetCookie();
 
-                if (_OutputStatus == ValidationStatuses.Unlisted)
+                if (_OutputStatus == ValidationStatuses.InvalidPassword)
                 {
                     _SetCredentials(_Username);
                 }
                 else
                 {
-                    bool bAddProject = (_OutputStatus == ValidationStatuses.BadCoupon);
+                    bool bAddProject = (_OutputStatus == ValidationStatuses.Purchased);
 
                     _SetCredentials(_Username, _Password, bAddProject);
                 }

@@ -144,9 +144,9 @@ namespace FennoTia.WebApps
       // shows a blank message row.
       sNoRecordsMessage = sNoRecordsMessage.IsEmpty() ? "No records were found with the current filter criteria" : sNoRecordsMessage;
 
-      oBase.ColumnSourceType        = GALTAVO.Framework.WebApps.Utilities.TableBase.ColumnSourceTypes.Table;
-      oBase.HeaderType              = GALTAVO.Framework.WebApps.Utilities.TableBase.HeaderTypes.Text;
-      oBase.HeaderContentAlign      = GALTAVO.Framework.WebApps.Utilities.TableBase.HeaderAlignTypes.Original;
+      oBase.ColumnSourceType        = GALTAVO.Framework.WebApps.Utilities.TableBase.ColumnSourceTypes.CustomDefined;
+      oBase.HeaderType              = GALTAVO.Framework.WebApps.Utilities.TableBase.HeaderTypes.CustomNames;
+      oBase.HeaderContentAlign      = GALTAVO.Framework.WebApps.Utilities.TableBase.HeaderAlignTypes.None;
       oBase.FooterType              = GALTAVO.Framework.WebApps.Utilities.TableBase.FooterTypes.None;
       oBase.ShowRowToolTips         = true;
 
@@ -162,7 +162,7 @@ namespace FennoTia.WebApps
       oBase.FooterRowClass          = "grid-footer-row";
       oBase.FooterContainerClass    = "grid-footer-cell";
 
-      oBase.EmptyTableBehavior   = GALTAVO.Framework.WebApps.Utilities.TableBase.EmptyTableBehaviors.Message;
+      oBase.EmptyTableBehavior   = GALTAVO.Framework.WebApps.Utilities.TableBase.EmptyTableBehaviors.MessageOnly;
       // The empty-message row uses the primary row style, so it looks like the first row of a grid
       // that has records.
       oBase.EmptyRowClass        = "grid-row-primary";
@@ -823,7 +823,7 @@ namespace FennoTia.WebApps
 
       if ( !this.HasConnection )
       {
-        return GALTAVO.Framework.WebApps.Context.AuthenticationResults.NoConnection;
+        return GALTAVO.Framework.WebApps.Context.AuthenticationResults.DatabaseConnectionFailed;
       }
 
       Dictionary<string, object> oParameters = new Dictionary<string, object>();
@@ -844,14 +844,14 @@ namespace FennoTia.WebApps
       // Exactly one row is needed. No match and multiple matches both count as failed sign-ins.
       if ( oTable.IsNull() || ( oTable.Rows.Count != 1 ) )
       {
-        return GALTAVO.Framework.WebApps.Context.AuthenticationResults.AuthenticationFailed;
+        return GALTAVO.Framework.WebApps.Context.AuthenticationResults.InvalidCredentials;
       }
 
       User oUser = new User( oTable.Rows[ 0 ] );
 
       if ( !oUser.IsActive )
       {
-        return GALTAVO.Framework.WebApps.Context.AuthenticationResults.InactiveUser;
+        return GALTAVO.Framework.WebApps.Context.AuthenticationResults.InactiveUserAccount;
       }
 
       // The user is stored before the session is started, which is the order the framework's
@@ -870,7 +870,7 @@ namespace FennoTia.WebApps
 
       _Page.Response.Cookies.Set( oCookie );
 
-      return  GALTAVO.Framework.WebApps.Context.AuthenticationResults.Authenticated;
+      return  GALTAVO.Framework.WebApps.Context.AuthenticationResults.Success;
     }
 
     //-------------------------------------------------------------------------
