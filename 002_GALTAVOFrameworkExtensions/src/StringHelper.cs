@@ -310,7 +310,7 @@ namespace GALTAVO.Framework.Extensions
         {
             return (long)sInput.ToDouble(iReplacementValue);
         }
-        public static int ToInteger(this string sInput, int iReplacementValue)
+        public static int ToInteger(this string sInput, int iReplacementValue = -1)
         {
             return (int)sInput.ToDouble(iReplacementValue);
         }

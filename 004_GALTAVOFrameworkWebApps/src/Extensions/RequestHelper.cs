@@ -25,7 +25,7 @@ namespace GALTAVO.Framework.WebApps.Extensions {
         /// Same rule as GetQueryLong: the range check runs on the double, and the cast to int
         /// truncates any fraction afterwards.
         /// </summary>
-        public static int GetQueryInteger(this System.Web.HttpRequest Request, string sParameter, int iDefault, int iMinimum=Int32.MinValue, int iMaximum=Int32.MaxValue) { return (int)Request.GetQueryDouble(sParameter, iDefault, iMinimum, iMaximum); }
+        public static int GetQueryInteger(this System.Web.HttpRequest Request, string sParameter, int iDefault=-1, int iMinimum=Int32.MinValue, int iMaximum=Int32.MaxValue) { return (int)Request.GetQueryDouble(sParameter, iDefault, iMinimum, iMaximum); }
         
         public static string GetFormValue(this System.Web.HttpRequest Request, string sElement) { return Request.Form[sElement].IfNull(""); }
         /// <summary>
@@ -38,7 +38,7 @@ namespace GALTAVO.Framework.WebApps.Extensions {
         /// check.
         /// </summary>
         public static long GetFormLong(this System.Web.HttpRequest Request, string sElement, long iDefault, long iMinimum=Int64.MinValue, long iMaximum=Int64.MaxValue) { return (long)Request.GetFormDouble(sElement, iDefault, iMinimum, iMaximum); }
-        public static int GetFormInteger(this System.Web.HttpRequest Request, string sElement, int iDefault, int iMinimum=Int32.MinValue, int iMaximum=Int32.MaxValue) { return (int)Request.GetFormDouble(sElement, iDefault, iMinimum, iMaximum); }
+        public static int GetFormInteger(this System.Web.HttpRequest Request, string sElement, int iDefault=-1, int iMinimum=Int32.MinValue, int iMaximum=Int32.MaxValue) { return (int)Request.GetFormDouble(sElement, iDefault, iMinimum, iMaximum); }
         
         public static string GetDomainPath(this System.Web.HttpRequest Request) { var path = Request.Url.AbsoluteUri; var index = path.IndexOf(Request.Url.AbsolutePath, Request.Url.GetLeftPart(UriPartial.Scheme).Length); return path.Substring(0, index); }
         public static string GetDomainFolderPath(this System.Web.HttpRequest Request) { return Request.GetDomainPath()+Request.GetRootFolderPath(); }

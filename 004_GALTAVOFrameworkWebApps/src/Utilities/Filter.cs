@@ -230,7 +230,7 @@ namespace GALTAVO.Framework.WebApps.Utilities
 		{
 			_Dates[ sKey ] = dValue;
 		}
-		public bool UpdateCriteria( HttpRequest Request , string sDefaultSortColumn , bool bDefaultSortAscending )
+		public bool UpdateCriteria( HttpRequest Request , string sDefaultSortColumn , bool bDefaultSortAscending = true )
 		{
 			string sortColumn = Request.GetFormValue( GetElementName( "SortColumn" ) );
 			// A missing or unparsable sort id becomes -1, which means "no sort change".

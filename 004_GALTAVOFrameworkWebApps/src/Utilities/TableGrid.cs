@@ -271,7 +271,7 @@
   			string sCellClickColumn,
   			string sCellOnClick,
   			string sDynamicCellContent,
-  			string[] oIncludedColumns
+  			params string[] oIncludedColumns
   		)
   		{
   			AddColumn(sSourceColumn, sHeaderDescription, oHeaderAlign, sCellContentClassName, sCellContentFormat, sCellClickColumn, sCellOnClick, sDynamicCellContent, oIncludedColumns, null);
