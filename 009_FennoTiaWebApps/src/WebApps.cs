@@ -1160,6 +1160,27 @@ namespace FennoTia.WebApps
     Configure      = 1
   }
 
+  /// <summary>
+  /// The code Operator.SetErrorResponse writes ahead of the message: '!' is a message for the
+  /// user (its default), '$' a plain answer such as Category/Load's "$#" when nothing is selected.
+  /// </summary>
+  public static class ErrorCodes
+  {
+    public const char Default      = '$';
+    public const char Notification = '!';
+  }
+
+  /// <summary>
+  /// Written after "$" by the purchase controls. 5 lets publishing go ahead, as the credit card
+  /// view writes it; the others take ValidationStatuses' EmailDispatched and AccountCreated.
+  /// </summary>
+  public enum EventCodes
+  {
+    Publish              = 5,
+    PublishPasswordReset = 6,
+    PublishNewAccount    = 8
+  }
+
   public enum Labels
   {
     /// <summary>
