@@ -214,8 +214,9 @@ namespace FennoTia.WebApps
 		public bool HasPrivilege(Enum oPrivilege)
 		{
 			Type oTypePrivilege = oPrivilege.GetType();
+			int iPrivilegeValue = (int)Enum.ToObject(oTypePrivilege, oPrivilege);
 
-			return false;
+			return HasPrivilegePos(iPrivilegeValue) || HasPrivilegeCentral(iPrivilegeValue) || HasPrivilegeReporting(iPrivilegeValue);
 		}
 
 		public DateTimeOffset? SetTimeClock(DbConnection oConnection, bool bClockIn, out int iStatusId)
