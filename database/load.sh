@@ -6,6 +6,7 @@
 set -e
 dir=$(cd "$(dirname "$0")" && pwd)
 db=${PGDATABASE:-fennotia}
+export PGOPTIONS="${PGOPTIONS:--c client_min_messages=warning}"
 exists=$(echo "select 1 from pg_database where datname = :'db'" | psql -X -q -t -A -v db="$db" -d postgres)
 [ "$exists" = 1 ] || createdb "$db"
 { echo "$dir/schema.sql"; find "$dir" -name '*.sql' ! -path "$dir/schema.sql" | LC_ALL=C sort; } |

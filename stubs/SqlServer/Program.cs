@@ -161,7 +161,7 @@ sealed class Session(TcpClient client, string pg, ushort spid)
         EnvChange(1, BVarChar(database), BVarChar("master"));
         EnvChange(7, BVarByte(Collation), BVarByte(Array.Empty<byte>()));
         var ack = new MemoryStream();
-        using (var a = new BinaryWriter(ack, Encoding.Unicode))
+        using (var a = new BinaryWriter(ack, Encoding.Unicode, true))
         {
             a.Write((byte)1);
             a.Write(new[] { (byte)(version >> 24), (byte)(version >> 16), (byte)(version >> 8), (byte)version });
@@ -262,7 +262,7 @@ sealed class Session(TcpClient client, string pg, ushort spid)
                 break;
             case 7:                                                          // TM_COMMIT_XACT
             case 8:                                                          // TM_ROLLBACK_XACT
-                string savepoint = Encoding.Unicode.GetString(d, p + 1, d[p] * 2);
+                string savepoint = Encoding.Unicode.GetString(d, p + 1, d[p]);    // SqlClient sends the name's length in bytes
                 if (_tx == null) throw new TdsError($"The {(request == 7 ? "COMMIT" : "ROLLBACK")} TRANSACTION request has no corresponding BEGIN TRANSACTION.");
                 if (request == 8 && savepoint.Length > 0) { _tx.Rollback(savepoint); break; }
                 if (request == 7) _tx.Commit(); else _tx.Rollback();
@@ -271,7 +271,7 @@ sealed class Session(TcpClient client, string pg, ushort spid)
                 break;
             case 9:                                                          // TM_SAVE_XACT
                 if (_tx == null) throw new TdsError("No transaction is open.");
-                _tx.Save(Encoding.Unicode.GetString(d, p + 1, d[p] * 2));
+                _tx.Save(Encoding.Unicode.GetString(d, p + 1, d[p]));
                 break;
             default: throw new TdsError($"Unsupported transaction manager request {request}.");
         }
@@ -443,6 +443,7 @@ sealed class Session(TcpClient client, string pg, ushort spid)
                     row[i] = r.Kinds[i] switch
                     {
                         Kind.DateTimeOffset => reader.GetFieldValue<DateTimeOffset>(i),
+                        Kind.DateTime => reader.GetFieldValue<DateTime>(i),
                         Kind.NVarChar => reader.GetValue(i) is var v && v is string s ? s : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture),
                         _ => reader.GetValue(i),
                     };
@@ -461,6 +462,7 @@ sealed class Session(TcpClient client, string pg, ushort spid)
         t == typeof(short) ? Kind.Short : t == typeof(int) ? Kind.Int : t == typeof(long) ? Kind.Long :
         t == typeof(bool) ? Kind.Bit : t == typeof(float) ? Kind.Real : t == typeof(double) ? Kind.Float :
         t == typeof(decimal) ? Kind.Decimal : t == typeof(byte[]) ? Kind.VarBinaryMax : t == typeof(Guid) ? Kind.Guid :
+        t == typeof(DateOnly) ? Kind.DateTime :
         t == typeof(DateTime) ? (pgType.StartsWith("timestamp with time zone") ? Kind.DateTimeOffset : Kind.DateTime) :
         t == typeof(DateTimeOffset) ? Kind.DateTimeOffset : Kind.NVarChar;
 
@@ -566,7 +568,7 @@ sealed class Session(TcpClient client, string pg, ushort spid)
     void Error(int number, string message, byte severity)
     {
         var body = new MemoryStream();
-        using (var b = new BinaryWriter(body, Encoding.Unicode))
+        using (var b = new BinaryWriter(body, Encoding.Unicode, true))
         {
             b.Write(number); b.Write((byte)1); b.Write(severity);
             b.Write((ushort)message.Length); b.Write(Encoding.Unicode.GetBytes(message));
@@ -610,7 +612,7 @@ sealed class Session(TcpClient client, string pg, ushort spid)
                 {
                     0x26 => len switch { 1 => (short)d[at], 2 => BitConverter.ToInt16(d, at), 4 => BitConverter.ToInt32(d, at), _ => (object)BitConverter.ToInt64(d, at) },
                     0x68 => d[at] != 0,
-                    0x6D => len == 4 ? BitConverter.ToSingle(d, at) : BitConverter.ToDouble(d, at),
+                    0x6D => len == 4 ? (object)BitConverter.ToSingle(d, at) : BitConverter.ToDouble(d, at),
                     0x6F => DateTimeValue(d, at, len),
                     0x24 => new Guid(d.AsSpan(at, 16)),
                     _ => len == 4 ? BitConverter.ToInt32(d, at) / 10000m : ((long)BitConverter.ToInt32(d, at) << 32 | BitConverter.ToUInt32(d, at + 4)) / 10000m,
