@@ -26,7 +26,7 @@ while (true)
 {
     var client = await listener.AcceptTcpClientAsync();
     var session = new Session(client, pg, (ushort)Interlocked.Increment(ref spid));
-    _ = Task.Run(session.Run);
+    new Thread(session.Run) { IsBackground = true }.Start();
 }
 
 /// <summary>One client connection: TDS messages in, PostgreSQL work, TDS tokens out.</summary>
@@ -243,9 +243,7 @@ sealed class Session(TcpClient client, string pg, ushort spid)
             Execute(_prepared.TryGetValue((int)v[0].Value, out var sql) ? sql : throw new TdsError("Could not find prepared statement."), v.Skip(1).ToList(), true);
         else if (procId == 15 || name == "sp_unprepare")
             _prepared.Remove((int)v[0].Value);
-        else if (name != null)                                               // CommandType.StoredProcedure
-            CallFunction(name, v.Select(x => x.Value).ToList(), true);
-        else throw new TdsError($"Unsupported system procedure id {procId}.");
+        else throw new TdsError($"Unsupported RPC {name ?? procId.ToString()} (only the sp_executesql/sp_prepare family).");
     }
 
     void TransactionRequest(byte[] d)
@@ -294,7 +292,7 @@ sealed class Session(TcpClient client, string pg, ushort spid)
             foreach (var arg in SplitArgs(exec.Groups[2].Value))
                 if (arg.StartsWith('@')) { args.Add(Value(arg)); text.Add("$" + args.Count); }
                 else text.Add(Regex.Replace(arg, @"^N'", "'"));
-            CallFunction(exec.Groups[1].Value, args, rpc, text);
+            CallFunction(exec.Groups[1].Value, args, text, rpc);
             return;
         }
         if (IgnoredRx.IsMatch(sql)) { Done(rpc ? (byte)0xFF : (byte)0xFD, 0x0001, 0); return; }
@@ -377,10 +375,9 @@ sealed class Session(TcpClient client, string pg, ushort spid)
     }
 
     /// <summary>Calls the PostgreSQL function name with the values in order (exec binds by position).</summary>
-    void CallFunction(string name, List<object> args, bool rpc, List<string> argText = null)
+    void CallFunction(string name, List<object> args, List<string> argText, bool rpc)
     {
         name = Regex.Replace(name.Replace("[", "").Replace("]", ""), @"^dbo\.", "", RegexOptions.IgnoreCase).ToLowerInvariant();
-        argText ??= args.Select((_, i) => "$" + (i + 1)).ToList();
         var own = _tx == null ? _db.BeginTransaction() : null;               // cursors live until the transaction ends
         try
         {
