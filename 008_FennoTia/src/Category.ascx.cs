@@ -8,7 +8,6 @@ using GALTAVO.Framework.WebApps;
 using GALTAVO.Framework.WebApps.IO;
 using GALTAVO.Framework.WebApps.WebControls;
 using FennoTia.WebApps;
-using ClassLibrary = FennoTia.WebApps.ClassLibrary;
 
 public partial class Controls_Category : UserControl
 {

@@ -12,7 +12,6 @@ using GALTAVO.Framework;
 using GALTAVO.Framework.WebApps;
 using GALTAVO.Framework.WebApps.Context;
 using GALTAVO.Framework.WebApps.WebControls;
-using GALTAVO.Framework.WebApps.WebControls.Schema;
 using GALTAVO.Framework.WebApps.IO;
 using GALTAVO.Framework.DataAccess;
 using GALTAVO.Framework.IO;

@@ -33,7 +33,7 @@ public partial class Controls_Project : UserControl
     /// </summary>
     void _PopulateMenu(Operator oOperator)
     {
-        Menu oMenu = new Menu(ProjectContextMenu);
+        FennoTia.WebApps.Menu oMenu = new FennoTia.WebApps.Menu(ProjectContextMenu);
         oMenu.AddItem("Select As Active Project", "*ProjectContextSelect");
         oMenu.AddSeparator();
         oMenu.AddItem("Copy Project (Exact Clone)", "*ProjectContextCopyComplete");

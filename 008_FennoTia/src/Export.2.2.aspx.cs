@@ -5,7 +5,6 @@ using GALTAVO.Framework.DataAccess;
 using GALTAVO.Framework.Extensions;
 using GALTAVO.Framework.WebApps.Extensions;
 using FennoTia.Common;
-using FennoTia.Common.Specialized;
 using FennoTia.WebApps;
 
 public partial class AJAX_Project_Export

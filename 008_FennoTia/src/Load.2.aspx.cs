@@ -9,6 +9,7 @@ using FennoTia.WebApps;
 using GALTAVO.Framework.DataAccess;
 using GALTAVO.Framework.Extensions;
 using GALTAVO.Framework.WebApps;
+using Extensions = GALTAVO.Framework.WebApps.Extensions;
 using GALTAVO.Framework.WebApps.IO;
 
 public partial class AJAX_Tile_Load : System.Web.UI.Page

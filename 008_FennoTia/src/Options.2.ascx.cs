@@ -5,6 +5,6 @@ using GALTAVO.Framework.WebApps.WebControls;
 
 #endregion
 
-public partial class Controls_Options : ExtendedUserControl
+public partial class Controls_Options
 {
 }

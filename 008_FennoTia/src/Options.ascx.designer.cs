@@ -5,7 +5,7 @@ using GALTAVO.Framework.WebApps.WebControls;
 
 #endregion
 
-public partial class Controls_Options : ExtendedUserControl
+public partial class Controls_Options
 {
 	protected global::System.Web.UI.HtmlControls.HtmlGenericControl OptionsContainer;
 	protected global::System.Web.UI.HtmlControls.HtmlTableCell OptionsFilterContainer;
@@ -221,7 +221,7 @@ public partial class Controls_Options : ExtendedUserControl
         @__ctrl.ID = "OptionsBarChart";
         @__ctrl.ContainerWidth = 80;
         @__ctrl.ContainerHeight = 16;
-        @__ctrl.FillMethod = global::GALTAVO.Framework.WebApps.WebControls.BarChart.FillMethods.LeftToRight;
+        @__ctrl.FillMethod = global::GALTAVO.Framework.WebApps.WebControls.BarChart.FillMethods.Percentage;
         @__ctrl.Hue = -135F;
         @__ctrl.Saturation = 100F;
         ((global::System.Web.UI.IAttributeAccessor)(@__ctrl)).SetAttribute("Class", "bar");
@@ -422,7 +422,7 @@ public partial class Controls_Options : ExtendedUserControl
         @__ctrl.ID = "OptionsProgress";
         @__ctrl.ContainerWidth = 50;
         @__ctrl.ContainerHeight = 14;
-        @__ctrl.FillMethod = global::GALTAVO.Framework.WebApps.WebControls.BarChart.FillMethods.LeftToRight;
+        @__ctrl.FillMethod = global::GALTAVO.Framework.WebApps.WebControls.BarChart.FillMethods.Percentage;
         @__ctrl.Hue = -135F;
         @__ctrl.Saturation = 100F;
         ((global::System.Web.UI.IAttributeAccessor)(@__ctrl)).SetAttribute("Class", "bar");

@@ -5,6 +5,7 @@ using FennoTia.WebApps;
 
 using GALTAVO.Framework.Extensions;
 using GALTAVO.Framework.WebApps;
+using Extensions = GALTAVO.Framework.WebApps.Extensions;
 
 public partial class AJAX_Tile_Save : System.Web.UI.Page
 {

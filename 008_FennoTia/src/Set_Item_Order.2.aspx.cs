@@ -7,6 +7,7 @@ using FennoTia.WebApps;
 using GALTAVO.Framework.DataAccess;
 using GALTAVO.Framework.Extensions;
 using GALTAVO.Framework.WebApps;
+using Extensions = GALTAVO.Framework.WebApps.Extensions;
 
 public partial class AJAX_Tile_Set_Item_Order : System.Web.UI.Page
 {

@@ -9,7 +9,7 @@ using FennoTia.WebApps;
 /// <summary>
 ///'Controls_Finding_Summary'クラスのプロパティ
 /// </summary>
-public class Controls_Finding_Summary : System.Web.UI.UserControl
+public partial class Controls_Finding_Summary : System.Web.UI.UserControl
 {
   protected System.Web.UI.HtmlControls.HtmlTableCell      SummaryOptionsIcon;
   protected System.Web.UI.HtmlControls.HtmlGenericControl SummaryControls;

@@ -4,13 +4,8 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 
 using GALTAVO.Framework.Utilities;
-using GALTAVO.Framework.Collections;
 using GALTAVO.Framework.WebApps;
 using GALTAVO.Framework.WebApps.WebControls;
-
-using FennoTia.WebApps.ClassLibrary.Services;
-
-using FennoTia.WebApps.App.UI;
 
 namespace ASP
 {

@@ -14,7 +14,6 @@ namespace ASP {
     using GALTAVO.Framework.WebApps.IO;
     using GALTAVO.Framework.WebApps.WebControls;
     using FennoTia.Common;
-    using FennoTia.WebApps.ClassLibrary;
 
     
     [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]

@@ -18,8 +18,6 @@ namespace ASP {
     using GALTAVO.Framework.WebApps;
     using GALTAVO.Framework.WebApps.WebControls;
     using GALTAVO.Framework.Extensions;
-    using GALTAVO.Framework.ComponentModel;
-    using GALTAVO.Framework.Extensions.Drawing;
     
     
     [global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]

@@ -1,5 +1,3 @@
-namespace FennoTia.WebApps.App
-{
    public partial class Controls_Settings
    {
       protected global::System.Web.UI.HtmlControls.HtmlGenericControl SettingsBody;
@@ -97,4 +95,3 @@ namespace FennoTia.WebApps.App
       protected global::GALTAVO.Framework.WebApps.WebControls.PageForm SettingsImportForm;
       protected global::GALTAVO.Framework.WebApps.WebControls.PageForm SettingsImageForm;
    }
-}
