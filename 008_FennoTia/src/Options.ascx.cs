@@ -44,8 +44,8 @@ public partial class Controls_Options: UserControl
     Statuses eFilter = _Operator.Filter;
 
     string sFilterText = eFilter.ToString().SeparateWords();
-    // Unknown means no filter is set, so the tooltip shows "None" rather than the status name.
-    string sFilterTitle = ( eFilter == Statuses.Unknown ) ? "None" : sFilterText;
+    // Active means no filter is set, so the tooltip shows "None" rather than the status name.
+    string sFilterTitle = ( eFilter == Statuses.Active ) ? "None" : sFilterText;
     // Spaces become underscores to form the icon file name, so the filter image must exist under
     // that name.
     string sFilterImage = sFilterText.Replace( " ", "_" );
@@ -62,9 +62,9 @@ public partial class Controls_Options: UserControl
     _AddFilter( Statuses.NotApplicable );
     _AddFilter( Statuses.NotStarted );
     _AddFilter( Statuses.NotDefined );
-    // Unknown is the "No Filter" entry, which clears the filter. It is added last so it appears at
+    // Active is the "No Filter" entry, which clears the filter. It is added last so it appears at
     // the bottom of the menu.
-    _AddFilter( Statuses.Unknown, "No Filter" );
+    _AddFilter( Statuses.Active, "No Filter" );
     }
 
   private void _AddFilter( Statuses oFilter, string sText = null )

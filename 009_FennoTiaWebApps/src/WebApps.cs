@@ -382,7 +382,14 @@ namespace FennoTia.WebApps
     NotStarted = 20,
     Started    = 25,
     InProgress = 30,
-    Completed  = 40
+    Completed  = 40,
+    // Ratings the entry filter menu (Controls_Options) offers besides the statuses above. No
+    // entry is stored with one of these ids, so filtering on one shows no entry.
+    Failed     = 50,
+    Marginal   = 60,
+    Acceptable = 70,
+    Passed     = 80,
+    NotDefined = 90
   }
 
   //---------------------------------------------------------------------------
