@@ -16,7 +16,7 @@ public partial class AJAX_Checklist_Delete_Option : System.Web.UI.Page
 		Operator o = FennoTia.WebApps.Operator.Load(this.Page);
 
 		o.OpenConnection();
-		if (!o.IsValidRequest(true, null, Privileges.Unspecified))
+		if (!o.IsValidRequest(true, null, Privileges.SkipValidation))
 			return;
 		int iItemId = Request.GetFormInteger("ItemId", -1);
 		string sMessage = "An error occurred when attempting to delete the checklist option.\n\nThe error is as follows:\n\n";

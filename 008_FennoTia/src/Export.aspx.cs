@@ -30,12 +30,12 @@ public class AJAX_Configuration_Export : Page, IRequiresSessionState
 
 		Operator oOperator = FennoTia.WebApps.Operator.Load(this.Page);
 
-		// set page privileges to SuperAdmin
+		// set page privileges to Configure
 
 		string sError = "CommonError";
 
 		oOperator.OpenConnection();
-		if (oOperator.IsValidRequest(true, sError, FennoTia.WebApps.Privileges.SuperAdmin) == false)
+		if (oOperator.IsValidRequest(true, sError, FennoTia.WebApps.Privileges.Configure) == false)
 		{
 			return;
 		}

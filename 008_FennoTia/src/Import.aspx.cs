@@ -29,14 +29,14 @@ public class AJAX_Configuration_Import : Page, IRequiresSessionState
 
 		Operator oOperator = FennoTia.WebApps.Operator.Load(this.Page);
 
-		// set page privileges to SuperAdmin
+		// set page privileges to Configure
 
 		string sError = "ConfigImportResponse";
 
 		// The connection is opened before the privilege check, and the check's failure path
 		// returns without closing it here.
 		oOperator.OpenConnection();
-		if (oOperator.IsValidRequest(true, sError, FennoTia.WebApps.Privileges.SuperAdmin) == false)
+		if (oOperator.IsValidRequest(true, sError, FennoTia.WebApps.Privileges.Configure) == false)
 		{
 			return;
 		}

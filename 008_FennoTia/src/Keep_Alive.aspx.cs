@@ -10,7 +10,7 @@ public partial class AJAX_Framework_Keep_Alive : System.Web.UI.Page
 
 		// The first argument here is false where every checklist endpoint passes true, and no
 		// connection is opened; a passing ping gets "1".
-		if (!o.IsValidRequest(false, null, Privileges.Unspecified))
+		if (!o.IsValidRequest(false, null, Privileges.SkipValidation))
 			return;
 		Response.Write("1");
 	}

@@ -13,7 +13,7 @@ public partial class AJAX_Tile_Load_Configuration : System.Web.UI.Page
 
 		oOperator.OpenConnection();
 
-        if (!oOperator.IsValidRequest(true, null, Privileges.Any)) return;
+        if (!oOperator.IsValidRequest(true, null, Privileges.Logon)) return;
 
         int iProject = Request.GetFormInteger( "ProjectId", -1 );
 		int iTile = Request.GetFormInteger( "TileId", -1 );

@@ -15,7 +15,7 @@ public partial class AJAX_Tile_Load_Finding_Counts : System.Web.UI.Page
     var oOperator = FennoTia.WebApps.Operator.Load(Page);
 
     oOperator.OpenConnection();
-    if (!oOperator.IsValidRequest(true, null, Privileges.All))
+    if (!oOperator.IsValidRequest(true, null, Privileges.Logon))
     {
       return;
     }

@@ -15,7 +15,7 @@ public partial class AJAX_Checklist_Load_Items : System.Web.UI.Page
 		Operator o = FennoTia.WebApps.Operator.Load(this.Page);
 
 		o.OpenConnection();
-		if (!o.IsValidRequest(true, null, Privileges.Unspecified))
+		if (!o.IsValidRequest(true, null, Privileges.SkipValidation))
 			return;
 		int iProjectId = Request.GetFormInteger("ProjectId", -1);
 		string sMessage = "An error occurred when attempting to load the project checklist items.\n\nThe error is as follows:\n\n";

@@ -13,7 +13,7 @@ public partial class AJAX_Checklist_Load_Options : System.Web.UI.Page
 		Operator o = FennoTia.WebApps.Operator.Load(this.Page);
 
 		o.OpenConnection();
-		if (!o.IsValidRequest(true, null, Privileges.Unspecified))
+		if (!o.IsValidRequest(true, null, Privileges.SkipValidation))
 			return;
 		string sMessage = "An error occurred when attempting to load the checklist options.\n\nThe error is as follows:\n\n";
 

@@ -13,7 +13,7 @@ public partial class AJAX_Tile_New_Break : System.Web.UI.Page
 
 		oOperator.OpenConnection();
 
-        if (!oOperator.IsValidRequest(true, null, Privileges.Any)) return;
+        if (!oOperator.IsValidRequest(true, null, Privileges.Logon)) return;
 
         int iId = Request.GetFormInteger( "CategoryId", -1 );
 

@@ -17,7 +17,7 @@ public partial class AJAX_Checklist_Save_Item : System.Web.UI.Page
 		Operator o = FennoTia.WebApps.Operator.Load(this.Page);
 
 		o.OpenConnection();
-		if (!o.IsValidRequest(true, null, Privileges.Unspecified))
+		if (!o.IsValidRequest(true, null, Privileges.SkipValidation))
 			return;
 		int iProjectId = Request.GetFormInteger("Item:Edit:ProjectId", -1);
 		int iItemId = Request.GetFormInteger("Item:Edit:ItemId", -1);

@@ -17,7 +17,7 @@ public partial class AJAX_Checklist_Save_Option : System.Web.UI.Page
 		Operator o = FennoTia.WebApps.Operator.Load(this.Page);
 
 		o.OpenConnection();
-		if (!o.IsValidRequest(true, null, Privileges.Unspecified))
+		if (!o.IsValidRequest(true, null, Privileges.SkipValidation))
 			return;
 		int iItemId = Request.GetFormInteger("Item:Edit:ItemId", -1);
 		string sDescription = Request.GetFormValue("Item:Edit:Text");

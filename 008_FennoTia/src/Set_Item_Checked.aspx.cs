@@ -16,7 +16,7 @@ public partial class AJAX_Checklist_Set_Item_Checked : System.Web.UI.Page
 		Operator o = FennoTia.WebApps.Operator.Load(this.Page);
 
 		o.OpenConnection();
-		if (!o.IsValidRequest(true, null, Privileges.Unspecified))
+		if (!o.IsValidRequest(true, null, Privileges.SkipValidation))
 			return;
 		int iProjectId = Request.GetFormInteger("ProjectId", -1);
 		int iItemId = Request.GetFormInteger("ItemId", -1);

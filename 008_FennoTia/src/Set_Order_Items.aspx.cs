@@ -25,7 +25,7 @@ public partial class AJAX_Checklist_Set_Order_Items : System.Web.UI.Page
         //## ------------------------------
         //## ANALYZE REQUEST
         //## ------------------------------
-        Boolean boValidate = OPV_O.IsValidRequest(true, null, Privileges.ProjectUpdate);
+        Boolean boValidate = OPV_O.IsValidRequest(true, null, Privileges.Logon);
         if(boValidate == false)
         {
             return;

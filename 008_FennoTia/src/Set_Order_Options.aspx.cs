@@ -19,7 +19,7 @@ public partial class AJAX_Checklist_Set_Order_Options : System.Web.UI.Page
 		Operator o = FennoTia.WebApps.Operator.Load(this.Page);
 
 		o.OpenConnection();
-		if (!o.IsValidRequest(true, null, Privileges.Unspecified))
+		if (!o.IsValidRequest(true, null, Privileges.SkipValidation))
 			return;
 		string sOrder = Request.GetFormValue("Order");
 		// Split always yields at least one element, so an empty Order gives one empty entry rather

@@ -28,12 +28,12 @@ public class AJAX_Configuration_Set_Order_Tile : Page, IRequiresSessionState
 
 		Operator oOperator = FennoTia.WebApps.Operator.Load(this.Page);
 
-		// set page privileges to SuperAdmin
+		// set page privileges to Configure
 
 		oOperator.OpenConnection();
 		// A null error key is passed, unlike import and export, so failures are reported without a
 		// named response.
-		if (oOperator.IsValidRequest(true, null, FennoTia.WebApps.Privileges.SuperAdmin) == false)
+		if (oOperator.IsValidRequest(true, null, FennoTia.WebApps.Privileges.Configure) == false)
 		{
 			return;
 		}

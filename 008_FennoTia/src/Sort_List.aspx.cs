@@ -17,7 +17,7 @@ public partial class AJAX_Actions_Sort_List : System.Web.UI.Page
     var oOperator = FennoTia.WebApps.Operator.Load(Page);
 
     oOperator.OpenConnection();
-    if (!oOperator.IsValidRequest(true, null, Privileges.All))
+    if (!oOperator.IsValidRequest(true, null, Privileges.Logon))
     {
       return;
     }

@@ -24,7 +24,7 @@ public partial class AJAX_Attachment_Delete: System.Web.UI.Page
 
 		oOperator.OpenConnection();
 
-		if (!oOperator.IsValidRequest(true, null, Privileges.All))
+		if (!oOperator.IsValidRequest(true, null, Privileges.Logon))
 		{
 			return;
 		}

@@ -27,7 +27,7 @@ public partial class AJAX_Attachment_Import: System.Web.UI.Page
 
 		oOperator.OpenConnection();
 
-		if (!oOperator.IsValidRequest(true, sError, Privileges.All))
+		if (!oOperator.IsValidRequest(true, sError, Privileges.Logon))
 		{
 			return;
 		}

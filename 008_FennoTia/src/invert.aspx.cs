@@ -120,7 +120,7 @@ public partial class AJAX_Attachment_Invert: System.Web.UI.Page
 		_Operator = Operator.Load(this.Page);
 		_Operator.OpenConnection();
 
-		if (!_Operator.IsValidRequest(true, null, Privileges.All))
+		if (!_Operator.IsValidRequest(true, null, Privileges.Logon))
 		{
 			return;
 		}

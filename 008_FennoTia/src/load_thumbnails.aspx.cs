@@ -92,7 +92,7 @@ public partial class AJAX_Attachment_Load_Thumbnails: System.Web.UI.Page
 
 		oOperator.OpenConnection();
 
-		if (!oOperator.IsValidRequest(true, sError, Privileges.All))
+		if (!oOperator.IsValidRequest(true, sError, Privileges.Logon))
 		{
 			return;
 		}

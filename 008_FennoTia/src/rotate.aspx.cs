@@ -119,7 +119,7 @@ public partial class AJAX_Attachment_Rotate: System.Web.UI.Page
 		_Operator.OpenConnection();
 
 		// Stops when the request fails the privilege check. Nothing further is done for it here.
-		if (!_Operator.IsValidRequest(true, null, Privileges.All))
+		if (!_Operator.IsValidRequest(true, null, Privileges.Logon))
 		{
 			return;
 		}

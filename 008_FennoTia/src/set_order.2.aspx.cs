@@ -21,7 +21,7 @@ public partial class AJAX_Attachment_Set_Order : System.Web.UI.Page
 
 		oOperator.OpenConnection();
 
-		if (!oOperator.IsValidRequest(true, null, Privileges.All))
+		if (!oOperator.IsValidRequest(true, null, Privileges.Logon))
 		{
 			return;
 		}

@@ -19,7 +19,7 @@ public partial class AJAX_Settings_Test_Email : System.Web.UI.Page
         //## ------------------------------
         //## ANALYZE REQUEST
         //## ------------------------------
-        Boolean boValidate = OPV_O.IsValidRequest(true, null, Privileges.SettingsRead);
+        Boolean boValidate = OPV_O.IsValidRequest(true, null, Privileges.Configure);
         if(boValidate == false)
         {
             return;

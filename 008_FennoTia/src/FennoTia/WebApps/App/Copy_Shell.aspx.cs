@@ -27,7 +27,7 @@ protected void Page_Load(
 	oOperator.OpenConnection();
 
 	// Confirm Valid Request
-	if ( !oOperator.IsValidRequest( true, null, Privileges.All ) )
+	if ( !oOperator.IsValidRequest( true, null, Privileges.Logon ) )
 		return;
 
 	// Retrieve Query Values
