@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Credit_Card.aspx.cs" Inherits="AJAX_Publish_Final_View_Credit_Card" EnableViewState="false" EnableEventValidation="false" ValidateRequestMode="Disabled" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Credit_Card.aspx.cs" Inherits="FennoTia.WebApps.App.AJAX_Publish_Final_View_Credit_Card" EnableViewState="false" EnableEventValidation="false" ValidateRequestMode="Disabled" %>
 <%@ Register Assembly="GALTAVO.Framework.WebApps" Namespace="GALTAVO.Framework.WebApps.WebControls" TagPrefix="galtavo" %>
 
 

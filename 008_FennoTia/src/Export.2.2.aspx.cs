@@ -51,7 +51,7 @@ public partial class AJAX_Project_Export
 
 
         // get the project alias
-        string sProjectName = ProjectHelper.GetName( oExport.PropertyValues, oOperator.Settings.SupportProjectNamingOrder );
+        string sProjectName = ProjectHelper.GetName( oExport.PropertyValues, oOperator.Settings.SupportProjectNamingOrder, ProjectHelper.NameTypes.FileName );
 
 
         // stream the serialized data as a file

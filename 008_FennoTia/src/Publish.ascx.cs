@@ -15,7 +15,7 @@ public partial class Controls_Publish : UserControl
 	protected void Page_Load( Object oSender, EventArgs oEventArgs )
 	{
 		Operator            tOperator  = Operator.Load( Page );
-        Publisher           tPublisher = new Publisher( tOperator, Publisher.RenderModes.Preview );
+        Publisher           tPublisher = new Publisher( tOperator, Publisher.RenderModes.Screen );
 
         tOperator.InitializeFunction = "PublishInitialize";
 
