@@ -14,6 +14,14 @@ namespace FennoTia.Common
         InspectedBy = 109,
         InspectionDate = 110,
 
+        // Offered besides the above by the naming-order lists of the Settings control.
+        CompanyName = 111,
+        ProjectAddress = 112,
+        ProjectCity = 113,
+        ProjectState = 114,
+        ProjectPostalCode = 115,
+        ProjectManager = 116,
+
         FairMarketValue = 120,
         ReplacementCost = 121,
         OverallRating = 122,

@@ -84,17 +84,17 @@ public partial class Controls_Project : UserControl
         oOperator.InitializeFunction = "ProjectInitialize";
 
         // setup label overrides
-        ProjectCreateLabelProduct.Value = oOperator.Settings.ProjectProperties[Properties.Product];
-        ProjectCreateLabelClient.Value = oOperator.Settings.ProjectProperties[Properties.Client];
+        ProjectCreateLabelProduct.Value = oOperator.Settings.ProjectProperties[Properties.ProductDesignation];
+        ProjectCreateLabelClient.Value = oOperator.Settings.ProjectProperties[Properties.ClientName];
 
         // setup search column list
-        _AddSearchColumn(oOperator, oSearchColumnList, Properties.Make, "make");
+        _AddSearchColumn(oOperator, oSearchColumnList, Properties.ProductManufacturer, "make");
         // The second argument is the filter value stored under "SearchColumn"; the Product entry
         // maps to "designation", which is also the default selected below, so renaming it changes
         // the initial selection.
-        _AddSearchColumn(oOperator, oSearchColumnList, Properties.Model, "model");
-        _AddSearchColumn(oOperator, oSearchColumnList, Properties.Product, "designation");
-        _AddSearchColumn(oOperator, oSearchColumnList, Properties.Client, "client_name");
+        _AddSearchColumn(oOperator, oSearchColumnList, Properties.ProductModel, "model");
+        _AddSearchColumn(oOperator, oSearchColumnList, Properties.ProductDesignation, "designation");
+        _AddSearchColumn(oOperator, oSearchColumnList, Properties.ClientName, "client_name");
 
         // default list item selections
         oSearchColumnList.SelectListItemByValue(oFilter.GetString("SearchColumn", "designation"), true);

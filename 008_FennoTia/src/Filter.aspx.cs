@@ -120,12 +120,12 @@ public partial class AJAX_Project_Filter : System.Web.UI.Page
 
         var aColumnMap = new Dictionary<Properties, string>
             {
-            { Properties.Client, "client_name" },
-            { Properties.Year, "year" },
-            { Properties.Style, "style" },
-            { Properties.Manufacturer, "make" },
-            { Properties.Model, "model" },
-            { Properties.Designation, "designation" },
+            { Properties.ClientName, "client_name" },
+            { Properties.ProductYear, "year" },
+            { Properties.ProductStyle, "style" },
+            { Properties.ProductManufacturer, "make" },
+            { Properties.ProductModel, "model" },
+            { Properties.ProductDesignation, "designation" },
             { Properties.InspectionDate, "inspection_date" },
             { Properties.InspectedBy, "inspected_by" }
             };

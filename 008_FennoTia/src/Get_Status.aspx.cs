@@ -34,7 +34,7 @@ public partial class AJAX_Publish_Final_Get_Status : System.Web.UI.Page
         {
             OPV_O.CloseConnection();
             Response.Write("$");    //## - PROCESS COMPLETE
-            Response.Write((Int32)ValidationStatuses.OK);
+            Response.Write((Int32)ValidationStatuses.Purchased);
             return;
         }
         if(oValidator.HasCredentials == false)
@@ -52,7 +52,7 @@ public partial class AJAX_Publish_Final_Get_Status : System.Web.UI.Page
         {
             OPV_O.CloseConnection();
             Response.Write("$");    //## - PROCESS COMPLETE
-            Response.Write((Int32)ValidationStatuses.OK);
+            Response.Write((Int32)ValidationStatuses.Purchased);
             return;
         }
         if(oValidator.HasCredentials == false)
@@ -60,7 +60,7 @@ public partial class AJAX_Publish_Final_Get_Status : System.Web.UI.Page
             Server.Transfer("View/Sign_In.aspx"); 
             return;
         }
-        if(oValidator.OutputStatus == ValidationStatuses.CreditsNeeded)
+        if(oValidator.OutputStatus == ValidationStatuses.NotPurchased)
         {
             oValidator.Cache(Context);
             Server.Transfer("View/Purchase.aspx"); 

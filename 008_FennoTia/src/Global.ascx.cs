@@ -35,8 +35,8 @@ public partial class Controls_Global : System.Web.UI.UserControl
         if ( bProject )
         {
             _AddProperty( GlobalClientNameContainer, GlobalClientName, oOperator, Properties.ClientName );
-            _AddProperty( GlobalClientPhoneContainer, GlobalClientPhone, oOperator, Properties.ClientPhone );
-            _AddProperty( GlobalClientEmailContainer, GlobalClientEmail, oOperator, Properties.ClientEmail, true );
+            _AddProperty( GlobalClientPhoneContainer, GlobalClientPhone, oOperator, Properties.ClientPhoneNumber );
+            _AddProperty( GlobalClientEmailContainer, GlobalClientEmail, oOperator, Properties.ClientEmailAddress, true );
         }
 
         var oEditableCategoryProjectBreak = new SelectList();

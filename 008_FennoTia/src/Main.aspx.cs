@@ -179,7 +179,7 @@ public partial class Main : System.Web.UI.Page
     if (oOperator.HasProject)
     {      
       // One client shows its name, several show "Multiple Clients", none leaves the suffix off.
-      string[] sClients = oOperator.Project.GetPropertyArray(FennoTia.Common.Properties.CLIENT);
+      string[] sClients = oOperator.Project.GetPropertyArray(FennoTia.Common.Properties.ClientName);
       string sClient = (sClients.Length < 1) ? "" : sClients[0].Trim();
       
       sClient = (sClients.Length > 1) ? "Multiple Clients" : sClient;

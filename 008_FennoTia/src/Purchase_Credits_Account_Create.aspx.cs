@@ -13,11 +13,11 @@ public partial class AJAX_Publish_Final_Control_Account_Create : System.Web.UI.P
 
 		if ( !Publisher.IsRequestValid( oOperator, sError, null ) ) return;
 
-        Validator oValidator = new Validator(oOperator, ValidationActions.AccountCreate);
+        Validator oValidator = new Validator(oOperator, ValidationActions.CreateAccount);
 
         oValidator.CreateAccount();
 
-        if ( oValidator.OutputStatus == ValidationStatuses.UnknownAccount )
+        if ( oValidator.OutputStatus == ValidationStatuses.InvalidUsername )
         {
             oOperator.SetErrorResponse( sError + "A publisher account with the specified email address is already in use.", null, ErrorCodes.Notification, false );
 

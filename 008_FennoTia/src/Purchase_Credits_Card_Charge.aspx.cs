@@ -16,7 +16,7 @@ public partial class AJAX_Publish_Final_Control_Card_Charge : System.Web.UI.Page
 
         if ( !Publisher.IsRequestValid( oOperator, sError, null ) ) return;
 
-        Validator oValidator = new Validator(oOperator, ValidationActions.PurchaseCredits);
+        Validator oValidator = new Validator(oOperator, ValidationActions.ChargeCard);
 
         if ( oValidator.CanPublish )
         {
@@ -47,7 +47,7 @@ public partial class AJAX_Publish_Final_Control_Card_Charge : System.Web.UI.Page
             return;
         }
 
-        if ( oValidator.OutputStatus == ValidationStatuses.InvalidCard )
+        if ( oValidator.OutputStatus == ValidationStatuses.RequiresCreditCard )
         {
 			oValidator.Cache( Context );
 

@@ -37,7 +37,7 @@ public partial class AJAX_Publish_Final_Control_Card_Store : System.Web.UI.Page
             return;
         }
 
-		if ( oValidator.OutputStatus == ValidationStatuses.HasCard )
+		if ( oValidator.OutputStatus == ValidationStatuses.NotPurchased )
         {
 			oValidator.Cache( Context );
 

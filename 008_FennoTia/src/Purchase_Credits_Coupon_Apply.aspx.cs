@@ -47,7 +47,7 @@ public partial class AJAX_Publish_Final_Control_Coupon_Apply : System.Web.UI.Pag
             return;
         }
         
-        if ( oValidator.OutputStatus == ValidationStatuses.HasCard )
+        if ( oValidator.OutputStatus == ValidationStatuses.NotPurchased )
         {
 			oValidator.Cache( Context );
 

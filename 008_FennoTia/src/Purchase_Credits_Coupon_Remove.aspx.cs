@@ -54,7 +54,7 @@ public partial class AJAX_Publish_Final_Control_Coupon_Remove : System.Web.UI.Pa
             return;
         }
 
-        if ( oValidator.OutputStatus == ValidationStatuses.HasCard )
+        if ( oValidator.OutputStatus == ValidationStatuses.NotPurchased )
         {
 			oValidator.Cache( Context );
 

@@ -13,11 +13,11 @@ public partial class AJAX_Publish_Final_Control_Password_Reset : System.Web.UI.P
 
         if ( !Publisher.IsRequestValid( oOperator, sError, null ) ) return;
 
-        Validator oValidator = new Validator(oOperator, ValidationActions.PasswordReset);
+        Validator oValidator = new Validator(oOperator, ValidationActions.ResetPassword);
 
         oValidator.ResetPassword();
 
-        if ( oValidator.OutputStatus == ValidationStatuses.UnknownAccount )
+        if ( oValidator.OutputStatus == ValidationStatuses.InvalidUsername )
         {
             oOperator.SetErrorResponse( sError + "A publisher account with the specified email address could not be found.", null, ErrorCodes.Notification, false );
 

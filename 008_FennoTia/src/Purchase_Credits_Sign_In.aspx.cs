@@ -37,7 +37,7 @@ public partial class AJAX_Publish_Final_Control_Sign_In : System.Web.UI.Page
             return;
         }
 
-        if ( oValidator.OutputStatus == ValidationStatuses.UnknownAccount )
+        if ( oValidator.OutputStatus == ValidationStatuses.InvalidUsername )
         {
             oOperator.SetErrorResponse( sError + "A publisher account with the specified email address could not be found.", null, ErrorCodes.Notification, false );
 
@@ -51,7 +51,7 @@ public partial class AJAX_Publish_Final_Control_Sign_In : System.Web.UI.Page
             return;
         }
 
-        if ( oValidator.OutputStatus == ValidationStatuses.HasCard )
+        if ( oValidator.OutputStatus == ValidationStatuses.NotPurchased )
         {
             oValidator.Cache( Context );
 

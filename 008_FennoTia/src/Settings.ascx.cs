@@ -592,7 +592,7 @@ public partial class Controls_Settings : UserControl {
 		_AddProperty( oProperties, Properties.ProjectState );
 		_AddProperty( oProperties, Properties.ProjectPostalCode );
 		_AddProperty( oProperties, Properties.ProjectManager );
-		_AddProperty( oProperties, Properties.ProjectInspectionDate );
+		_AddProperty( oProperties, Properties.InspectionDate );
 
 		return ( oProperties );
 	}

@@ -90,11 +90,12 @@ public partial class AJAX_Attachment_Import: System.Web.UI.Page
 		bool                                        bInline         = false;
 
 		// Attachments tied to a tile take their publish flags from ImagePublishInline, which is a
-		// bit mask. For example, a mask holding both Appendix and BodyInLine sets both flags.
+		// bit mask. For example, InlineAndAppendix holds both AppendixOnly and InlineOnly and sets
+		// both flags.
 		if (iTileId > -1)
 		{
-			bProject = (oOperator.Settings.ImagePublishInline & EImagePublishLocations.Appendix)     == EImagePublishLocations.Appendix;
-			bInline  = (oOperator.Settings.ImagePublishInline & EImagePublishLocations.BodyInLine) == EImagePublishLocations.BodyInLine;
+			bProject = (oOperator.Settings.ImagePublishInline & Settings.ImagePublishing.AppendixOnly) == Settings.ImagePublishing.AppendixOnly;
+			bInline  = (oOperator.Settings.ImagePublishInline & Settings.ImagePublishing.InlineOnly)   == Settings.ImagePublishing.InlineOnly;
 		}
 
 		Dictionary<String, Object>                  oProps          = new Dictionary<String, Object>();

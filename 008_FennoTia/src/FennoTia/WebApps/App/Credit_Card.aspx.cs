@@ -55,7 +55,7 @@ protected void Page_Load( object oSender, EventArgs oArguments )
 	//
 
 	// Create validator
-	Validator oValidator = new Validator( oOperator, ValidationActions.PublishCheck );
+	Validator oValidator = new Validator( oOperator, ValidationActions.CheckStatus );
 
 	// Handle publishable state
 	if ( oValidator.CanPublish )
