@@ -5,7 +5,6 @@ using GALTAVO.Framework.DataAccess;
 using GALTAVO.Framework.Extensions;
 using GALTAVO.Framework.WebApps.Extensions;
 using FennoTia.Common;
-using FennoTia.Common.Specialized;
 using FennoTia.WebApps;
 
 public partial class AJAX_Project_Export
@@ -52,7 +51,7 @@ public partial class AJAX_Project_Export
 
 
         // get the project alias
-        string sProjectName = ProjectHelper.GetName( oExport.PropertyValues, oOperator.Settings.SupportProjectNamingOrder );
+        string sProjectName = ProjectHelper.GetName( oExport.PropertyValues, oOperator.Settings.SupportProjectNamingOrder, ProjectHelper.NameTypes.FileName );
 
 
         // stream the serialized data as a file
