@@ -16,7 +16,7 @@ namespace FennoTia.WebApps
         private const int _RequestTimeoutInSeconds = 30;
 
         // Private Static Constants
-        private const string _RemoteUrlBase = "https://app.remote-service.example/";
+        private static string _RemoteUrlBase { get { return GALTAVO.Framework.WebApps.Context.AppConfiguration.GetValue("Purchase:ServiceUrl").Trim(); } }
         private const string _RequestUrlStatus = "Purchase/Get_Status.aspx";
         private const string _RequestUrlCoupon = "Purchase/Validate_Coupon.aspx";
         private const string _RequestUrlPurchase = "Purchase/Charge_Card.aspx";
