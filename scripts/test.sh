@@ -1,15 +1,18 @@
 #!/usr/bin/env bash
-# Builds the solution, starts the database (PostgreSQL and the SQL Server stand-in) and runs the
-# tests under Mono; stops what it started.
+# Builds the solution, starts the site with a fresh database (scripts/start.sh: PostgreSQL, the SQL
+# Server stand-in, the billing stand-in, fastcgi-mono-server4 and nginx) and runs the tests under
+# Mono; stops what it started. The tests find the site at $FENNOTIA_SITE.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 
 dotnet build FennoTia.slnx -nologo -v q -clp:ErrorsOnly
 
+export RUN_DIR="$PWD/build/test-run"
 export DB_DATA="$PWD/build/test-db"
 rm -rf "$DB_DATA"
-trap 'bash stubs/SqlServer/stop.sh >/dev/null' EXIT
-bash stubs/SqlServer/start.sh
+trap 'bash scripts/stop.sh >/dev/null' EXIT
+SKIP_BUILD=1 bash scripts/start.sh
+export FENNOTIA_SITE=http://127.0.0.1:${SITE_PORT:-8080}/
 
 PACKAGES=$(dotnet nuget locals global-packages --list | sed 's/^[^:]*: *//')
 RUNNER="$PACKAGES/xunit.runner.console/2.9.3/tools/net462/xunit.console.exe"

@@ -49,7 +49,9 @@ public partial class Main : System.Web.UI.Page
   
   protected System.Web.UI.WebControls.PlaceHolder PageScripts;
 
-  protected System.Web.UI.HtmlControls.HtmlElement Root;
+  // HtmlContainerControl: Mono's System.Web has no HtmlElement, and <html runat="server"> parses to a
+  // HtmlGenericControl there (HtmlElement on .NET); both derive from HtmlContainerControl.
+  protected System.Web.UI.HtmlControls.HtmlContainerControl Root;
 
   
 

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="AJAX_Actions_Set_Mode_Configuration" EnableViewState="false" EnableEventValidation="false" ValidateRequest="false" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="AJAX_Category_Delete" EnableViewState="false" EnableEventValidation="false" ValidateRequest="false" %>

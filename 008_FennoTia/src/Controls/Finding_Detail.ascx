@@ -1,0 +1,1 @@
+<%@ Control Language="C#" AutoEventWireup="true" ClassName="Finding_Detail_Markup" Inherits="ASP.controls_finding_detail_ascx" %>

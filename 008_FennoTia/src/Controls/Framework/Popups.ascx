@@ -1,0 +1,1 @@
+<%@ Control Language="C#" Inherits="Controls_Framework_Popups" %>

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" AutoEventWireup="true" ClassName="Publish_Markup" Inherits="ASP.controls_publish_ascx" %>

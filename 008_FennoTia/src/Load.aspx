@@ -1,1 +1,0 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Load.aspx.cs" Inherits="AJAX_Finding_Load" EnableViewState="false" EnableEventValidation="false" ValidateRequest="false" %>
