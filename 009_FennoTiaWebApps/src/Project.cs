@@ -296,8 +296,9 @@ namespace FennoTia.WebApps
 
 			string[] sClients = this.GetPropertyArray(Properties.ClientName);
 
-			// With more than one client, a fixed label replaces the individual names.
-			oProjectClient.InnerText = sClients.Length > 1 ? "Multiple Clients" : sClients[0];
+			// With more than one client, a fixed label replaces the individual names; with none the
+			// container is hidden below.
+			oProjectClient.InnerText = sClients.Length > 1 ? "Multiple Clients" : string.Join("", sClients);
 
 			oProjectClientContainer.Visible = sClients.Length > 0;
 		}

@@ -1074,11 +1074,17 @@ namespace FennoTia.WebApps
 
     public Settings ReloadSettings()
     {
+      // The settings' own connection is no connection the page asked for: HasConnectionError
+      // stays as it was, or a page that validates before it connects fails on a first request.
+      bool bRequiresConnection = _RequiresConnection;
+
       OpenConnection();
 
       Settings oSettings = Settings.Load( _Connection );
 
       CloseConnection();
+
+      _RequiresConnection = bRequiresConnection;
 
       // The lock only covers the store. Two requests can both load settings at the same time, and
       // the last one to store wins.
