@@ -4,7 +4,11 @@
 cd "$(dirname "$0")/.."
 run=${RUN_DIR:-build/run}
 export DB_DATA=${DB_DATA:-$run/db}
-[ -f "$run/nginx.pid" ] && nginx -c "$(cd "$run" && pwd)/nginx.conf" -s quit 2>/dev/null
+if [ -f "$run/nginx.pid" ]; then
+  pid=$(cat "$run/nginx.pid")
+  nginx -c "$(cd "$run" && pwd)/nginx.conf" -s quit 2>/dev/null
+  while kill -0 "$pid" 2>/dev/null; do sleep 0.1; done
+fi
 for name in fastcgi billing; do
   if [ -f "$run/$name.pid" ]; then
     pid=$(cat "$run/$name.pid")
