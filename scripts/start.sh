@@ -54,7 +54,7 @@ http {
   server {
     listen 127.0.0.1:$port;
     root $site;
-    index Main.aspx;
+    location = / { rewrite ^ /Main.aspx last; }
     location / {
       include /etc/nginx/fastcgi_params;
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;

@@ -52,6 +52,8 @@ namespace FennoTia.Tests
             Assert.True(oPage.HasElement("GlobalAboutVersionNumber"));
             Assert.True(oPage.HasElement("FilterProjectForm"));
             Assert.False(oPage.HasElement("CategoryContainer"));
+            // The site's address, as scripts/start.sh prints it, is the same page.
+            Assert.Contains("Select A Project</title>", _Client.Get("").Text);
         }
 
         [Fact]
