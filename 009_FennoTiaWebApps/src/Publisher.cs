@@ -129,7 +129,8 @@ namespace FennoTia.WebApps
 
                 oExport.Stream();
             }
-            catch( System.Exception e )
+            // Export.Stream ends the response (Response.End aborts the thread): that is no error.
+            catch( System.Exception e ) when( !( e is System.Threading.ThreadAbortException ) )
             {
                 string sExtra;
 
@@ -2223,7 +2224,9 @@ namespace FennoTia.WebApps
 
             try
             {
-                _NodeReader = DataBase.OpenDataReader( _Operator.Connection, sSQL, oDic );
+                // Read ahead: each row's photos are read on the same connection, which holds one
+                // open reader at a time.
+                _NodeReader = DataBase.GetDataTable( _Operator.Connection, sSQL, oDic ).CreateDataReader();
             }
             catch( Exception e )
             {
