@@ -40,6 +40,7 @@ namespace FennoTia.Tests
             oRequest.Method = sMethod;
             oRequest.CookieContainer = Cookies;
             oRequest.AllowAutoRedirect = false;
+            oRequest.UserAgent = "FennoTia.Tests";   // as a browser sends one (Publisher.PDF reads it)
             oRequest.Timeout = 120000;
             if (abBody != null)
             {
