@@ -144,6 +144,6 @@ public class AJAX_Attachment_View
         oResponse.ClearHeaders( );
         oResponse.BufferOutput = false;
         oResponse.ContentType = "image/png";
-        oResponse.TransmitFile( "~/Images/Application/Image_Not_Found.png" );
+        oResponse.TransmitFile( System.Web.HttpContext.Current.Server.MapPath( "~/Images/Application/Image_Not_Found.png" ) );
     }
 }
