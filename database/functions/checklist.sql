@@ -15,7 +15,7 @@ begin
 end $$;
 
 -- the project was changed by the user
-create or replace function project_modified(p_project_id integer, p_user_id integer) returns void
+create or replace function checklist_project_modified(p_project_id integer, p_user_id integer) returns void
 language sql as $$
   update project set modify_date = localtimestamp, modify_user_id = p_user_id where project_id = p_project_id
 $$;
@@ -40,7 +40,7 @@ begin
       return;
     end if;
   end if;
-  perform project_modified(p_project_id, p_user_id);
+  perform checklist_project_modified(p_project_id, p_user_id);
   return query select ''::text;
 end $$;
 
@@ -54,7 +54,7 @@ begin
     return query select 'The checklist item does not exist.';
     return;
   end if;
-  perform project_modified(p_project_id, p_user_id);
+  perform checklist_project_modified(p_project_id, p_user_id);
   return query select ''::text;
 end $$;
 
@@ -67,7 +67,7 @@ begin
     return query select 'The checklist item does not exist.';
     return;
   end if;
-  perform project_modified(p_project_id, p_user_id);
+  perform checklist_project_modified(p_project_id, p_user_id);
   return query select ''::text;
 end $$;
 
@@ -75,7 +75,7 @@ end $$;
 create or replace function set_project_checklist_items_order(p_project_id integer, p_user_id integer, p_item_id integer, p_order_id integer)
 returns void language sql as $$
   update project_checklist_items set order_id = p_order_id where project_id = p_project_id and item_id = p_item_id;
-  select project_modified(p_project_id, p_user_id);
+  select checklist_project_modified(p_project_id, p_user_id);
 $$;
 
 -- get_checklist_options: the option library in its order
