@@ -121,18 +121,3 @@ returns void language sql as $$
   update checklist_options set order_id = p_order_id where option_id = p_option_id
 $$;
 
--- STAND-IN until branch proj brings its own (then this one goes): set_project_new @user_id,
--- @product_designation, @client_name, as far as the checklist tests need a project made through
--- AJAX/Project/New.aspx: the project with the enabled categories and entries, its designation and
--- client; target_id is the new project.
-create or replace function set_project_new(p_user_id integer, p_product_designation text, p_client_name text)
-returns table (message text, target_id integer) language plpgsql as $$
-declare v_project_id integer;
-begin
-  insert into project (create_user_id, modify_user_id) values (p_user_id, p_user_id) returning project_id into v_project_id;
-  insert into project_categories (project_id, category_id) select v_project_id, category_id from categories where order_id > 0;
-  insert into project_tiles (project_id, tile_id, text_value)
-  select v_project_id, tile_id, case tile_id when 103 then p_product_designation when 106 then p_client_name end
-  from tiles where type_id = 1 and order_id > 0;
-  return query select ''::text, v_project_id;
-end $$;
