@@ -42,7 +42,7 @@ public partial class AJAX_Settings_Import : System.Web.UI.Page
 		// imported values.
 		operatorData.CloseConnection();
 
-		// "$" with no message is the success reply, as the other imports send it.
-		operatorData.SetErrorResponse( null, strErrorResponse, '$' );
+		// A null message clears the error response, which the page reads as success.
+		operatorData.SetErrorResponse( null, strErrorResponse );
 	}
 }

@@ -287,7 +287,7 @@ namespace FennoTia.Tests
 
             Assert.Equal("application/octet-stream", oExport.ContentType);
             Assert.Matches("attachment; filename=\"FennoTia Settings - \\d{17}\\.iXset\"", oExport.Headers["Content-Disposition"]);
-            Assert.Contains("parent.SettingsImportResponse( '$' );", sReply);
+            Assert.Contains("parent.SettingsImportResponse( '!' );", sReply);
             Assert.Equal(oBefore, _Form(_SettingsPage()));
         }
     }
