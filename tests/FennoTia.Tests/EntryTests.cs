@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data.Common;
+using System.Text.RegularExpressions;
 using GALTAVO.Framework.DataAccess;
 using Xunit;
 
@@ -17,22 +18,19 @@ namespace FennoTia.Tests
         private readonly SiteClient _Client = new SiteClient();
 
         /// <summary>
-        /// A project with every enabled category and entry of the seed configuration, selected in
-        /// the client's session.
+        /// A new project through the site (every enabled category and entry of the seed
+        /// configuration), the client's session project; read-only when asked.
         /// </summary>
         internal static int NewProject(SiteClient oClient, bool bIsReadOnly = false)
         {
-            int iProjectId;
-            using (DbConnection oConnection = SqlServer.OpenConnection(DatabaseTests.ConnectionString))
+            Assert.Equal("$", oClient.Post("AJAX/Project/New.aspx", "Project:Create:ProjectId", "-1",
+                "Project:Create:ProductTarget", "", "Project:Create:ClientTarget", "").Text);
+            string sProjectId = Regex.Match(oClient.Get("Main.aspx").Text, "<input id=\"ProjectId\" value=\"(\\d+)\"").Groups[1].Value;
+            if (bIsReadOnly)
             {
-                Dictionary<string, object> oParameters = new Dictionary<string, object> { { "@is_readonly", bIsReadOnly } };
-                iProjectId = (int)DataBase.GetDataTable(oConnection, "insert into project (create_user_id, modify_user_id, is_readonly) values (-1, -1, @is_readonly) returning project_id", oParameters).Rows[0][0];
-                oParameters = new Dictionary<string, object> { { "@project_id", iProjectId } };
-                DataBase.Execute(oConnection, "insert into project_categories (project_id, category_id) select @project_id, category_id from categories where order_id > 0", oParameters);
-                DataBase.Execute(oConnection, "insert into project_tiles (project_id, tile_id) select @project_id, tile_id from tiles where type_id = 1 and order_id > 0", oParameters);
+                Assert.Equal("$", oClient.Post("AJAX/Project/Set_Read_Only.aspx", "ProjectId", sProjectId).Text);
             }
-            Assert.Equal("$", oClient.Post("AJAX/Actions/Set_Project.aspx", "Id", iProjectId.ToString()).Text);
-            return iProjectId;
+            return int.Parse(sProjectId);
         }
 
         /// <summary>
@@ -206,10 +204,10 @@ namespace FennoTia.Tests
         public void FindingCountsOfAnEntryAreByCode()
         {
             int iProjectId = NewProject(_Client);
-            using (DbConnection oConnection = SqlServer.OpenConnection(DatabaseTests.ConnectionString))
+            foreach (string sFinding in new[] { "108A", "108C", "108C", "109B" })
             {
-                DataBase.Execute(oConnection, "insert into project_finding (project_id, tile_id, type_code, order_id, create_user_id) values (@project_id, 108, 'A', 10, -1), (@project_id, 108, 'C', 20, -1), (@project_id, 108, 'C', 30, -1), (@project_id, 109, 'B', 10, -1)",
-                    new Dictionary<string, object> { { "@project_id", iProjectId } });
+                Assert.Equal("$", _Client.Post("AJAX/Finding/Save.aspx", "Hidden:Finding:ProjectId", iProjectId.ToString(), "Hidden:Finding:TileId", sFinding.Substring(0, 3),
+                    "Hidden:Finding:FindingId", "-1", "Hidden:Finding:TypeCode", sFinding.Substring(3), "Editable:Finding:Description", "Bounced").Text);
             }
 
             Dictionary<string, string> oCounts = Assert.Single(Tables(_Client.Post("AJAX/Tile/Load_Finding_Counts.aspx", "ProjectId", iProjectId.ToString(), "TileId", "108"))[0]);
