@@ -3,6 +3,7 @@ using System.Data.Common;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using GALTAVO.Framework.DataAccess;
 using iTextSharp.text.pdf;
 using Xunit;
@@ -18,22 +19,30 @@ namespace FennoTia.Tests
         private const string Improper = "An improper request was detected.";
         private readonly SiteClient _Client = new SiteClient();
 
+        // a 4x3 PNG
+        private static readonly byte[] Png = System.Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAQAAAADCAIAAAA7ljmRAAAAEElEQVR4nGP4z8AARww4OQD1MQv1NXv7ggAAAABJRU5ErkJggg==");
+
         /// <summary>
-        /// A project with every entry of the seed configuration completed (the report shows
-        /// completed entries), a client, a manufacturer with a finding, selected in this session.
+        /// A new project, selected in this session, with two entries completed (the report shows
+        /// completed entries): the client, and the manufacturer with a finding and a photo published
+        /// inline and in the appendix.
         /// </summary>
         private void _SelectProject()
         {
-            int iProjectId;
+            int iProjectId = EntryTests.NewProject(_Client);
+            foreach (string[] asEntry in new[] { new[] { "106", "Harbor Owner" }, new[] { "101", "Zephyr Motors" } })
+            {
+                Assert.Equal("$", _Client.Post("AJAX/Tile/Save.aspx", "Hidden:Tile:ProjectId", iProjectId.ToString(), "Hidden:Tile:TileId", asEntry[0],
+                    "Hidden:Tile:StatusId", "40", "Hidden:Tile:IsSingleLine", "false", "Editable:Tile:Multi", asEntry[1]).Text);
+            }
+            Assert.Equal("$", _Client.Post("AJAX/Finding/Save.aspx", "Hidden:Finding:ProjectId", iProjectId.ToString(), "Hidden:Finding:TileId", "101",
+                "Hidden:Finding:FindingId", "-1", "Hidden:Finding:TypeCode", "B",
+                "Editable:Finding:Description", "Paint chipped on the hood", "Editable:Finding:Recommendation", "Repaint the panel").Text);
             using (DbConnection oConnection = SqlServer.OpenConnection(DatabaseTests.ConnectionString))
             {
-                iProjectId = (int)DataBase.GetDataTable(oConnection, "insert into project (create_user_id, modify_user_id) values (-1, -1) returning project_id").Rows[0][0];
-                Dictionary<string, object> oParameters = new Dictionary<string, object> { { "@project_id", iProjectId } };
-                DataBase.Execute(oConnection, "insert into project_categories (project_id, category_id) select @project_id, category_id from categories where order_id > 0", oParameters);
-                DataBase.Execute(oConnection, "insert into project_tiles (project_id, tile_id, status_id, text_value) select @project_id, tile_id, 40, case tile_id when 106 then 'Acme Client' when 101 then 'Zephyr Motors' end from tiles where type_id = 1 and order_id > 0", oParameters);
-                DataBase.Execute(oConnection, "insert into project_finding (project_id, tile_id, type_code, description, recommendation, order_id, create_user_id) values (@project_id, 101, 'B', 'Paint chipped on the hood', 'Repaint the panel', 10, -1)", oParameters);
+                DataBase.Execute(oConnection, "insert into project_attachment (project_id, tile_id, order_id, data, mime_type, file_extension, is_published_inline, is_published_appendix, create_user_id) values (@project_id, 101, 10, @data, 'image/png', 'png', true, true, -1)",
+                    new Dictionary<string, object> { { "@project_id", iProjectId }, { "@data", Png } });
             }
-            Assert.Equal("$", _Client.Post("AJAX/Actions/Set_Project.aspx", "Id", iProjectId.ToString()).Text);
         }
 
         private void _SelectProjectToPublish()
@@ -75,24 +84,27 @@ namespace FennoTia.Tests
         {
             _SelectProjectToPublish();
             string sTree = _PublishTree();
+            // The summary's category "Project Information" and the container it opens.
+            string sNode = Regex.Match(sTree, "<h2 id=\"c:0:100:(\\d+)\"").Groups[1].Value;
 
             Assert.Contains("<span>Client Name</span>", sTree);
             Assert.Contains("Zephyr Motors<br>", sTree);
             Assert.Contains("<span class=\"publish-finding-b\">B-1</span>", sTree);
             Assert.Contains("Paint chipped on the hood<br>", sTree);
-            Assert.Contains("id=\"node_3\" style=\"display: none;\"", sTree);
+            Assert.Contains("id=\"node_" + sNode + "\" style=\"display: none;\"", sTree);
+            Assert.Contains("id=\"node_0\" style=\"display: none;\"", sTree);
 
-            Assert.Equal("$", _Client.Post("AJAX/Publish/Set_Node_States.aspx", "State", "1", "List", "3|4", "Node", "c:0:100:4").Text);
+            Assert.Equal("$", _Client.Post("AJAX/Publish/Set_Tree_State.aspx", "State", "1", "LastNodeId", sNode).Text);
             sTree = _PublishTree();
-            Assert.Contains("id=\"node_3\">", sTree);
-            Assert.Contains("id=\"node_4\">", sTree);
-            Assert.Contains("<input id=\"PublishFocusNode\" value=\"c:0:100:4\"", sTree);
-
-            Assert.Equal("$", _Client.Post("AJAX/Publish/Set_Tree_State.aspx", "State", "0", "LastNodeId", "20").Text);
-            sTree = _PublishTree();
-            Assert.Contains("id=\"node_2\" style=\"display: none;\"", sTree);
-            Assert.Contains("id=\"node_4\" style=\"display: none;\"", sTree);
+            Assert.Contains("id=\"node_0\">", sTree);
+            Assert.Contains("id=\"node_" + sNode + "\">", sTree);
             Assert.Contains("<input id=\"PublishFocusNode\" type=\"hidden\" />", sTree);
+
+            Assert.Equal("$", _Client.Post("AJAX/Publish/Set_Node_States.aspx", "State", "0", "List", sNode, "Node", "c:0:100:" + sNode).Text);
+            sTree = _PublishTree();
+            Assert.Contains("id=\"node_0\">", sTree);
+            Assert.Contains("id=\"node_" + sNode + "\" style=\"display: none;\"", sTree);
+            Assert.Contains("<input id=\"PublishFocusNode\" value=\"c:0:100:" + sNode + "\"", sTree);
         }
 
         [Fact]
@@ -103,11 +115,13 @@ namespace FennoTia.Tests
 
             Assert.Equal("application/pdf", oDraft.ContentType);
             string sText = _PdfText(oDraft.Body);
-            Assert.Contains("Acme Client", sText);
+            Assert.Contains("Harbor Owner", sText);
             Assert.Contains("Zephyr Motors", sText);
             Assert.Contains("Finding B-1", sText);
             Assert.Contains("Repaint the panel", sText);
             Assert.Contains("For Review Only", sText);
+            // The photo, fetched by the converter through AJAX/Attachment/View.ashx: inline and in the appendix.
+            Assert.Equal(2, Regex.Matches(Encoding.ASCII.GetString(oDraft.Body), "/Subtype/Image").Count);
             // It opens without a password; the database password is its owner password.
             Assert.False(new PdfReader(oDraft.Body).IsOpenedWithFullPermissions);
             Assert.True(new PdfReader(oDraft.Body, Encoding.ASCII.GetBytes("fennotia")).IsOpenedWithFullPermissions);
