@@ -14,9 +14,21 @@ namespace FennoTia.Tests
     /// Configuration mode over HTTP: the categories and entries every project gets, their order, a
     /// project's overrides of them, the list sort, and the configuration's export and import.
     /// </summary>
-    public class ConfigurationTests
+    public class ConfigurationTests : IDisposable
     {
         private readonly SiteClient _Client = new SiteClient();
+        private readonly byte[] _Snapshot;
+
+        /// <summary>Each test leaves the configuration as it found it, for the other areas' tests.</summary>
+        public ConfigurationTests()
+        {
+            _Snapshot = _Client.Post("AJAX/Configuration/Export.aspx").Body;
+        }
+
+        public void Dispose()
+        {
+            Assert.Contains("parent.ConfigImportResponse( '$' );", _Import(_Snapshot).Text);
+        }
 
         private static DataTable _Query(string sQuery, params object[] aoValues)
         {
