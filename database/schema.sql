@@ -186,6 +186,7 @@ create table if not exists users (
   is_active boolean not null default true,
   password_reset_time timestamptz not null default now(),
   password_lifespan integer not null default 0,
+  access_level bigint not null default 1,        -- the bits of the privileges held (009 Privileges: 1 log on, 2 configure)
   first_name varchar(100) null,
   last_name varchar(100) null);
 
