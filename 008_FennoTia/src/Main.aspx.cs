@@ -95,6 +95,13 @@ public partial class Main : System.Web.UI.Page
     // gets them.
     PageHelper.AddControl(this.Page, PlaceHolderPopups, "Framework", "Popups");
     PageHelper.AddControl(this.Page, PlaceHolderSystem, "Framework", "System");
+
+    // A signed-out session gets only the log-on control (~/Controls/Anonymous/Content/Log_On.ascx).
+    if (! oOperator.IsAuthenticated)
+    {
+      PageHelper.AddContentControl(this.Page, PlaceHolderLogOn);
+      return;
+    }
     
     oOperator.OpenConnection();
 
@@ -210,7 +217,8 @@ public partial class Main : System.Web.UI.Page
 
 
     // Set up the client page request
-    PageHeader.Title = PageHelper.GetTitle(this.Page, sTitle);  
+    // Signed out, the title names the page the log-on control is (Log On).
+    PageHeader.Title = PageHelper.GetTitle(this.Page, oOperator.IsAuthenticated ? sTitle : null);  
 
     // The script code is copied to the page controls after every addition to it.
     PageDynamic.Code = oRequest.DynamicScriptCode;
