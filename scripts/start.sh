@@ -7,29 +7,32 @@
 #   RUN_DIR   run files, logs and pids (default build/run)
 #   DB_DATA   the database's data folder (default $RUN_DIR/db; kept between runs)
 #   SITE_PORT nginx's port (default 8080); SKIP_BUILD=1 leaves out the build
+#   SITE_ROOT, FASTCGI_PORT another site root (default 008_FennoTia/src) and fastcgi port (default 9000);
+#   SITE_ONLY=1 starts just fastcgi-mono-server4 and nginx, a second site on the running database
 set -euo pipefail
 cd "$(dirname "$0")/.."
 root=$PWD
-site=$root/008_FennoTia/src
+site=${SITE_ROOT:-$root/008_FennoTia/src}
 run=$(mkdir -p "${RUN_DIR:-build/run}" && cd "${RUN_DIR:-build/run}" && pwd)
 export DB_DATA=${DB_DATA:-$run/db}
 port=${SITE_PORT:-8080}
-fastcgi=9000 billing=8090   # billing: the port of Purchase:ServiceUrl in web.config
+fastcgi=${FASTCGI_PORT:-9000} billing=8090   # billing: the port of Purchase:ServiceUrl in web.config
 
 for tool in mono fastcgi-mono-server4 nginx curl; do
   command -v $tool >/dev/null || { echo "$tool is missing: apt-get install -y mono-complete mono-fastcgi-server4 nginx-light curl" >&2; exit 1; }
 done
 listening() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
-for p in $port $fastcgi $billing; do
+for p in $port $fastcgi $([ "${SITE_ONLY:-}" = 1 ] || echo $billing); do
   if listening $p; then echo "port $p is already taken" >&2; exit 1; fi
 done
 
 [ "${SKIP_BUILD:-}" = 1 ] || dotnet build FennoTia.slnx -nologo -v q -clp:ErrorsOnly
 
-bash stubs/SqlServer/start.sh
-
-nohup mono build/Billing/Billing.exe $billing >"$run/billing.log" 2>&1 &
-echo $! >"$run/billing.pid"
+if [ "${SITE_ONLY:-}" != 1 ]; then
+  bash stubs/SqlServer/start.sh
+  nohup mono build/Billing/Billing.exe $billing >"$run/billing.log" 2>&1 &
+  echo $! >"$run/billing.pid"
+fi
 
 nohup fastcgi-mono-server4 "/applications=/:$site/" "/socket=tcp:127.0.0.1:$fastcgi" /printlog=False \
   >"$run/fastcgi.log" 2>&1 &

@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # Builds the solution, starts the site with a fresh database (scripts/start.sh: PostgreSQL, the SQL
-# Server stand-in, the billing stand-in, fastcgi-mono-server4 and nginx) and runs the tests under
-# Mono; stops what it started. The tests find the site at $FENNOTIA_SITE.
+# Server stand-in, the billing stand-in, fastcgi-mono-server4 and nginx), a second site with sign-in
+# on, and runs the tests under Mono; stops what it started. The tests find the sites at $FENNOTIA_SITE
+# and $FENNOTIA_SIGNIN_SITE.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 
@@ -10,9 +11,20 @@ dotnet build FennoTia.slnx -nologo -v q -clp:ErrorsOnly
 export RUN_DIR="$PWD/build/test-run"
 export DB_DATA="$PWD/build/test-db"
 rm -rf "$DB_DATA"
-trap 'bash scripts/stop.sh >/dev/null' EXIT
+signin=$PWD/build/test-signin
+trap 'RUN_DIR=$signin bash scripts/stop.sh >/dev/null; bash scripts/stop.sh >/dev/null' EXIT
 SKIP_BUILD=1 bash scripts/start.sh
 export FENNOTIA_SITE=http://127.0.0.1:${SITE_PORT:-8080}/
+
+# The sign-in tests' site (FENNOTIA_SIGNIN_SITE): a copy of the site root whose web.config has
+# Application:Authenticate on and names the database fennotia_signin, where the settings require
+# authentication (the privilege checks).
+rm -rf "$signin" && mkdir -p "$signin" && cp -r 008_FennoTia/src "$signin/site"
+sed -i -e '/"Application:Authenticate"/s/"false"/"true"/' -e 's/Catalog=fennotia;/Catalog=fennotia_signin;/' "$signin/site/web.config"
+PGHOST=127.0.0.1 PGPORT=$(cat "$DB_DATA/pg.port") PGUSER=fennotia PGPASSWORD=fennotia PGDATABASE=fennotia_signin \
+  sh -c 'sh database/load.sh && psql -X -q -c "update settings set interface_requires_authentication = true"'
+RUN_DIR=$signin SITE_ROOT=$signin/site SITE_PORT=8081 FASTCGI_PORT=9001 SITE_ONLY=1 SKIP_BUILD=1 bash scripts/start.sh
+export FENNOTIA_SIGNIN_SITE=http://127.0.0.1:8081/
 
 PACKAGES=$(dotnet nuget locals global-packages --list | sed 's/^[^:]*: *//')
 RUNNER="$PACKAGES/xunit.runner.console/2.9.3/tools/net462/xunit.console.exe"
