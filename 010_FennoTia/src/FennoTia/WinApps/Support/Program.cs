@@ -14,6 +14,7 @@ using GALTAVO.Framework.Extensions;
 using GALTAVO.Framework.WinApps;
 using GALTAVO.Framework.DataAccess;
 using FennoTia.Common;
+using Directory = System.IO.Directory;
 
 ////////////////////////////////////////////////////////////////////////////////////////////////////
 
@@ -388,7 +389,10 @@ namespace FennoTia.WinApps.Support
 				this.ValueProgress.AppendText("\n");
 			}
 			this.ValueProgress.AppendText(sMessage);
-			Program.HideCaret(this.ValueProgress.Handle);
+			if(Environment.OSVersion.Platform.Equals(PlatformID.Win32NT))
+			{
+				Program.HideCaret(this.ValueProgress.Handle);
+			}
 		}
 
 		//**********************************************************************
@@ -416,7 +420,7 @@ namespace FennoTia.WinApps.Support
 
 		private void _ButtonNotesClick(object sender,EventArgs e)
 		{
-			Process.Start("http://updates.example/Update/");
+			Process.Start(Settings.UpdateAddress);
 		}
 
 		private void _ButtonCancelClick(object sender,EventArgs e)
@@ -612,7 +616,7 @@ namespace FennoTia.WinApps.Support
 		{
 			string sUrl;
 
-			sUrl = "http://updates.example/Update/Available/Versions.aspx" + "?s=" + DateTime.Now.ToString("MdHmsf");
+			sUrl = Settings.UpdateAddress + "Available/Versions.aspx" + "?s=" + DateTime.Now.ToString("MdHmsf");
 
 			this.Log("Checking for available update...");
 			string[] sVersions = {"0.0.0.0","0.0.0.0"};
@@ -738,7 +742,7 @@ namespace FennoTia.WinApps.Support
 			FastZip oArchive;
 
 
-			sUrl = bIsService ? "http://updates.example/Update/Available/Service.zip" : "http://updates.example/Update/Available/Application.zip";
+			sUrl = Settings.UpdateAddress + (bIsService ? "Available/Service.zip" : "Available/Application.zip");
 			sPackage = bIsService ? this._Settings.PathPackageService : this._Settings.PathPackageApplication;
 
 			oClient = new WebClient();
