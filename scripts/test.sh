@@ -29,10 +29,14 @@ export FENNOTIA_SIGNIN_SITE=http://127.0.0.1:8081/
 PACKAGES=$(dotnet nuget locals global-packages --list | sed 's/^[^:]*: *//')
 RUNNER="$PACKAGES/xunit.runner.console/2.9.3/tools/net462/xunit.console.exe"
 status=0
-mono "$RUNNER" build/FennoTia.Tests/FennoTia.Tests.dll -xml build/test-results.xml || status=$?
+mono "$RUNNER" build/FennoTia.Tests/FennoTia.Tests.dll -noclass FennoTia.Tests.SupportTests -xml build/test-results.xml || status=$?
+# The support programs' tests run on their own: the site's tests turn the process's configuration over
+# to System.Web's, and the service reads its own; WinForms needs a display (Xvfb).
+xvfb-run -a mono "$RUNNER" build/FennoTia.Tests/FennoTia.Tests.dll -class FennoTia.Tests.SupportTests -xml build/test-results-support.xml || status=$?
 python3 - <<'PY'
 import xml.etree.ElementTree as ET
-a = ET.parse("build/test-results.xml").getroot().find("assembly")
-print("%s passed, %s failed, %s skipped" % (a.get("passed"), int(a.get("failed")) + int(a.get("errors")), a.get("skipped")))
+a = [ET.parse(f).getroot().find("assembly") for f in ("build/test-results.xml", "build/test-results-support.xml")]
+n = lambda k: sum(int(x.get(k)) for x in a)
+print("%s passed, %s failed, %s skipped" % (n("passed"), n("failed") + n("errors"), n("skipped")))
 PY
 exit $status
