@@ -30,9 +30,9 @@ PACKAGES=$(dotnet nuget locals global-packages --list | sed 's/^[^:]*: *//')
 RUNNER="$PACKAGES/xunit.runner.console/2.9.3/tools/net462/xunit.console.exe"
 status=0
 mono "$RUNNER" build/FennoTia.Tests/FennoTia.Tests.dll -noclass FennoTia.Tests.SupportTests -xml build/test-results.xml || status=$?
-# The support programs' tests run on their own: the site's tests turn the process's configuration over
-# to System.Web's, and the service reads its own; WinForms needs a display (Xvfb).
-xvfb-run -a mono "$RUNNER" build/FennoTia.Tests/FennoTia.Tests.dll -class FennoTia.Tests.SupportTests -xml build/test-results-support.xml || status=$?
+# The support programs' tests run on their own, on the service's settings (Support.config: the site's
+# tests turn a process's configuration over to System.Web's) and a display (Xvfb: WinForms).
+xvfb-run -a mono "$RUNNER" build/FennoTia.Tests/FennoTia.Tests.dll build/FennoTia.Tests/Support.config -class FennoTia.Tests.SupportTests -xml build/test-results-support.xml || status=$?
 python3 - <<'PY'
 import xml.etree.ElementTree as ET
 a = [ET.parse(f).getroot().find("assembly") for f in ("build/test-results.xml", "build/test-results-support.xml")]

@@ -19,7 +19,7 @@ using Directory = System.IO.Directory;
 using Security = FennoTia.Common.Security;
 
 // The Update & Backup Service runs inside the test process as one Program (its single-instance
-// mutex lets no second one start in a process), on its settings in App.config: the database that
+// mutex lets no second one start in a process), on its settings in Support.config: the database that
 // scripts/test.sh starts and an update server on 127.0.0.1 that each test serves. The tests drive the
 // program's own methods, as its timer and buttons call them. scripts/test.sh runs them on their own,
 // under Xvfb.
@@ -82,7 +82,7 @@ namespace FennoTia.Tests
 
             using (DbConnection oConnection = _Connect())
             {
-                int iFirst = _NewProject(oConnection, "Support Test A", "2019", "Acme");
+                _NewProject(oConnection, "Support Test A", "2019", "Acme");
                 int iSecond = _NewProject(oConnection, "Support Test B", "1998", "Sea Ray");
                 try
                 {
@@ -103,12 +103,17 @@ namespace FennoTia.Tests
                         _Call("_TimerTrigger");
                         Assert.Equal("kept", File.ReadAllText(sFirst));
                         Assert.Equal(3, _ReadBackup(sSecond).Tables["project_tiles"].Rows.Count);
+
+                        // The file imports back through the site as a new project.
+                        Assert.Contains("parent.ProjectImportResponse( '$' );", _ImportThroughSite(sSecond));
+                        Assert.Equal(2, DataBase.GetDataTable(oConnection, "select project_id from project_tiles where tile_id = 106 and text_value = @client",
+                            new Dictionary<string, object> { { "@client", "Support Test B" } }).Rows.Count);
                     });
                 }
                 finally
                 {
-                    DataBase.Execute(oConnection, "delete from project where project_id in (@first, @second)",
-                        new Dictionary<string, object> { { "@first", iFirst }, { "@second", iSecond } });
+                    DataBase.Execute(oConnection, "delete from project where project_id in (select project_id from project_tiles where tile_id = 106 and text_value in (@first, @second))",
+                        new Dictionary<string, object> { { "@first", "Support Test A" }, { "@second", "Support Test B" } });
                 }
             }
         }
@@ -283,6 +288,17 @@ namespace FennoTia.Tests
             oXml.Position = 0;
             oData.ReadXml(oXml);
             return oData;
+        }
+
+        /// <summary>
+        /// The file uploaded to the site's project import, as its form sends it; the reply.
+        /// </summary>
+        private static string _ImportThroughSite(string sPath)
+        {
+            string sBoundary = "----" + Guid.NewGuid().ToString("N");
+            byte[] oHead = Encoding.UTF8.GetBytes("--" + sBoundary + "\r\nContent-Disposition: form-data; name=\"Project:Import:File\"; filename=\"" + Path.GetFileName(sPath) + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+            byte[] oTail = Encoding.UTF8.GetBytes("\r\n--" + sBoundary + "--\r\n");
+            return new SiteClient().Send("POST", "AJAX/Project/Import.aspx", "multipart/form-data; boundary=" + sBoundary, oHead.Concat(File.ReadAllBytes(sPath)).Concat(oTail).ToArray()).Text;
         }
 
         /// <summary>
