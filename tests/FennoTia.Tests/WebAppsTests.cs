@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
+using System.Data.SqlClient;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -9,13 +11,31 @@ using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using FennoTia.Common;
 using FennoTia.WebApps;
+using GALTAVO.Framework.DataAccess;
 using Xunit;
-
-// Settings' defaults come from get_settings through the database: that test waits for the
-// database replacement (stubs/SqlServer).
 
 namespace FennoTia.Tests
 {
+    public class SettingsLoadTests
+    {
+        [Fact]
+        public void SettingsComeFromGetSettingsOrStayAtTheirDefaults()
+        {
+            using (DbConnection oConnection = SqlServer.OpenConnection(DatabaseTests.ConnectionString))
+            {
+                Settings oSettings = Settings.Load(oConnection);
+                Assert.Equal("Manufacturer", oSettings.ProjectProperties[Properties.ProductManufacturer]);
+                Assert.Equal("", oSettings.Findings["A"]);
+            }
+
+            // A connection that can't be read gives the defaults.
+            Settings oDefaults = Settings.Load(new SqlConnection(DatabaseTests.ConnectionString));
+            Assert.Empty(oDefaults.ProjectProperties);
+            Assert.Equal("Safety Deficiencies", oDefaults.Findings["A"]);
+            Assert.Equal(12, oDefaults.FontSize);
+        }
+    }
+
     public class ProjectNamingTests
     {
         [Fact]
