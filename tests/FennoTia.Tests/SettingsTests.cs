@@ -259,6 +259,22 @@ namespace FennoTia.Tests
         }
 
         [Fact]
+        public void TestEmailWithAUserNameAndNoPasswordStoredIsSent()
+        {
+            Dictionary<string, string> oForm = _Form(_SettingsPage());
+            oForm["SettingsEmailUsername"] = "";
+            Assert.Equal("$", _Save(oForm));
+            oForm["SettingsEmailUsername"] = "mailer";
+            oForm["SettingsEmailFrom"] = "office@example.com";
+
+            using (SmtpListener oServer = new SmtpListener())
+            {
+                Assert.Equal("$", _TestEmail(oForm, oServer.Port).Text);
+                Assert.Contains(Convert.ToBase64String(Encoding.UTF8.GetBytes("mailer")), oServer.Received());
+            }
+        }
+
+        [Fact]
         public void TestEmailToAnUnreachableServerFails()
         {
             TcpListener oClosed = new TcpListener(IPAddress.Loopback, 0);

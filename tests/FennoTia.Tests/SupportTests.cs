@@ -126,7 +126,8 @@ namespace FennoTia.Tests
             Directory.CreateDirectory(sApplication);
             File.WriteAllText(Path.Combine(sApplication, "Old.aspx"), "old");
             byte[] oPackage = _Zip(("Application/Default.aspx", "new"), ("Application/bin/", null),
-                ("Database/001.sql", "create table support_update (id integer)\nGO\ninsert into support_update values (7)\n  go\n"));
+                ("Database/001.sql", "create table support_update (id integer)\nGO\ninsert into support_update values (7)\n  go\n"),
+                ("Database/002.sql", "update support_update set id = id + 1"));
 
             using (DbConnection oConnection = _Connect())
             using (_Serve(("Available/Versions.aspx", "2.0.0.0|0.0.0.0"), ("Available/Application.zip", oPackage)))
@@ -140,7 +141,7 @@ namespace FennoTia.Tests
                     // What Update runs once the web service has stopped, which Mono can't do (README).
                     Assert.True((bool)_Call("_DownloadPackage", false));
                     Assert.True((bool)_Call("_InstallDatabase"));
-                    Assert.Equal(7, DataBase.GetDataTable(oConnection, "select id from support_update", -1).Rows[0][0]);
+                    Assert.Equal(8, DataBase.GetDataTable(oConnection, "select id from support_update", -1).Rows[0][0]);
                     Assert.True((bool)_Call("_InstallApplication"));
                     Assert.Equal(new[] { "Default.aspx", "bin" }, Directory.GetFileSystemEntries(sApplication).Select(Path.GetFileName).OrderBy(s => s, StringComparer.Ordinal));
                 }

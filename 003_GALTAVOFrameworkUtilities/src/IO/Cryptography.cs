@@ -29,6 +29,11 @@ namespace GALTAVO.Framework.IO
 
 		public static byte[] Decrypt(byte[] oValue, byte[] oPassword, byte[] oSalt)
 		{
+			if (oValue.Length == 0)
+			{
+				return oValue;
+			}
+
 			using (SymmetricAlgorithm oAlgorithm = _GetAlgorithm(oPassword, oSalt))
 			using (ICryptoTransform oTransform = oAlgorithm.CreateDecryptor())
 			{

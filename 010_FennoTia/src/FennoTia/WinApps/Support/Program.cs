@@ -887,6 +887,7 @@ namespace FennoTia.WinApps.Support
 			try
 			{
 				sFileNames = Directory.GetFiles(this._Settings.PathExtractedDatabase);
+				Array.Sort(sFileNames,StringComparer.Ordinal);
 			}
 			catch
 			{
