@@ -125,50 +125,50 @@ namespace GALTAVO.Framework.DataAccess
 
         public static DataTable MergeDataTable(DataTable oDataTable, DbConnection oConnection, string sQuery, List<DbParameter> oParameters, int iTimeout = -1)
         {
-            // If Load throws, the reader is not closed here and stays open on the connection.
+            // The reader is closed even if Load throws, so it does not stay open on the connection.
             DbDataReader oReader = OpenDataReader(oConnection, sQuery, oParameters, iTimeout);
-            oDataTable = MergeDataTable(oDataTable, oReader);
-            CloseDataReader(oReader);
+            try { oDataTable = MergeDataTable(oDataTable, oReader); }
+            finally { CloseDataReader(oReader); }
             return (oDataTable);
         }
 
         public static DataTable MergeDataTable(DataTable oDataTable, DbConnection oConnection, string sQuery, Dictionary<string, Object> oParameters, int iTimeout = -1)
         {
             DbDataReader oReader = OpenDataReader(oConnection, sQuery, oParameters, iTimeout);
-            oDataTable = MergeDataTable(oDataTable, oReader);
-            CloseDataReader(oReader);
+            try { oDataTable = MergeDataTable(oDataTable, oReader); }
+            finally { CloseDataReader(oReader); }
             return (oDataTable);
         }
 
         public static DataTable MergeDataTable(DataTable oDataTable, DbConnection oConnection, string sQuery, int iTimeout = -1)
         {
             DbDataReader oReader = OpenDataReader(oConnection, sQuery, iTimeout);
-            oDataTable = MergeDataTable(oDataTable, oReader);
-            CloseDataReader(oReader);
+            try { oDataTable = MergeDataTable(oDataTable, oReader); }
+            finally { CloseDataReader(oReader); }
             return (oDataTable);
         }
 
         public static DataTable MergeDataTable(DataTable oDataTable, DbTransaction oTransaction, string sQuery, List<DbParameter> oParameters, int iTimeout = -1)
         {
             DbDataReader oReader = OpenDataReader(oTransaction, sQuery, oParameters, iTimeout);
-            oDataTable = MergeDataTable(oDataTable, oReader);
-            CloseDataReader(oReader);
+            try { oDataTable = MergeDataTable(oDataTable, oReader); }
+            finally { CloseDataReader(oReader); }
             return (oDataTable);
         }
 
         public static DataTable MergeDataTable(DataTable oDataTable, DbTransaction oTransaction, string sQuery, Dictionary<string, Object> oParameters, int iTimeout = -1)
         {
             DbDataReader oReader = OpenDataReader(oTransaction, sQuery, oParameters, iTimeout);
-            oDataTable = MergeDataTable(oDataTable, oReader);
-            CloseDataReader(oReader);
+            try { oDataTable = MergeDataTable(oDataTable, oReader); }
+            finally { CloseDataReader(oReader); }
             return (oDataTable);
         }
 
         public static DataTable MergeDataTable(DataTable oDataTable, DbTransaction oTransaction, string sQuery, int iTimeout = -1)
         {
             DbDataReader oReader = OpenDataReader(oTransaction, sQuery, iTimeout);
-            oDataTable = MergeDataTable(oDataTable, oReader);
-            CloseDataReader(oReader);
+            try { oDataTable = MergeDataTable(oDataTable, oReader); }
+            finally { CloseDataReader(oReader); }
             return (oDataTable);
         }
 
@@ -269,32 +269,32 @@ namespace GALTAVO.Framework.DataAccess
 
         public static void Execute(DbConnection oConnection, string sQuery, List<DbParameter> oParameters, int iTimeout = -1)
         {
-            GetCommand(oConnection, sQuery, oParameters, iTimeout).ExecuteNonQuery();
+            using (DbCommand oCommand = GetCommand(oConnection, sQuery, oParameters, iTimeout)) { oCommand.ExecuteNonQuery(); }
         }
 
         public static void Execute(DbConnection oConnection, string sQuery, Dictionary<string, Object> oParameters, int iTimeout = -1)
         {
-            GetCommand(oConnection, sQuery, oParameters, iTimeout).ExecuteNonQuery();
+            using (DbCommand oCommand = GetCommand(oConnection, sQuery, oParameters, iTimeout)) { oCommand.ExecuteNonQuery(); }
         }
 
         public static void Execute(DbConnection oConnection, string sQuery, int iTimeout = -1)
         {
-            GetCommand(oConnection, sQuery, iTimeout).ExecuteNonQuery();
+            using (DbCommand oCommand = GetCommand(oConnection, sQuery, iTimeout)) { oCommand.ExecuteNonQuery(); }
         }
 
         public static void Execute(DbTransaction oTransaction, string sQuery, List<DbParameter> oParameters, int iTimeout = -1)
         {
-            GetCommand(oTransaction, sQuery, oParameters, iTimeout).ExecuteNonQuery();
+            using (DbCommand oCommand = GetCommand(oTransaction, sQuery, oParameters, iTimeout)) { oCommand.ExecuteNonQuery(); }
         }
 
         public static void Execute(DbTransaction oTransaction, string sQuery, Dictionary<string, Object> oParameters, int iTimeout = -1)
         {
-            GetCommand(oTransaction, sQuery, oParameters, iTimeout).ExecuteNonQuery();
+            using (DbCommand oCommand = GetCommand(oTransaction, sQuery, oParameters, iTimeout)) { oCommand.ExecuteNonQuery(); }
         }
 
         public static void Execute(DbTransaction oTransaction, string sQuery, int iTimeout = -1)
         {
-            GetCommand(oTransaction, sQuery, iTimeout).ExecuteNonQuery();
+            using (DbCommand oCommand = GetCommand(oTransaction, sQuery, iTimeout)) { oCommand.ExecuteNonQuery(); }
         }
 
         #endregion
@@ -323,7 +323,7 @@ namespace GALTAVO.Framework.DataAccess
                 // from the value's runtime type.
                 var oParameter = oCommand.CreateParameter();
                 oParameter.ParameterName = oKvp.Key;
-                oParameter.Value = oKvp.Value;
+                oParameter.Value = oKvp.Value ?? DBNull.Value;
                 oCommand.Parameters.Add(oParameter);
             }
         }
