@@ -451,7 +451,7 @@ namespace GALTAVO.Framework.DataAccess
       ) {
       // Instantiate data table.
       DataTable oTable =
-        Directory.GetNewDataTable(sTableName, oSearchResults[0]);
+        Directory.GetNewDataTable(sTableName, oSearchResults.Count > 0 ? oSearchResults[0] : null);
 
       // Fill data table.
       StringCollection oAttributes = Directory.GetDataTableColumnList(oTable);
