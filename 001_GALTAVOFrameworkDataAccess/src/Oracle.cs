@@ -230,8 +230,14 @@ namespace GALTAVO.Framework.DataAccess
     {
       // Fill the existing data table results using the specified connection object, query string, parameters, timeout and command type.
       DbDataReader oReader = OpenDataReader(oConnection, sQuery, oParameters, iTimeout, bRefCursor);
-      oDataTable = MergeDataTable(oDataTable, oReader);
-      CloseDataReader(oReader);
+      try
+      {
+        oDataTable = MergeDataTable(oDataTable, oReader);
+      }
+      finally
+      {
+        CloseDataReader(oReader);
+      }
       return oDataTable;
     }
 
@@ -245,8 +251,14 @@ namespace GALTAVO.Framework.DataAccess
     {
       // Fill the existing data table results using the specified connection object, query string, parameters, timeout and command type.
       DbDataReader oReader = OpenDataReader(oConnection, sQuery, oParameters, iTimeout, bRefCursor);
-      oDataTable = MergeDataTable(oDataTable, oReader);
-      CloseDataReader(oReader);
+      try
+      {
+        oDataTable = MergeDataTable(oDataTable, oReader);
+      }
+      finally
+      {
+        CloseDataReader(oReader);
+      }
       return oDataTable;
     }
 
@@ -260,8 +272,14 @@ namespace GALTAVO.Framework.DataAccess
     {
       // Fill the existing data table results using the specified connection object, query string, timeout and command type.
       DbDataReader oReader = OpenDataReader(oConnection, sQuery, iTimeout, bRefCursor);
-      oDataTable = MergeDataTable(oDataTable, oReader);
-      CloseDataReader(oReader);
+      try
+      {
+        oDataTable = MergeDataTable(oDataTable, oReader);
+      }
+      finally
+      {
+        CloseDataReader(oReader);
+      }
       return oDataTable;
     }
 
@@ -313,11 +331,18 @@ namespace GALTAVO.Framework.DataAccess
 
     private static void Execute(DbCommand oCommand, bool bIsProcedure)
     {
-      // Associate the procedure with the command.
-      PrepareProcedure(oCommand, bIsProcedure);
+      try
+      {
+        // Associate the procedure with the command.
+        PrepareProcedure(oCommand, bIsProcedure);
 
-      // Execute a SQL statement against the connection.
-      oCommand.ExecuteNonQuery();
+        // Execute a SQL statement against the connection.
+        oCommand.ExecuteNonQuery();
+      }
+      finally
+      {
+        oCommand.Dispose();
+      }
     }
 
     public static void Execute(DbConnection oConnection, string sQuery, List<DbParameter> oParameters, int iTimeout, bool bIsProcedure)
