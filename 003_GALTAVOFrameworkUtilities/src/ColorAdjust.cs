@@ -123,9 +123,12 @@ namespace GALTAVO.Framework.Utilities
 		{
 			Byte[] bImage = Convert.FromBase64String(sBase64String);
 			MemoryStream oStream = new MemoryStream(bImage, 0, bImage.Length);
-			// Bitmap.FromStream keeps reading from its stream after loading, so closing the stream
-			// here leaves the returned bitmap tied to a closed stream.
-			Bitmap oImage = (Bitmap)Bitmap.FromStream(oStream);
+			// Bitmap.FromStream keeps reading from its stream after loading, so the bitmap is
+			// copied before the stream is closed.
+			Bitmap oSource = (Bitmap)Bitmap.FromStream(oStream);
+			Bitmap oImage = new Bitmap(oSource);
+			oImage.SetResolution(oSource.HorizontalResolution, oSource.VerticalResolution);
+			oSource.Dispose();
 			oStream.Close();
 
 			return oImage;
