@@ -102,7 +102,7 @@ namespace GALTAVO.Framework.Utilities
 			// The from address is required; an empty value after trimming makes the MailAddress
 			// constructor throw before anything is sent.
 			oMail.From = new MailAddress(sFromAddress);
-			oMail.Subject = sSubject.Trim();
+			oMail.Subject = (sSubject.IfNull("")).Trim();
 			
 			if (oHtmlView != null)
 			{
