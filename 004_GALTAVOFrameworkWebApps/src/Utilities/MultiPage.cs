@@ -348,9 +348,9 @@ namespace GALTAVO.Framework.WebApps.Utilities
 			
 			_Append(oPageList, iPageTotal, false);
 			_Append(oPageList, iPageTotal, true);
-			// Duplicates can occur when both walks clamp to the same edge page; Sort orders them
-			// but does not remove them.
-			oPageList.Add(_PageNumber);
+			// A walk from the first or last page clamps back onto that page and adds it, so the
+			// current page is added only when it is missing.
+			if ( !oPageList.Contains(_PageNumber) ) oPageList.Add(_PageNumber);
 			oPageList.Sort();
 			
 			return oPageList;
