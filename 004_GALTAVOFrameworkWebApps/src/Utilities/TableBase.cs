@@ -1252,9 +1252,9 @@ namespace GALTAVO.Framework.WebApps.Utilities {
 				SortAscending = true;
 				return;
 			}
-			// The expression is split at its first space only: the column name comes before it and
-			// the direction after it.
-			int iIndexDir = sColumn.IndexOf(" ");
+			// The expression is split at its first space after any bracketed name: the column name
+			// comes before it and the direction after it.
+			int iIndexDir = (sColumn.StartsWith("[")) ? sColumn.IndexOf(" ", Math.Max(sColumn.IndexOf("]"), 0)) : sColumn.IndexOf(" ");
 			string sColumnName = sColumn;
 			string sDirection = "";
 			if (iIndexDir > -1) {
@@ -1266,9 +1266,8 @@ namespace GALTAVO.Framework.WebApps.Utilities {
 			// giving column "amount" and descending.
 			SortAscending = ((sDirection.Length < 1) || ! (sDirection[0] == 'd'));
 			// A bracketed name drops its first and last characters, so "[order date]" becomes
-			// "order date". Because the expression is split at the first space, a bracketed name
-			// that contains a space is cut at that space before this step.
-			SortColumn = (sColumnName.StartsWith("[")) ? sColumnName.Substring(1, sColumnName.Length - 2) : sColumnName;
+			// "order date". A name with only an opening bracket drops just that bracket.
+			SortColumn = (sColumnName.StartsWith("[")) ? sColumnName.Substring(1, sColumnName.Length - ((sColumnName.EndsWith("]") && sColumnName.Length > 1) ? 2 : 1)) : sColumnName;
 			// SortIndex is one-based and is 0 when no listed column matches, since FindIndex
 			// returns -1 on a miss. Example: a sort column third in ColumnList gives 3.
 			SortIndex = ColumnList.FindIndex(this.IsSortColumn) + 1;
@@ -1281,35 +1280,34 @@ namespace GALTAVO.Framework.WebApps.Utilities {
 		/// </summary>
 		public virtual void Render(System.IO.Stream oStream) {
 			PreRender();
-			// ASCII encoding turns every non-ASCII character into '?', so text that is not already
-			// entity-encoded will not reach the stream intact.
-			byte[] oOpen = System.Text.Encoding.ASCII.GetBytes(GetOpenTag());
+			// The markup is written as UTF-8, so non-ASCII text reaches the stream intact.
+			byte[] oOpen = System.Text.Encoding.UTF8.GetBytes(GetOpenTag());
 			oStream.Write(oOpen, 0, oOpen.Length);
 			// An empty source renders the empty-table markup in place of the header, body and
 			// footer; the open and close tags are still written.
 			if (RowCount > 0) {
-				byte[] oHeader = System.Text.Encoding.ASCII.GetBytes(GetHeader());
+				byte[] oHeader = System.Text.Encoding.UTF8.GetBytes(GetHeader());
 				oStream.Write(oHeader, 0, oHeader.Length);
-				oHeader = System.Text.Encoding.ASCII.GetBytes("\n<tbody>");
+				oHeader = System.Text.Encoding.UTF8.GetBytes("\n<tbody>");
 				oStream.Write(oHeader, 0, oHeader.Length);
 				// RowCount is read on every pass, so the count of the view decides how many rows
 				// are rendered.
 				for (int iRow = 0; iRow < RowCount; iRow++) {
-					oHeader = System.Text.Encoding.ASCII.GetBytes(_GetRow(iRow));
+					oHeader = System.Text.Encoding.UTF8.GetBytes(_GetRow(iRow));
 					oStream.Write(oHeader, 0, oHeader.Length);
 				}
-				oHeader = System.Text.Encoding.ASCII.GetBytes("</tbody>\n");
+				oHeader = System.Text.Encoding.UTF8.GetBytes("</tbody>\n");
 				oStream.Write(oHeader, 0, oHeader.Length);
 				// The footer is built after every row has been rendered, so any sums accumulated
 				// during row rendering are complete by then.
-				oHeader = System.Text.Encoding.ASCII.GetBytes(GetFooter());
+				oHeader = System.Text.Encoding.UTF8.GetBytes(GetFooter());
 				oStream.Write(oHeader, 0, oHeader.Length);
 			}
 			else {
-				byte[] oHeader = System.Text.Encoding.ASCII.GetBytes(GetEmptyTable());
+				byte[] oHeader = System.Text.Encoding.UTF8.GetBytes(GetEmptyTable());
 				oStream.Write(oHeader, 0, oHeader.Length);
 			}
-			byte[] oClose = System.Text.Encoding.ASCII.GetBytes(GetCloseTag());
+			byte[] oClose = System.Text.Encoding.UTF8.GetBytes(GetCloseTag());
 			oStream.Write(oClose, 0, oClose.Length);
 		}
 
