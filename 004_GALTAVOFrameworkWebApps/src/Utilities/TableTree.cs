@@ -153,7 +153,7 @@ namespace GALTAVO.Framework.WebApps.Utilities
         bool HasExpandState = false;
         /// <summary>
         /// One flag per row, sized from RowCount when the constructor runs. It is indexed by
-        /// rendered-row order in GetRowHtml and by source order in Set/GetExpandState.
+        /// source-row order in GetRowHtml and in Set/GetExpandState.
         /// </summary>
         bool[] ExpandState;
 
@@ -167,9 +167,8 @@ namespace GALTAVO.Framework.WebApps.Utilities
         /// </summary>
         int CollapseLevel;
         /// <summary>
-        /// Running count of rendered rows, incremented once per emitted row. It drives row ids, the
-        /// alternate-row classes, and the ExpandState index, so rows must be requested in order,
-        /// once each.
+        /// Running count of rendered rows, incremented once per emitted row. It drives row ids and
+        /// the alternate-row classes, so rows must be requested in order, once each.
         /// </summary>
         int RenderRow;
 
@@ -785,7 +784,7 @@ namespace GALTAVO.Framework.WebApps.Utilities
             RenderIndentLevel = -1;
 
             int iRowCount = ++RenderRow;
-            int iRowIdx = iRowCount - 1;
+            int iRowIdx = iRow;
 
             bool bAlternateRow = (iRowCount % 2 == 0);
             string sAlternateRow = (AlternateRowClasses ? (bAlternateRow ? "true" : "false") : "false");
