@@ -294,7 +294,7 @@ namespace GALTAVO.Framework.WebApps.Utilities
 		public void Initialize(AppRequest oAppRequest = null)
 		{
 			// pre-render
-			_PreRender();
+			if ( ! _Rendered ) { _PreRender(); }
 
 			// write out scripting data
 			if ( oAppRequest.IsNull() ) { return; }
@@ -356,6 +356,7 @@ namespace GALTAVO.Framework.WebApps.Utilities
 			bool[] abConnectors = new bool[ _NestLevel ];
 
 			int iLastLevel =-1;
+			int iLastRenderLevel = -1;
 
 			int iNodeIndex = 0;
 			int iPreviousRenderLevel = -1;
@@ -407,7 +408,7 @@ namespace GALTAVO.Framework.WebApps.Utilities
 
 				// render this node
 				if ( bDoRender )
-				{ _RenderNode( oThisNode, abConnectors, i, iLastLevel ); }
+				{ _RenderNode( oThisNode, abConnectors, i, iLastRenderLevel ); iLastRenderLevel = oThisNode.NestLevel + ( ( oThisNode.Expandable ) ? 1 : 0 ); }
 
 				// keep track of the last node's level; a node inside a hidden subtree opened no
 				// div, so it counts no deeper than the hidden node
@@ -417,7 +418,7 @@ namespace GALTAVO.Framework.WebApps.Utilities
 
 			// render end div's
 			if ( _ShowIcons )
-			{ for (int i=iLastLevel; i > 0; i--) { _Html.AppendLine("</div>"); } }
+			{ for (int i=iLastRenderLevel; i > 0; i--) { _Html.AppendLine("</div>"); } }
 
 			// finish rendering
 			_Html.AppendLine("\n</div>\n");
@@ -466,7 +467,7 @@ namespace GALTAVO.Framework.WebApps.Utilities
 			string sExternalParams = sExternalParameter.ToScript();
 
 			// setup display code
-			string sClass = ( bHasCssClass ) ? (" class=\"" + sCssClass + "\"") : "";
+			string sClass = ( bHasCssClass ) ? (" class=\"" + sCssClass.ToHtml() + "\"") : "";
 			string sSelected = ( bIsSelected ) ? (" style=\"background-color: #" + _SelectedNodeColor + "\"") : "";
 
 			string sImageType    = "";
@@ -488,25 +489,25 @@ namespace GALTAVO.Framework.WebApps.Utilities
 			if ( oThisNode.Expandable )
 			{
 				sNodeConnector = ( ( ! bExpanded ) ? "plus" : "minus" ) + sConnector + ".gif";
-				sExpandAttributes = " class=\"hand\" name=\"" + sHtmlId + ":\"";
-				sExpandOptions = " onclick=\"_$TreeExpandNode( '" + sTreeId + "', '" + sNodeHtmlId + "', " + iNodeIndex + ", "
+				sExpandAttributes = " class=\"hand\" name=\"" + sHtmlId.ToHtml() + ":\"";
+				sExpandOptions = " onclick=\"" + ( "_$TreeExpandNode( '" + sTreeId + "', '" + sNodeHtmlId + "', " + iNodeIndex + ", "
 								 + ( (bIsFirstNode) ? "true" : "false" ) + ", "
-								 + ( (oThisNode.LastSibling) ? "true" : "false" ) + " );\"";
+								 + ( (oThisNode.LastSibling) ? "true" : "false" ) + " );" ).ToHtml() + "\"";
 				sExpandToolTipAttribute = ( ! ShowToolTips ) ? "" : " title=\"Expand/collapse node\"";
 
 			} //if
 
 			// create attributes
 			if ( bHasClickHandler )
-			{ sClickAttributes = " onclick=\"" + string.Format(sClickHandler, sTreeId, sNodeHtmlId, sExternalParams) + "\""; }
+			{ sClickAttributes = " onclick=\"" + string.Format(sClickHandler, sTreeId, sNodeHtmlId, sExternalParams).ToHtml() + "\""; }
 
 			if ( bHasContextMenuHandler )
-			{ sContextMenuAttribute = " oncontextmenu=\"return " + string.Format(sContextMenuHandler, sTreeId, sNodeHtmlId, sExternalParams) + "\""; }
+			{ sContextMenuAttribute = " oncontextmenu=\"" + ( "return " + string.Format(sContextMenuHandler, sTreeId, sNodeHtmlId, sExternalParams) ).ToHtml() + "\""; }
 
 			if ( bHasClickHandler || bHasContextMenuHandler )
 			{
-				sImageType = ( ! _HasMouseOverColor ) ? "" : " onmouseover=\"_$TreeMouseOverNode( '" + sTreeId + "', '" + sNodeHtmlId + "', true );\""
-															  + " onmouseout=\"_$TreeMouseOverNode( '" + sTreeId + "', '" + sNodeHtmlId + "', false );\"";
+				sImageType = ( ! _HasMouseOverColor ) ? "" : " onmouseover=\"" + ( "_$TreeMouseOverNode( '" + sTreeId + "', '" + sNodeHtmlId + "', true );" ).ToHtml() + "\""
+															  + " onmouseout=\"" + ( "_$TreeMouseOverNode( '" + sTreeId + "', '" + sNodeHtmlId + "', false );" ).ToHtml() + "\"";
 
 				// The tooltip is a format string where {0} is the node text; tooltips appear only
 				// on nodes with a click or context-menu handler.
@@ -542,7 +543,7 @@ namespace GALTAVO.Framework.WebApps.Utilities
 			} //bHasImage
 
 			// The span id is the child div id prefixed with ':', keeping the two distinct.
-			_Html.AppendLine("<td><span id=\":" + sHtmlId + "\""
+			_Html.AppendLine("<td><span id=\":" + sHtmlId.ToHtml() + "\""
 							 + sClass + sImageType + sClickAttributes + sContextMenuAttribute + sToolTipAttribute + sSelected + ">"
 							 + oThisNode.Text.ToHtml()
 							 + "</span></td>");
@@ -552,7 +553,7 @@ namespace GALTAVO.Framework.WebApps.Utilities
 
 			// setup this node's children div
 			if (oThisNode.Expandable)
-			{ _Html.AppendLine("<div id=\"" + sHtmlId + "\" style=\"display: " + ( (bExpanded) ? "block" : "none" ) + ";\">\n"); }
+			{ _Html.AppendLine("<div id=\"" + sHtmlId.ToHtml() + "\" style=\"display: " + ( (bExpanded) ? "block" : "none" ) + ";\">\n"); }
 
 		} //_RenderNode()
 
