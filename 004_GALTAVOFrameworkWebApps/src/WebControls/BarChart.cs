@@ -310,15 +310,15 @@ namespace GALTAVO.Framework.WebApps.WebControls
 					// The file is read from disk and recoloured on every render; a missing file
 					// surfaces as an exception here, not through SetError.
 					var sImageFullPath	= Context.Server.MapPath( "~/" + sImageRelativePath );
-					var oBitmap			= ( Bitmap ) Bitmap.FromFile( sImageFullPath );
+					using ( var oBitmap	= ( Bitmap ) Bitmap.FromFile( sImageFullPath ) )
+					{
+						ColorAdjust.Shift( oBitmap, Hue, Saturation );
 
-
-					ColorAdjust.Shift( oBitmap, Hue, Saturation );
-
-					// _Prefix is assigned only on this path, and the field is not reset on the
-					// other paths of the same instance.
-					_Prefix = "data:image/png;base64,";
-					_Image	= ColorAdjust.ImageToBase64( oBitmap );
+						// _Prefix is assigned only on this path, and the field is not reset on the
+						// other paths of the same instance.
+						_Prefix = "data:image/png;base64,";
+						_Image	= ColorAdjust.ImageToBase64( oBitmap );
+					}
 				}
 				else
 				{
