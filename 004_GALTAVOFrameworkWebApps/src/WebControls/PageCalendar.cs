@@ -17,7 +17,7 @@ namespace GALTAVO.Framework.WebApps.WebControls
 		// API
 
 	[ DefaultProperty( "ID" ) ]
-	[ ToolboxData( "<{0}:PageTable ID=\"\" runat=\"server\" />" ) ]
+	[ ToolboxData( "<{0}:PageCalendar ID=\"\" runat=\"server\" />" ) ]
 	public sealed class PageCalendar : WebControl
 	{
 		
