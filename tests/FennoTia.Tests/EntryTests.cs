@@ -88,7 +88,7 @@ namespace FennoTia.Tests
             Assert.Equal("40", oEntry["status_id"]);
             Assert.Equal("1", oEntry["is_single_line"]);
             Assert.Equal("Designation", oEntry["description_long"]);
-            Assert.Contains("<title>FennoTia : FennoTia :: \"Sea Breeze\" (Multiple Clients)</title>", sMain);
+            Assert.Contains("<title>FennoTia : FennoTia :: &quot;Sea Breeze&quot; (Multiple Clients)</title>", sMain);
             Assert.Contains("id=\"HeaderProjectName\" title=\"&quot;Sea Breeze&quot;\">&quot;Sea Breeze&quot;</span>", sMain);
             Assert.Contains("id=\"HeaderProjectClient\">Multiple Clients</span>", sMain);
         }

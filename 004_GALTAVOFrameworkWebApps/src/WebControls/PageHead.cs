@@ -32,8 +32,8 @@ namespace GALTAVO.Framework.WebApps.WebControls
 
 			if ( bTitle )
 			{
-				// Title is written as given without HTML encoding.
-				oWriter.Write( "\n\n<title>" + Title + "</title>" );
+				// Title is written HTML encoded.
+				oWriter.Write( "\n\n<title>" + System.Web.HttpUtility.HtmlEncode( Title ) + "</title>" );
 			}
 
 			foreach ( Control oControl in Controls )
