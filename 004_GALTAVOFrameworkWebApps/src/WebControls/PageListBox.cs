@@ -134,7 +134,7 @@ namespace GALTAVO.Framework.WebApps.WebControls
 		{
 			string sPostValue = oPostCollection[sPostDataKey].IfNull("");
 			if (!Attributes["Multiple"].ToBoolean(false)) _PostedValue = sPostValue;
-			_PostedValues = sPostValue.Split(',');
+			_PostedValues = oPostCollection.GetValues(sPostDataKey) ?? new string[] { sPostValue };
 			return false;
 		}
 
