@@ -299,7 +299,7 @@ namespace GALTAVO.Framework.WebApps.WebControls
 			{
 				// A custom handler may contain "{0}" to receive the script-escaped display id, the
 				// same as the default.
-				return string.Format( ResetHandler.IfEmpty( @"_$PopupReset( '{0}' );" ), _DisplayId.ToScript() );
+				return ResetHandler.IfEmpty( @"_$PopupReset( '{0}' );" ).Replace( "{0}", _DisplayId.ToScript() );
 			}
 		}
 
@@ -321,7 +321,7 @@ namespace GALTAVO.Framework.WebApps.WebControls
 		{
 			get
 			{
-				return string.Format( CloseHandler.IfEmpty( @"_$PopupClose( '{0}' );" ), _DisplayId.ToScript() );
+				return CloseHandler.IfEmpty( @"_$PopupClose( '{0}' );" ).Replace( "{0}", _DisplayId.ToScript() );
 			}
 		}
 
