@@ -41,15 +41,25 @@ namespace GALTAVO.Framework.WebApps.IO
             // The loaded bitmap is modified in memory before it is sent, so the file on disk is
             // not altered.
             Bitmap oImage = (Bitmap)Bitmap.FromFile(sPath2);
-            ColorAdjust.Shift(oImage, fHue, fSaturation);
+            try
+            {
+                ColorAdjust.Shift(oImage, fHue, fSaturation);
 
-            Context.Response.ClearHeaders();
-            Context.Response.BufferOutput = false;
-            Context.Response.ContentType = "image/png";
+                Context.Response.ClearHeaders();
+                Context.Response.BufferOutput = false;
+                Context.Response.ContentType = "image/png";
 
-            oImage.Save(Context.Response.OutputStream, ImageFormat.Png);
-            // Dispose is skipped if Shift or Save throws.
-            oImage.Dispose();
+                using (MemoryStream oBuffer = new MemoryStream())
+                {
+                    oImage.Save(oBuffer, ImageFormat.Png);
+                    oBuffer.WriteTo(Context.Response.OutputStream);
+                }
+            }
+            finally
+            {
+                // Dispose runs even if Shift or Save throws.
+                oImage.Dispose();
+            }
         }
 
         private static bool IsInsideApplication(HttpContext Context, string sFullPath)
