@@ -197,12 +197,13 @@ namespace FennoTia.WinApps.Support
         {
             try
             {
-                Process.Start(_FileName);
+                Process.Start(_InstallPath);
             }
             catch
             {
                 var sMessage = "The FennoTia Update & Backup Service failed to restart during the update process.\n\nSome manual assistance is required.\n\nPlease delete any files in the 'Updater' folder starting with 'FennoTia Update & Backup Service', within the installed FennoTia application directory.\n\nCopy the '" + _FileName + "' file in the 'Download\\Service\\' folder to the 'Updater' folder, within the FennoTia application directory.\n\nOnce copied, double-click the '" + _FileName + "' to start the service.\n\nThe process runs in the background, so there will be no window.";
                 MessageBox.Show(sMessage, "FennoTia Service Updater", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
 
 
