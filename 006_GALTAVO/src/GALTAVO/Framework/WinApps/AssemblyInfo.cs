@@ -20,14 +20,14 @@ namespace GALTAVO.Framework.WinApps
 		public AssemblyInfo(Assembly oAssembly)
 		{
             // Get the name of the company, which came from the Assembly file.
-            CompanyName = ((AssemblyCompanyAttribute)AssemblyCompanyAttribute.GetCustomAttribute(oAssembly, typeof(AssemblyCompanyAttribute))).Company ?? "";
+            CompanyName = ((AssemblyCompanyAttribute)AssemblyCompanyAttribute.GetCustomAttribute(oAssembly, typeof(AssemblyCompanyAttribute)))?.Company ?? "";
 
             // Get the name of the product, which is really just the "title" of the executable as defined in the assembly file.
-            ProductName = ((AssemblyTitleAttribute)AssemblyTitleAttribute.GetCustomAttribute(oAssembly, typeof(AssemblyTitleAttribute))).Title ?? "";
+            ProductName = ((AssemblyTitleAttribute)AssemblyTitleAttribute.GetCustomAttribute(oAssembly, typeof(AssemblyTitleAttribute)))?.Title ?? "";
 
 			// Get the version from the assembly file.
 			// This is not guaranteed to be set and could be null.
-			VersionString = ((AssemblyFileVersionAttribute)AssemblyFileVersionAttribute.GetCustomAttribute(oAssembly, typeof(AssemblyFileVersionAttribute))).Version ?? "";
+			VersionString = ((AssemblyFileVersionAttribute)AssemblyFileVersionAttribute.GetCustomAttribute(oAssembly, typeof(AssemblyFileVersionAttribute)))?.Version ?? "";
 
 			// Convert the version to a comparable version class.
 			VersionNumber = new Version(VersionString);
@@ -50,9 +50,9 @@ namespace GALTAVO.Framework.WinApps
 
 			#region "Get Copyright year"
 			CopyrightYear = "";
-			var sAssemblyCopyright = ((AssemblyCopyrightAttribute)AssemblyCopyrightAttribute.GetCustomAttribute(oAssembly, typeof(AssemblyCopyrightAttribute), false)).Copyright;
+			var sAssemblyCopyright = ((AssemblyCopyrightAttribute)AssemblyCopyrightAttribute.GetCustomAttribute(oAssembly, typeof(AssemblyCopyrightAttribute), false))?.Copyright ?? "";
 			var cCopyrightSymbol = '©';
-			var arrayCopyright = sAssemblyCopyright.Split(new[] { cCopyrightSymbol }, StringSplitOptions.RemoveEmptyEntries);
+			var arrayCopyright = sAssemblyCopyright.Split(new[] { cCopyrightSymbol }, StringSplitOptions.None);
 
 			// Found the copyright symbol, and there's an entry after it.
 			if (arrayCopyright.Length > 1)
