@@ -159,7 +159,14 @@ namespace GALTAVO.Framework.WinApps
             var eResult = MessageBox.Show(_OwnerForm, mStringBuilder.ToString(), _AssemblyInfo.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (eResult.Equals(DialogResult.Yes))
             {
-                Process.Start(_ProductUrl);
+                try
+                {
+                    Process.Start(_ProductUrl);
+                }
+                catch (Exception oException)
+                {
+                    MessageBox.Show(_OwnerForm, "Unable to open " + _ProductUrl + "\n\n" + oException.Message, _AssemblyInfo.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
 
             // Enable that we finished and do "Check for Update" in the menu.
@@ -191,14 +198,16 @@ namespace GALTAVO.Framework.WinApps
 
                 oWebRequest.Timeout = iTimeout * 1000;
 
-                var oResponse = oWebRequest.GetResponse();
-                var oTextReader = new StreamReader(oResponse.GetResponseStream());
-                var sTemp = oTextReader.ReadToEnd().Trim();
+                using (var oResponse = oWebRequest.GetResponse())
+                using (var oTextReader = new StreamReader(oResponse.GetResponseStream()))
+                {
+                    var sTemp = oTextReader.ReadToEnd().Trim();
 
-                oTextReader.Close();
-                oResponse.Close();
+                    oTextReader.Close();
+                    oResponse.Close();
 
-                return sTemp;
+                    return sTemp;
+                }
             }
             catch
             {
