@@ -130,7 +130,15 @@ namespace GALTAVO.Framework.WinApps
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			unchecked
+			{
+				int iHash = 17;
+				for (int iCount = 0; iCount < 4; iCount++)
+				{
+					iHash = iHash * 31 + _Number[iCount];
+				}
+				return iHash;
+			}
 		}
 
 		#region "Overloaded operators"
