@@ -71,7 +71,7 @@ namespace GALTAVO.Framework.WinApps
 			}
 
             // Save values for later use.
-            _Assembly = Assembly.GetCallingAssembly();
+            _Assembly = GetType().Assembly;
             _AssemblyInfo = new AssemblyInfo(_Assembly);
 
             // Create the container that holds all of the components.
@@ -166,7 +166,14 @@ namespace GALTAVO.Framework.WinApps
 				return;
 			}
 
-			Invoke(_Activate);
+			try
+			{
+				Invoke(_Activate);
+			}
+			catch (InvalidOperationException)
+			{
+				// The window handle does not exist yet or has already been disposed.
+			}
 
 			// Wait for next signal from second instance.
 			_SingleInstanceListener();
