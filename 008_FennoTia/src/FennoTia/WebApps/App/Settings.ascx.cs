@@ -431,6 +431,10 @@ namespace FennoTia.WebApps.App
       }
       catch
       {
+         objResponse.Success = false;
+         objResponse.Text = "Settings could not be saved.";
+
+         return MessageResponse.Serialize( objResponse );
       }
          // ================================================================================
          // return values
