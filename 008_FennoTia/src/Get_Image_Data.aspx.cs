@@ -83,9 +83,6 @@ public partial class AJAX_Settings_Get_Image_Data : System.Web.UI.Page
 			return;
 		}
 
-		oReader.Close();
-
-
 		//4) Check the file type.
 
 		string strMimeType;
@@ -114,6 +111,9 @@ public partial class AJAX_Settings_Get_Image_Data : System.Web.UI.Page
 			strExtension = "jpg";
 		}
 
+
+		oBitmap.Dispose();
+		oReader.Close();
 
 		//Write the image data back to the page.
 
