@@ -163,7 +163,7 @@ public partial class Controls_Options
         OptionsProgressContainer = @__ctrl;
         @__ctrl.ID = "OptionsProgressContainer";
         ((global::System.Web.UI.IAttributeAccessor)(@__ctrl)).SetAttribute("class", "w190 hand r10");
-        ((global::System.Web.UI.IAttributeAccessor)(@__ctrl)).SetAttribute("oncontextmenu", "CommonOpenPopup( event, this, \'Popup:Options:Stats\', \'Stats\' );");
+        ((global::System.Web.UI.IAttributeAccessor)(@__ctrl)).SetAttribute("onclick", "CommonOpenPopup( event, this, \'Popup:Options:Stats\', \'Stats\' );");
         ((global::System.Web.UI.IAttributeAccessor)(@__ctrl)).SetAttribute("title", "Category statistics");
         global::System.Web.UI.LiteralControl __BuildControl__control6 = this.__BuildControl__control6();
         global::System.Web.UI.IParserAccessor __parser = ((global::System.Web.UI.IParserAccessor)(@__ctrl));
