@@ -203,6 +203,8 @@ public partial class AJAX_Settings_Save : System.Web.UI.Page
 		// A non-empty outsetName holds the database error text for the failed call.
 		if ( !outsetName.IsEmpty() )
 		{
+			if ( oTransaction.Connection != null )
+				oTransaction.Rollback();
 			operatorData.SetErrorResponse( strError + outsetName, null, '!' );
 			return;
 		}
@@ -265,6 +267,8 @@ public partial class AJAX_Settings_Save : System.Web.UI.Page
 
             if (!outsetName.IsEmpty())
 			{
+				if ( oTransaction.Connection != null )
+					oTransaction.Rollback();
 				operatorData.SetErrorResponse( strError + outsetName, null, '!' );
 				return;
 			}
