@@ -276,7 +276,6 @@ public partial class Controls_Settings : UserControl {
 		oImageLong.AddListItem( "1600 Pixels", 1600, false, false );
 		oImageLong.AddListItem( "1800 Pixels", 1800, false, false );
 		oImageLong.AddListItem( "2100 Pixels", 2100, false, false );
-		oImageLong.AddListItem( "2100 Pixels", 2100, false, false );
 		oImageLong.AddListItem( "2400 Pixels", 2400, false, false );
 		oImageLong.AddListItem( "3000 Pixels", 3000, false, false );
 		oImageLong.AddListItem( "3300 Pixels", 3300, false, false );
