@@ -39,6 +39,8 @@ public class AJAX_Attachment_View
         }
 
 
+        try
+        {
         // get the attachment
         var oParameters = new Dictionary<String, Object>( );
         oParameters.Add( "@project_id", iProjectId );
@@ -95,6 +97,7 @@ public class AJAX_Attachment_View
             string sProjectTitle = ( oProject.IsNull( ) ? "Unknown Project" : oProject.ScreenTitle );
 
             DataBase.CloseConnection( oConnection );
+            oConnection = null;
 
 
             // attempt to stream the binary data (otherwise, simply stream the error message)
@@ -125,8 +128,15 @@ public class AJAX_Attachment_View
         else
         {
             DataBase.CloseConnection( oConnection );
+            oConnection = null;
 
             _StreamError( oContext.Response );
+        }
+        }
+        finally
+        {
+            if ( oConnection != null )
+                DataBase.CloseConnection( oConnection );
         }
     }
 
