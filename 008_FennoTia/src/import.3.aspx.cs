@@ -156,6 +156,11 @@ public partial class AJAX_Attachment_Import: System.Web.UI.Page
 			}
 			catch (Exception oError)
 			{
+				if (oReader != null && !oReader.IsClosed)
+				{
+					DataBase.CloseDataReader(oReader);
+				}
+
 				sResult = Operator.GetErrorMessage(oError);
 				break;
 			}
