@@ -153,11 +153,11 @@ public partial class AJAX_Attachment_Invert: System.Web.UI.Page
 		{
 			oReader = DataBase.OpenDataReader(_Operator.Connection, sQuery, oProps);
 
-			// When no row matches, both arrays stay null.
+			// When no row matches, both arrays stay null; a null column leaves its array null.
 			if (oReader.Read())
 			{
-				aData = (byte[])oReader["data"];
-				aThumb= (byte[])oReader["data_thumbnail"];
+				aData = oReader["data"] as byte[];
+				aThumb= oReader["data_thumbnail"] as byte[];
 			}
 		}
 		catch (Exception oError)
@@ -168,7 +168,7 @@ public partial class AJAX_Attachment_Invert: System.Web.UI.Page
 		DataBase.CloseDataReader(oReader);
 
 		// Check for error...
-		if (!StringHelper.IsEmpty(sResult))
+		if (StringHelper.IsEmpty(sResult))
 		{
 			if (aData.IsNull() && aThumb.IsNull())
 			{

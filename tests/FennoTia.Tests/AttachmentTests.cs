@@ -300,6 +300,7 @@ namespace FennoTia.Tests
                 Assert.True(_Near(oInverse, oThumb.GetPixel(40, 40)), oThumb.GetPixel(40, 40).ToString());
             }
             Assert.StartsWith("!An error occurred", _Client.Post("AJAX/Attachment/Invert.aspx", "ProjectId", iProjectId.ToString()).Text);
+            Assert.EndsWith("\n\nImage and thumbnail contained no data.", _Client.Post("AJAX/Attachment/Invert.aspx", "ProjectId", iProjectId.ToString(), "AttachmentId", (iAttachmentId + 1000).ToString()).Text);
         }
 
         [Fact]
