@@ -155,11 +155,11 @@ public partial class AJAX_Attachment_Rotate: System.Web.UI.Page
 		{
 			oReader = DataBase.OpenDataReader(_Operator.Connection, sQuery, oProps);
 
-			// When no row matches, aData and aThumb stay null.
+			// When no row matches, aData and aThumb stay null; a null column leaves its array null.
 			if (oReader.Read())
 			{
-				aData = (byte[])oReader["data"];
-				aThumb= (byte[])oReader["data_thumbnail"];
+				aData = oReader["data"] as byte[];
+				aThumb= oReader["data_thumbnail"] as byte[];
 			}
 		}
 		catch (Exception oError)
@@ -170,10 +170,10 @@ public partial class AJAX_Attachment_Rotate: System.Web.UI.Page
 		DataBase.CloseDataReader(oReader);
 
 		// Check for error...
-		if (!StringHelper.IsEmpty(sResult))
+		if (StringHelper.IsEmpty(sResult))
 		{
-			// These checks run only when a read error has already set sResult. They replace that
-			// message with one naming the empty part.
+			// These checks run only when the read raised no error. They set a message naming
+			// the empty part.
 			if (aData.IsNull() && aThumb.IsNull())
 			{
 				sResult = "Image and thumbnail contained no data.";

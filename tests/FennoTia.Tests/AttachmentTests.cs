@@ -278,7 +278,7 @@ namespace FennoTia.Tests
             string sPrefix = "!An error occurred when attempting to rotate the image attachment.\n\nThe error is as follows:\n\n";
 
             Assert.Equal(sPrefix + "Image thumbnail contained no data.", _Client.Post("AJAX/Attachment/Rotate.aspx", "ProjectId", iProjectId.ToString(), "AttachmentId", iTextId.ToString(), "IsInline", "1").Text);
-            Assert.Equal(sPrefix + "Image rotation failed.", _Client.Post("AJAX/Attachment/Rotate.aspx", "ProjectId", iProjectId.ToString(), "AttachmentId", (iTextId + 1000).ToString()).Text);
+            Assert.Equal(sPrefix + "Image and thumbnail contained no data.", _Client.Post("AJAX/Attachment/Rotate.aspx", "ProjectId", iProjectId.ToString(), "AttachmentId", (iTextId + 1000).ToString()).Text);
             Assert.Equal(sPrefix + "An improper request was detected.", _Client.Post("AJAX/Attachment/Rotate.aspx", "ProjectId", iProjectId.ToString()).Text);
         }
 
