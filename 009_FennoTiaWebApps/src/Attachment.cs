@@ -51,6 +51,7 @@ namespace FennoTia.WebApps
 
 				_Data			= ResizeImage( oSourceBmp, iTargetWidth, iTargetHeight, iQuality, false );
 				_Thumbnail		= ResizeImage( oSourceBmp, iThumbnailWidth, iThumbnailHeight, iQuality, true );
+				oSourceBmp.Dispose();
 
 				oFile.InputStream.Close();
 				oFile.InputStream.Dispose();
