@@ -139,8 +139,8 @@ namespace FennoTia.WebApps
 				_FirstApplicableIndex = _FirstApplicableIndex < 0 && oCategory.StatusId > 10 ? i : _FirstApplicableIndex;
 				_FirstNotStartedIndex = _FirstNotStartedIndex < 0 && oCategory.Status == Statuses.NotStarted ? i : _FirstNotStartedIndex;
 				_FirstStartedIndex = _FirstStartedIndex < 0 && oCategory.StatusId > 20 ? i : _FirstStartedIndex;
-				_FirstInProgressIndex = _FirstInProgressIndex < 0 && oCategory.Status == Statuses.NotStarted ? i : _FirstInProgressIndex;
-				_FirstCompletedIndex = _FirstCompletedIndex < 0 && oCategory.Status == Statuses.NotStarted ? i : _FirstCompletedIndex;
+				_FirstInProgressIndex = _FirstInProgressIndex < 0 && oCategory.Status == Statuses.InProgress ? i : _FirstInProgressIndex;
+				_FirstCompletedIndex = _FirstCompletedIndex < 0 && oCategory.Status == Statuses.Completed ? i : _FirstCompletedIndex;
 			}
 
 			// Ceiling keeps every category within CategoryRows rows. For example, 23 categories
