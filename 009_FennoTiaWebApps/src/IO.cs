@@ -200,6 +200,8 @@ namespace FennoTia.WebApps
 			SetDatabase( oTransaction, sProcedure, oParameters, ref sError, ref iTargetId, iProjectId );
 
 			if ( !sError.IsEmpty() ) {
+				if ( oTransaction.Connection != null )
+					oTransaction.Rollback();
 				oOperator.SetErrorResponse( sMessage + sError );
 				return false;
 			}
