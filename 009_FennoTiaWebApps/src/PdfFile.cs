@@ -329,7 +329,7 @@ namespace FennoTia.WebApps
 			// Quality can be anything between [0, 100]
 			_Arguments.Append(_ImageQuality >= 0 && _ImageQuality <= 100 && _ImageQuality != 94 ? " --image-quality " + _ImageQuality : "");
 			// Zoom
-			_Arguments.Append(_ZoomFactor > 0 && _ZoomFactor != 1.0D ? " --zoom " + _ZoomFactor : "");
+			_Arguments.Append(_ZoomFactor > 0 && _ZoomFactor != 1.0D ? " --zoom " + _ZoomFactor.ToString(System.Globalization.CultureInfo.InvariantCulture) : "");
 
 			// Append any custom arguments
 			_Arguments.Append(_CustomArguments.IsEmpty() ? "" : " " + _CustomArguments);
@@ -395,9 +395,12 @@ namespace FennoTia.WebApps
 
 			MemoryStream oStream = new MemoryStream();
 			Process oProcess = Process.Start(oInfo);
+			System.Threading.Thread oErrorReader = new System.Threading.Thread(() => oProcess.StandardError.ReadToEnd());
+			oErrorReader.Start();
 
 			// Read the Stream and copy it to a generic Memory Stream
 			oProcess.StandardOutput.BaseStream.CopyTo(oStream);
+			oErrorReader.Join();
 
 			oProcess.StandardError.Close();
 			oProcess.StandardInput.Close();
