@@ -967,7 +967,7 @@ namespace FennoTia.WebApps
             // there are photos, so an empty one is never emitted.
             _ContainerEndAll( "finding" );
 
-            if( oList.Count == 0 )
+            if( !oList.IsNull() && oList.Count == 0 )
             {
                 return;
             }
@@ -1052,7 +1052,7 @@ namespace FennoTia.WebApps
             }
 
             List<int> oList = _GetPhotoIdList( oNode.TileId, -1 );
-            int iImageCount = oList.Count;
+            int iImageCount = oList.IsNull() ? 0 : oList.Count;
             string sWrap = oNode.BreakBeforeTile ? "tile-wrapper break" : "tile-wrapper";
 
             _ContainerStart( sWrap, false, "tile" );
@@ -1124,7 +1124,7 @@ namespace FennoTia.WebApps
         {
             if( _IsExport )
             {
-                _AppendCategoryPrint( oNode, bUseFinding );
+                _AppendCategoryPrint( oNode, bUseFinding, bAllowPageBreak );
             }
             else
             {
@@ -1415,7 +1415,7 @@ namespace FennoTia.WebApps
             // query returns no rows, nothing is appended, not even the heading.
             _OpenNodeReader( true );
 
-            if( _NodeReader.HasRows )
+            if( !_NodeReader.IsNull() && !_NodeReader.IsClosed && _NodeReader.HasRows )
             {
                 try
                 {
