@@ -300,7 +300,7 @@ namespace FennoTia.WebApps
 
 		public static string GetPrivilegeName(Enum oPrivilege)
 		{
-			return Enum.ToObject(oPrivilege.GetType(), oPrivilege).ToString().Replace("_ ", "-").Capitalize();
+			return Enum.ToObject(oPrivilege.GetType(), oPrivilege).ToString().Replace("_", "-").Capitalize();
 		}
 
 		/// <summary>
