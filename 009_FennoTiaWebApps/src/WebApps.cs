@@ -407,7 +407,7 @@ namespace FennoTia.WebApps
     private System.Data.Common.DbConnection _Connection;
     /// <summary>
     /// This is set once a connection has been attempted. It lets HasConnectionError tell "never
-    /// needed a connection" apart from "failed to connect".
+    /// needed a connection" apart from "failed to connect"; a normal close clears it.
     /// </summary>
     private bool     _RequiresConnection;
 
@@ -452,7 +452,7 @@ namespace FennoTia.WebApps
 
     public bool HasConnectionError
     {
-      // True only when a connection was asked for and is not open now. A page that never opens a
+      // True only when a connection was asked for and is not open now without a normal close. A page that never opens a
       // connection never reports this error.
       get { return _RequiresConnection && !HasConnection; }
     }
@@ -815,6 +815,8 @@ namespace FennoTia.WebApps
       if ( this.HasConnection )
       {
         GALTAVO.Framework.DataAccess.DataBase.CloseConnection( _Connection );
+
+        _RequiresConnection = false;
       }
     }
 
