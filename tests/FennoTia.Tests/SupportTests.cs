@@ -164,6 +164,26 @@ namespace FennoTia.Tests
         }
 
         [Fact]
+        public void UpdateIsCheckedOncePerCheckIntervalWhenNoneIsAvailable()
+        {
+            List<int> oCounts = new List<int>();
+            _Set("_InitialRun", false);
+            _Set("_UpdateCheckCount", 0);
+            using (DbConnection oConnection = _Connect())
+                _WithSettings(oConnection, "update settings set support_auto_backup_interval_multiplier = 0, support_update_check_interval_multiplier = 2", null, () =>
+                {
+                    for (int i = 0; i < 4; i++)
+                    {
+                        _Call("_TimerTrigger");
+                        oCounts.Add(_Get<int>("_UpdateCheckCount"));
+                    }
+                });
+
+            // Ticks 2 and 4 check (and start counting again); the others only count.
+            Assert.Equal(new[] { 1, 0, 1, 0 }, oCounts);
+        }
+
+        [Fact]
         public void NoJobRunsWhileThereAreNoSettingsYet()
         {
             using (DbConnection oConnection = _Connect())

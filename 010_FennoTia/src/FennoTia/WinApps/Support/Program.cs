@@ -365,9 +365,9 @@ namespace FennoTia.WinApps.Support
 				}
 				else if((bInitial) || (iProposedCount >= this._Settings.UpdateCheckInterval))
 				{
+					this._UpdateCheckCount = 0;
 					if(this._UpdateCheck())
 					{
-						this._UpdateCheckCount = 0;
 						return;
 					}
 				}
@@ -386,7 +386,7 @@ namespace FennoTia.WinApps.Support
 		{
 			if(this.ValueProgress.TextLength > 0)
 			{
-				this.ValueProgress.AppendText("\n");
+				this.ValueProgress.AppendText(Environment.NewLine);
 			}
 			this.ValueProgress.AppendText(sMessage);
 			if(Environment.OSVersion.Platform.Equals(PlatformID.Win32NT))
@@ -620,13 +620,14 @@ namespace FennoTia.WinApps.Support
 
 			this.Log("Checking for available update...");
 			string[] sVersions = {"0.0.0.0","0.0.0.0"};
+			HttpWebResponse oResponse = null;
 
 			try
 			{
 				HttpWebRequest oRequest = (HttpWebRequest)(WebRequest.Create(sUrl));
 				oRequest.Timeout = 10000; //10 seconds
 
-				HttpWebResponse oResponse = (HttpWebResponse)(oRequest.GetResponse());
+				oResponse = (HttpWebResponse)(oRequest.GetResponse());
 
 				Stream oStream = oResponse.GetResponseStream();
 				StreamReader oReader = new StreamReader(oStream);
@@ -642,6 +643,10 @@ namespace FennoTia.WinApps.Support
 			}
 			catch (Exception e)
             {
+				if(oResponse != null)
+				{
+					oResponse.Close();
+				}
 				this.Log("Failed to obtain update response...");
             }
 
@@ -723,7 +728,7 @@ namespace FennoTia.WinApps.Support
 
 				try
 				{
-					Process.Start("FennoTia Service Updater.exe",sArguments);
+					Process.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"FennoTia Service Updater.exe"),sArguments);
 					return (true);
 				}
 				catch
