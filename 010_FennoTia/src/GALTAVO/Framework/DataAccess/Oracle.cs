@@ -134,7 +134,7 @@ namespace GALTAVO.Framework.DataAccess
         public static DataTable MergeDataTable(DataTable oDataTable, DbConnection oConnection, string sQuery, List<DbParameter> oParameters, int iTimeout, bool bRefCursor)
         {
             DbDataReader    oReader = OpenDataReader(oConnection, sQuery, oParameters, iTimeout, bRefCursor);
-                            oDataTable = MergeDataTable(oDataTable, oReader); CloseDataReader(oReader);
+            try             { oDataTable = MergeDataTable(oDataTable, oReader); } finally { CloseDataReader(oReader); }
             return oDataTable;
         }
 
@@ -144,7 +144,7 @@ namespace GALTAVO.Framework.DataAccess
         public static DataTable MergeDataTable(DataTable oDataTable, DbConnection oConnection, string sQuery, Dictionary<string, object> oParameters, int iTimeout, bool bRefCursor)
         {
             DbDataReader    oReader = OpenDataReader(oConnection, sQuery, oParameters, iTimeout, bRefCursor);
-                            oDataTable = MergeDataTable(oDataTable, oReader); CloseDataReader(oReader);
+            try             { oDataTable = MergeDataTable(oDataTable, oReader); } finally { CloseDataReader(oReader); }
             return oDataTable;
         }
 
@@ -154,7 +154,7 @@ namespace GALTAVO.Framework.DataAccess
         public static DataTable MergeDataTable(DataTable oDataTable, DbConnection oConnection, string sQuery, int iTimeout, bool bRefCursor)
         {
             DbDataReader    oReader = OpenDataReader(oConnection, sQuery, iTimeout, bRefCursor);
-                            oDataTable = MergeDataTable(oDataTable, oReader); CloseDataReader(oReader);
+            try             { oDataTable = MergeDataTable(oDataTable, oReader); } finally { CloseDataReader(oReader); }
             return oDataTable;
         }
 
@@ -186,7 +186,7 @@ namespace GALTAVO.Framework.DataAccess
         #region Execute Query
         #region With Query
         private static void Execute(DbCommand oCommand, bool bIsProcedure)
-        { PrepareProcedure(oCommand, bIsProcedure); oCommand.ExecuteNonQuery(); }
+        { try { PrepareProcedure(oCommand, bIsProcedure); oCommand.ExecuteNonQuery(); } finally { oCommand.Dispose(); } }
 
         public static void Execute(DbConnection oConnection, string sQuery, List<DbParameter> oParameters, int iTimeout, bool bIsProcedure)
         { Execute(GetCommand(oConnection, sQuery, oParameters, iTimeout), bIsProcedure); }
