@@ -54,7 +54,7 @@ namespace GALTAVO.Framework.DataAccess
 
                 string      sSqlType;
                 SqlDbType   eSqlType    = Enum.TryParse((sSqlType = oColumn["DataTypeName"].AsString()), true, out eSqlType)
-                                            ? eSqlType : SqlDbType.Variant;
+                                            ? eSqlType : sSqlType.Equals("numeric", StringComparison.OrdinalIgnoreCase) ? SqlDbType.Decimal : SqlDbType.Variant;
 
                 DataRow     oRow        = oMetaData.NewRow();
                 oRow["Column"]          = sColumn;
@@ -120,7 +120,7 @@ namespace GALTAVO.Framework.DataAccess
                foreach (Match oMatch in oMatches)
                { _Tokens.Add(_GetSearchItem(oMatch.Groups[0].Value)); }
                /// Pivot: Add unclosed group junks
-               for (int iLoop = 0; iLoop < _OpenGroups; iLoop++)
+               while (_OpenGroups > 0)
                { _Tokens.Add(_GetSearchItem(")")); }
             }
 
@@ -128,14 +128,20 @@ namespace GALTAVO.Framework.DataAccess
             {
                 StringBuilder   oQuery = new StringBuilder();
                 StringBuilder   oJunks = new StringBuilder(); /// Pivot: Excludes
+                Stack<Tuple<int, bool, bool>> oGroups = new Stack<Tuple<int, bool, bool>>();
                 foreach (_SearchItem oToken in _Tokens)
                 {
                     if (oToken.Ignore)      { continue; }
                     if (oToken.IsOr && !_HasTerm) { continue; }
                     if (oToken.IsGroupStart)
-                    { _AddGlue(oQuery); oQuery.Append(" ("); }
+                    { oGroups.Push(Tuple.Create(oQuery.Length, _HasGlue, _AddOr)); _AddGlue(oQuery); oQuery.Append(" ("); }
                     else if (oToken.IsGroupEnd)
-                    { oQuery.Append(" )"); }
+                    {
+                        Tuple<int, bool, bool> oGroup = oGroups.Pop();
+                        if (oQuery.ToString().EndsWith(" ("))
+                        { oQuery.Length = oGroup.Item1; _HasGlue = oGroup.Item2; _AddOr = oGroup.Item3; }
+                        else { oQuery.Append(" )"); }
+                    }
                     else if (oToken.IsOr)
                     { _AddOr = true; }
                     else
@@ -181,8 +187,9 @@ namespace GALTAVO.Framework.DataAccess
                 if (oItem.IsGroupStart || oItem.IsGroupEnd)
                 {
                     oItem.IsOperator    = true;
+                    oItem.Ignore        = oItem.IsGroupEnd && _OpenGroups <= 0;
                     _OpenGroups        += oItem.IsGroupStart ? 1 : 0;
-                    _OpenGroups        -= oItem.IsGroupEnd   ? 1 : 0;
+                    _OpenGroups        -= oItem.IsGroupEnd && !oItem.Ignore ? 1 : 0;
                     return  oItem;
                 }
 
@@ -191,7 +198,7 @@ namespace GALTAVO.Framework.DataAccess
                 oItem.UseThesaurus      = _UseThesaurus && sTerm.StartsWith("~");
                 bool    bRequirement    = oItem.Exclude || oItem.UseExact || oItem.UseThesaurus;
                 if (bRequirement)       { sTerm = sTerm.Substring(1); }
-                if (sTerm.StartsWith("\"") && sTerm.EndsWith("\""))
+                if (sTerm.Length > 1 && sTerm.StartsWith("\"") && sTerm.EndsWith("\""))
                 {
                     oItem.IsPhrase      = true;
                     oItem.UseExact      = true;
