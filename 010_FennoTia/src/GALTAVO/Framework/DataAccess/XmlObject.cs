@@ -80,7 +80,7 @@ namespace GALTAVO.Framework.DataAccess
         public static bool Unload(object oObject, string sFilePath, SerializationFormat oFormat)
         {
             FileStream oStream = null;
-            try { oStream = new FileStream(sFilePath, FileMode.OpenOrCreate, FileAccess.Write); }
+            try { oStream = new FileStream(sFilePath, FileMode.Create, FileAccess.Write); }
             catch { }
             bool bSuccess = Unload(oObject, oStream, oFormat);
             try { oStream.Close(); } catch { }
@@ -133,7 +133,7 @@ namespace GALTAVO.Framework.DataAccess
         {
             try
             {
-                MemoryStream    oStream = new MemoryStream(); Unload(oObject, oStream, SerializationFormat.Binary); byte[] oByteArray = oStream.ToArray();
+                MemoryStream    oStream = new MemoryStream(); if (!Unload(oObject, oStream, SerializationFormat.Binary)) { oStream.Close(); return null; } byte[] oByteArray = oStream.ToArray();
                                 oStream.Close();
                 return oByteArray;
             }
