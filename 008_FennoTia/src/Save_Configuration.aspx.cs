@@ -85,10 +85,12 @@ public partial class AJAX_Tile_Save_Configuration : System.Web.UI.Page
     int iResult = -1;
 
     var oTransaction = oOperator.Connection.BeginTransaction();
-    // The transaction is not committed when a message comes back, so no partial save is kept.
+    // The transaction is rolled back when a message comes back, so no partial save is kept.
     FennoTia.WebApps.IO.SetDatabase(oTransaction, sProcedure, oDictionary, ref sMessage, ref iResult);
     if (!sMessage.IsEmpty())
     {
+      if (oTransaction.Connection != null)
+        oTransaction.Rollback();
       oOperator.SetErrorResponse(sError + sMessage);
       return;
     }
