@@ -315,7 +315,7 @@ namespace GALTAVO.Framework.DataAccess
         MemoryStream oWriter = new MemoryStream();
 
         // Dehydrate the object into the target memory stream using the binary formatting.
-        Unload(oObject, oWriter, SerializationFormat.Binary);
+        if (!Unload(oObject, oWriter, SerializationFormat.Binary)) { oWriter.Close(); return null; }
 
         // Obtain the byte array from memory stream and close it.
         byte[] oByteArray = oWriter.ToArray();
