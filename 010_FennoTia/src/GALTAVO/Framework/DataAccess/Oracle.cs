@@ -31,11 +31,11 @@ namespace GALTAVO.Framework.DataAccess
         {
             string sNativeType = oOracleType.ToString().ToUpper();
             switch (oOracleType)
-            { /// Pivot: Types that Require no additional information
+            { /// Types that Require no additional information
                 case OracleType.BFile: case OracleType.Blob: case OracleType.Clob: case OracleType.NClob:
                 case OracleType.RowId: case OracleType.Timestamp:
                     return sNativeType;
-                /// Pivot: OracleTypes that map to ints
+                /// OracleTypes that map to ints
                 case OracleType.Byte: case OracleType.UInt16: case OracleType.UInt32: case OracleType.SByte:
                 case OracleType.Int16: case OracleType.Int32:                           return "INTEGER";
                 case OracleType.DateTime:                                               return "DATE";
@@ -45,17 +45,17 @@ namespace GALTAVO.Framework.DataAccess
                 case OracleType.LongVarChar:                                            return "LONG";
                 case OracleType.TimestampWithTZ:                                        return "TIMESTAMP WITH TIME ZONE";
                 case OracleType.TimestampLocal:                                         return "TIMESTAMP WITH LOCAL TIME ZONE";
-                /// Pivot: Types that need size
+                /// Types that need size
                 case OracleType.Char: case OracleType.NChar: case OracleType.Raw:        return sNativeType + "(" + iSize + ")";
                 case OracleType.NVarChar: case OracleType.VarChar:                       return sNativeType + "2(" + iSize + ")";
                 case OracleType.Number: case OracleType.Float: case OracleType.Double:
-                    /// Pivot: Int
+                    /// Int
                     if (iPrecision == 38 && iScale == 0) { return "INTEGER"; }
-                    /// Pivot: Double
+                    /// Double
                     if (iPrecision == 0) { return "NUMBER"; }
-                    /// Pivot: Float
+                    /// Float
                     if (iScale == 129/* -127 */) { return "FLOAT(" + iPrecision + ")"; }
-                    /// Pivot: Number
+                    /// Number
                     return "NUMBER(" + iPrecision + "," + iScale + ")";
                 default:                                return null;
             }

@@ -74,7 +74,7 @@ namespace GALTAVO.Framework.DataAccess
         {
             #region Fields
             public string Query { get { return _Query; } }
-            /// Pivot: Main variables
+            /// Main variables
             private string _SearchString    = "";
             private string _Query           = "";
             #endregion
@@ -112,14 +112,14 @@ namespace GALTAVO.Framework.DataAccess
                _HasTerm     = false;
                _AddOr       = false;
 
-               /// Pivot: Tokens
-               string sReqNex   = _UseThesaurus ? @"\~" : "";
-               string sPattern  = @"([\(\)]|[\-\+" + sReqNex + @"]?(""[^""]+""|[^\-\+" + sReqNex + @"\*\s\)\(]+[\*]?))\s*";
+               /// Tokens
+               string sThesaurusPrefix = _UseThesaurus ? @"\~" : "";
+               string sPattern  = @"([\(\)]|[\-\+" + sThesaurusPrefix + @"]?(""[^""]+""|[^\-\+" + sThesaurusPrefix + @"\*\s\)\(]+[\*]?))\s*";
                MatchCollection oMatches
                                = Regex.Matches(_SearchString, sPattern, RegexOptions.Compiled);
                foreach (Match oMatch in oMatches)
                { _Tokens.Add(_GetSearchItem(oMatch.Groups[0].Value)); }
-               /// Pivot: Add unclosed group junks
+               /// Close any groups left open
                while (_OpenGroups > 0)
                { _Tokens.Add(_GetSearchItem(")")); }
             }
@@ -127,7 +127,7 @@ namespace GALTAVO.Framework.DataAccess
             private void _GenerateSqlQuery()
             {
                 StringBuilder   oQuery = new StringBuilder();
-                StringBuilder   oJunks = new StringBuilder(); /// Pivot: Excludes
+                StringBuilder   oExcludes = new StringBuilder();
                 Stack<Tuple<int, bool, bool>> oGroups = new Stack<Tuple<int, bool, bool>>();
                 foreach (_SearchItem oToken in _Tokens)
                 {
@@ -154,7 +154,7 @@ namespace GALTAVO.Framework.DataAccess
                                                         + (oToken.UseInflectional ? "inflectional" : "thesaurus")
                                                         + @", """ + sTerm.Replace("*", "[*]") + @""" )";
                         if (oToken.Exclude) 
-                        { oJunks.Append(" and not"); oJunks.Append(sCondition); }
+                        { oExcludes.Append(" and not"); oExcludes.Append(sCondition); }
                         else
                         {
                             _AddGlue(oQuery);
@@ -164,7 +164,7 @@ namespace GALTAVO.Framework.DataAccess
                         _AddOr = false;
                     }
                 }
-                _Query = !_HasTerm ? "" : oQuery.ToString() + oJunks.ToString();
+                _Query = !_HasTerm ? "" : oQuery.ToString() + oExcludes.ToString();
             }
 
             private struct _SearchItem
@@ -241,11 +241,11 @@ namespace GALTAVO.Framework.DataAccess
             StringBuilder   oBuilder    = new StringBuilder();
             foreach (string sSub in sSubStrings)
             {
-                // Pivot: Trimmed substring
+                // Trimmed substring
                 string sCheckedStr  = sSub.Trim().Replace("'", "''").Replace("[", "[[]").Replace("_", "[_]").Replace("%", "[%]");
-                // Pivot: Starts and ends with the wildcard '*'?
+                // Starts and ends with the wildcard '*'?
                 sCheckedStr         = bAutoContains ? "*" + sCheckedStr + "*" : sCheckedStr;
-                // Pivot: Replace occurrences of '*' with '%' and merge consecutive occurrences
+                // Replace occurrences of '*' with '%' and merge consecutive occurrences
                 sCheckedStr         = Regex.Replace(sCheckedStr, @"[*]+", @"%");
                 if (!sCheckedStr.IsEmpty() && !sCheckedStr.Equals("%"))
                 {
