@@ -235,22 +235,22 @@ namespace FennoTia.WebApps
 
 		/// <summary>
 		/// This sets _IsHidden from the operator filter. The Incomplete filter shows only statuses
-		/// outside 20..30. A filter code not divisible by 10 hides statuses below it. Any other
-		/// filter shows only an exact status match.
+		/// 20..30 (NotStarted to InProgress) and hides the rest. A filter code not divisible by 10
+		/// hides statuses below it. Any other filter shows only an exact status match.
 		/// </summary>
 		private void _DetermineVisibility()
 		{
 			int  iFilterCode      = (int) _Filter;
-			bool bOnlyDeficiencies= _Filter == Statuses.Incomplete;
+			bool bIncompleteFilter= _Filter == Statuses.Incomplete;
 			// For example, a filter code of 25 hides statuses below 25, while 20 hides everything
 			// except status 20.
-			bool bNotBitwise      =  ! bOnlyDeficiencies && iFilterCode % 10 > 0;
-			bool bFalse           = ! (StatusId == iFilterCode);
+			bool bThresholdFilter =  ! bIncompleteFilter && iFilterCode % 10 > 0;
+			bool bNoMatch         = ! (StatusId == iFilterCode);
 			bool bBelow           = StatusId < iFilterCode;
-			bool bIncomplete      = StatusId < 20
-			                     || StatusId > 30;
-			bool bHidden          = bNotBitwise ? bBelow : bFalse;
-			bHidden               = bOnlyDeficiencies ? bIncomplete : bHidden;
+			bool bNotIncomplete   = StatusId < (int) Statuses.NotStarted
+			                     || StatusId > (int) Statuses.InProgress;
+			bool bHidden          = bThresholdFilter ? bBelow : bNoMatch;
+			bHidden               = bIncompleteFilter ? bNotIncomplete : bHidden;
 			_IsHidden             = IsProjectMode ? bHidden : false;
 		}
 	}
