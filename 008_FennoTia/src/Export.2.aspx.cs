@@ -29,17 +29,17 @@ public partial class AJAX_Settings_Export : System.Web.UI.Page
 			return;
 
 
-		//Get the inspection export data.
+		//Get the settings export data.
 
 		string strError = "An error occurred when attempting to export the global settings.\n\nThe error is as follows:\n\n";
-		string outsetName = "get_settings_export";
+		string strProcedure = "get_settings_export";
 		// The stored procedure's result tables are named in order: settings, then inspectors.
 		string[] tables = new string[] { "settings", "inspectors" };
 
-		DataSet exportSet = IO.ExportData( operatorData, strErrorResponse, strError, outsetName, tables );
+		DataSet exportSet = IO.ExportData( operatorData, strErrorResponse, strError, strProcedure, tables );
 
 
-		//Export the inspection data as an .iXset file.
+		//Export the settings data as an .iXset file.
 
 		if ( !exportSet.IsNull() )
 			IO.ExportFile(

@@ -28,10 +28,10 @@ public partial class AJAX_Category_Load : System.Web.UI.Page
 		int iCategoryId = Request.GetFormInteger("CategoryId");
 
 		// A negative project id reads the shared configuration rather than a project's own copy.
-		bool blnIsProject = (iProjectId < 0);
-		string sRequest = (blnIsProject ? "configuration" : "properties");
+		bool blnIsConfiguration = (iProjectId < 0);
+		string sType = (blnIsConfiguration ? "configuration" : "properties");
 
-		string sFailIntro = "An error occurred when attempting to load the category " + sRequest + ".\n\nThe error is as follows:\n\n";
+		string sFailIntro = "An error occurred when attempting to load the category " + sType + ".\n\nThe error is as follows:\n\n";
 
 		// The focus node is recorded before the id check so it is set on both the error and
 		// success paths.
@@ -43,7 +43,7 @@ public partial class AJAX_Category_Load : System.Web.UI.Page
 
 		Dictionary<string, object> dictParams = new Dictionary<string, object>();
 		string sProcedure = "get_category";
-		if(!blnIsProject)
+		if(!blnIsConfiguration)
 		{
 			sProcedure = "get_project_category";
 			dictParams.Add("@project_id", iProjectId);

@@ -192,20 +192,20 @@ public partial class AJAX_Settings_Save : System.Web.UI.Page
 		//Set the settings data.
 
 		string strError = "An error occurred when attempting to save the global settings.\n\nThe error is as follows:\n\n";
-		string outsetName = "";
-		int outsetCount = -1;
+		string strDatabaseError = "";
+		int iTargetId = -1;
 
 		// The settings and all inspector changes share one transaction so they are committed
 		// together or not at all.
 		DbTransaction oTransaction = operatorData.Connection.BeginTransaction();
-		IO.SetDatabase( oTransaction, "set_settings", arguments, ref outsetName, ref outsetCount );
+		IO.SetDatabase( oTransaction, "set_settings", arguments, ref strDatabaseError, ref iTargetId );
 
-		// A non-empty outsetName holds the database error text for the failed call.
-		if ( !outsetName.IsEmpty() )
+		// A non-empty strDatabaseError holds the database error text for the failed call.
+		if ( !strDatabaseError.IsEmpty() )
 		{
 			if ( oTransaction.Connection != null )
 				oTransaction.Rollback();
-			operatorData.SetErrorResponse( strError + outsetName, null, '!' );
+			operatorData.SetErrorResponse( strError + strDatabaseError, null, '!' );
 			return;
 		}
 
@@ -240,7 +240,7 @@ public partial class AJAX_Settings_Save : System.Web.UI.Page
 			else if ( bDelete )
 			{
 				arguments.Add( "@inspector_id", iId );
-				IO.SetDatabase( oTransaction, "set_inspector_delete", arguments, ref outsetName, ref outsetCount );
+				IO.SetDatabase( oTransaction, "set_inspector_delete", arguments, ref strDatabaseError, ref iTargetId );
 			}
 			else
 			{
@@ -262,14 +262,14 @@ public partial class AJAX_Settings_Save : System.Web.UI.Page
 				// The signature bytes replace the stored ones only when this flag is true.
 				arguments.Add( "@update", Request.GetFormValue( "SettingsInspectorChanged_" + i ).ToBoolean() );
 				
-				IO.SetDatabase( oTransaction, "set_inspector", arguments, ref outsetName, ref outsetCount );
+				IO.SetDatabase( oTransaction, "set_inspector", arguments, ref strDatabaseError, ref iTargetId );
 			}
 
-            if (!outsetName.IsEmpty())
+            if (!strDatabaseError.IsEmpty())
 			{
 				if ( oTransaction.Connection != null )
 					oTransaction.Rollback();
-				operatorData.SetErrorResponse( strError + outsetName, null, '!' );
+				operatorData.SetErrorResponse( strError + strDatabaseError, null, '!' );
 				return;
 			}
 		}

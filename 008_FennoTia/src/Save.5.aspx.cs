@@ -39,18 +39,18 @@ public partial class AJAX_Category_Save : System.Web.UI.Page
 
 		// A negative project id selects the shared configuration; zero or more selects that
 		// project's properties.
-		bool blnIsProject = (iProjectId < 0);
-		string sRequest = (blnIsProject ? "configuration" : "properties");
+		bool blnIsConfiguration = (iProjectId < 0);
+		string sRequest = (blnIsConfiguration ? "configuration" : "properties");
 
 		string sFailIntro = "An error occurred when attempting to save the category " + sRequest + ".\n\nThe error is as follows:\n\n";
 
 		// A project save needs a real category id, while a configuration save accepts a negative
 		// one.
-		if(iCategoryId < 0 && !blnIsProject) { oOperator.SetErrorResponse(sFailIntro + "An improper request was detected."); return; }
+		if(iCategoryId < 0 && !blnIsConfiguration) { oOperator.SetErrorResponse(sFailIntro + "An improper request was detected."); return; }
 
 		Dictionary<string, object> dictParams = new Dictionary<string, object>();
 		string sProcedure;
-		if(blnIsProject)
+		if(blnIsConfiguration)
 		{
 			sProcedure = "set_category";
 			// A short description equal to the long one is stored as empty, so only a distinct

@@ -49,11 +49,11 @@ public partial class Controls_Settings : UserControl {
 	private void _SetGeneral() {
 		// Both lists are built from the enum members. The stored settings are cast to int so they
 		// match the item values.
-		SelectList oIntervals1 = new SelectList( typeof( Settings.UpdateIntervals ) );
-		SelectList oIntervals2 = new SelectList( typeof( Settings.BackupIntervals ) );
+		SelectList oUpdateIntervals = new SelectList( typeof( Settings.UpdateIntervals ) );
+		SelectList oBackupIntervals = new SelectList( typeof( Settings.BackupIntervals ) );
 
-		oIntervals1.SelectListItemByValue( (int)_Settings.SupportUpdateCheckInterval, true );
-		oIntervals2.SelectListItemByValue( (int)_Settings.SupportAutoBackupInterval, true );
+		oUpdateIntervals.SelectListItemByValue( (int)_Settings.SupportUpdateCheckInterval, true );
+		oBackupIntervals.SelectListItemByValue( (int)_Settings.SupportAutoBackupInterval, true );
 
 		// The default backup folder is a sibling named "Backup" next to the application folder.
 		// For example, an application at C:\Sites\App gives C:\Sites\Backup.
@@ -65,8 +65,8 @@ public partial class Controls_Settings : UserControl {
 		// or empty.
 		string sPathBackup = _Settings.SupportAutoBackupPath.IfNullOrEmpty( sDefault );
 
-		SettingsGeneralUpdateInterval.List = oIntervals1;
-		SettingsGeneralBackupInterval.List = oIntervals2;
+		SettingsGeneralUpdateInterval.List = oUpdateIntervals;
+		SettingsGeneralBackupInterval.List = oBackupIntervals;
 		SettingsGeneralBackupDirectory.Value = sPathBackup;
 
 		// There are seven naming slots, numbered 1 to 7 to match the control IDs. Each slot reads
@@ -110,7 +110,7 @@ public partial class Controls_Settings : UserControl {
 		oFontSize.AddListItem( "Large", 13, false, false );
 		oFontSize.AddListItem( "Larger", 14, false, false );
 		oFontSize.AddListItem( "Largest", 15, false, false );
-		// The font size values are point sizes from 9 to 15, with 12 as "Normal".
+		// The font size values are pixel sizes from 9 to 15, with 12 as "Normal".
 		oFontSize.SelectListItemByValue( _Settings.FontSize, true );
 
 		// Produces "1 Row" through "5 Rows". The plural "s" is added only from 2 upward.
@@ -309,7 +309,7 @@ public partial class Controls_Settings : UserControl {
 		SelectList oCssTemplates    = new SelectList();
 		SelectList oIncludePages    = new SelectList();
 		SelectList oCoverPage       = new SelectList();
-		SelectList oCoverOrder      = new SelectList();
+		SelectList oSummaryPlacement = new SelectList();
 		SelectList oCategoryBreaks  = new SelectList();
 		SelectList oCategoryShow    = new SelectList();
 		SelectList oTableAlignment  = new SelectList();
@@ -348,11 +348,11 @@ public partial class Controls_Settings : UserControl {
 		// CompanyLogoPosition must cast to 0 through 5 in the order listed.
 		oCoverPage.SelectListItemByValue( (int)_Settings.CompanyLogoPosition, true );
 
-		oCoverOrder.AddListItem( "Publish report summary based on the configured order within the categories.", 0, false, false );
-		oCoverOrder.AddListItem( "Place report summary after findings appendix, but before photos appendix.", 1, false, false );
-		oCoverOrder.AddListItem( "Place report summary after both findings appendix and photos appendix.", 2, false, false );
+		oSummaryPlacement.AddListItem( "Publish report summary based on the configured order within the categories.", 0, false, false );
+		oSummaryPlacement.AddListItem( "Place report summary after findings appendix, but before photos appendix.", 1, false, false );
+		oSummaryPlacement.AddListItem( "Place report summary after both findings appendix and photos appendix.", 2, false, false );
 		// PublishSummaryPlacement must cast to 0 through 2 in the order listed.
-		oCoverOrder.SelectListItemByValue( (int)_Settings.PublishSummaryPlacement, true );
+		oSummaryPlacement.SelectListItemByValue( (int)_Settings.PublishSummaryPlacement, true );
 
 		oCategoryBreaks.AddListItem( "Only insert page breaks before categories explicitly configured to so.", 0, false, false );
 		oCategoryBreaks.AddListItem( "Force page breaks before all categories regardless of individual settings.", 1, false, false );
@@ -406,7 +406,7 @@ public partial class Controls_Settings : UserControl {
 		SettingsPublishingTemplate.List  = oCssTemplates;
 		SettingsPublishingIncludePages.List = oIncludePages;
 		SettingsPublishingCover.List     = oCoverPage;
-		SettingsSummaryPlacement.List    = oCoverOrder;
+		SettingsSummaryPlacement.List    = oSummaryPlacement;
 		SettingsPublishingCategoryBreaks.List = oCategoryBreaks;
 		SettingsPublishingCategoryPlacement.List = oCategoryShow;
 		SettingsPublishingCategoryTableAlign.List = oTableAlignment;
