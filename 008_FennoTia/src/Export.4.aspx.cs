@@ -54,7 +54,7 @@ public partial class AJAX_Attachment_Export
         DbDataReader oDataReader = null;
         string sMimeType = null;
         string sFileExtension = null;
-        byte[ ] iBinaryData = null;
+        byte[ ] abBinaryData = null;
         String sCategoryName = "";
         String sTileName = "";
         String sFindingCode = "";
@@ -67,7 +67,7 @@ public partial class AJAX_Attachment_Export
             {
                  sMimeType = oDataReader[ "mime_type" ].AsString( "" );
                 sFileExtension = oDataReader[ "file_extension" ].AsString( "" );
-                iBinaryData = (byte[ ])oDataReader[ "data" ];
+                abBinaryData = (byte[ ])oDataReader[ "data" ];
                 sCategoryName = oDataReader[ "category_name" ].AsString( "" );
                 sTileName = oDataReader[ "tile_name" ].AsString( "" );
                 sFindingCode = oDataReader[ "finding_code" ].AsString( "" );
@@ -117,7 +117,7 @@ public partial class AJAX_Attachment_Export
         oExport.CustomMimeType = sMimeType;
         oExport.CustomFileExtension = sFileExtension.IfEmpty( null );
         
-        oExport.BinaryContent = iBinaryData;
+        oExport.BinaryContent = abBinaryData;
         oExport.Stream( );
     }
 }

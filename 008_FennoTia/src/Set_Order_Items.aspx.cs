@@ -33,18 +33,18 @@ public partial class AJAX_Checklist_Set_Order_Items : System.Web.UI.Page
         //## ------------------------------
 
 
-        Int32    iId_P             = Request.GetFormInteger("ProjectId",-1,Int32.MinValue,Int32.MaxValue);
+        Int32    iProjectId        = Request.GetFormInteger("ProjectId",-1,Int32.MinValue,Int32.MaxValue);
         String   stOrder           = Request.GetFormValue("Order");
         String[] lOrder            = stOrder.Split('|');
-        String   stDatabaseError   = "An error occurred when attempting to save the checklist item order.\n\nThe error is as follows:\n\n";
+        String   stMessage         = "An error occurred when attempting to save the checklist item order.\n\nThe error is as follows:\n\n";
 
 
-        if(iId_P < 0 || lOrder.Length < 1)
+        if(iProjectId < 0 || lOrder.Length < 1)
         {
             //## ------------------
             //## RESPONSE
             //## ------------------
-            OPV_O.SetErrorResponse(stDatabaseError + "An improper request was detected.", null, '!', false);
+            OPV_O.SetErrorResponse(stMessage + "An improper request was detected.", null, '!', false);
             return;
             //## ------------------
         }
@@ -58,7 +58,7 @@ public partial class AJAX_Checklist_Set_Order_Items : System.Web.UI.Page
         foreach(String stOrder_Item in lOrder)
         {
             Int32  iOrder_Item = stOrder_Item.ToInteger(-1);
-            stError = _SetOrderHelper(oTransaction, iId_P, OPV_O.UserId, iOrder_Item, iOrderId);
+            stError = _SetOrderHelper(oTransaction, iProjectId, OPV_O.UserId, iOrder_Item, iOrderId);
             if(stError != null)
             {
                 break;
@@ -68,7 +68,7 @@ public partial class AJAX_Checklist_Set_Order_Items : System.Web.UI.Page
         if(stError != null)
         {
             oTransaction.Rollback();
-            OPV_O.SetErrorResponse(stDatabaseError + stError, null, '!', false);
+            OPV_O.SetErrorResponse(stMessage + stError, null, '!', false);
             return;
         }
         oTransaction.Commit();
@@ -100,15 +100,15 @@ public partial class AJAX_Checklist_Set_Order_Items : System.Web.UI.Page
         {
             return null;
         }
-        Dictionary<String,Object> lParameters_Org = new Dictionary<String,Object>();
-        lParameters_Org.Add("@project_id"           , iProjectId);
-        lParameters_Org.Add("@user_id"              , iUserId);
-        lParameters_Org.Add("@item_id"              , iItemId);
-        lParameters_Org.Add("@order_id"             , iOrderId);
-        String stExecute_Org = DataBase.GetQuery(PROCEDURE_SET, lParameters_Org);
+        Dictionary<String,Object> lParameters = new Dictionary<String,Object>();
+        lParameters.Add("@project_id"           , iProjectId);
+        lParameters.Add("@user_id"              , iUserId);
+        lParameters.Add("@item_id"              , iItemId);
+        lParameters.Add("@order_id"             , iOrderId);
+        String stQuery = DataBase.GetQuery(PROCEDURE_SET, lParameters);
         try
         {
-            DataBase.Execute(oTransaction, stExecute_Org, lParameters_Org);
+            DataBase.Execute(oTransaction, stQuery, lParameters);
         }
         catch(Exception oException)
         {

@@ -50,7 +50,7 @@ public class AJAX_Attachment_View
         string sQuery = DataBase.GetQuery( sQueryName, oParameters );
 
         DbDataReader oDataReader = null;
-        byte[ ] iBinaryData = null;
+        byte[ ] abBinaryData = null;
         String sCategoryName = "";
         String sTileName = "";
         String sFindingCode = "";
@@ -65,7 +65,7 @@ public class AJAX_Attachment_View
             {
                 string sMimeTypeDatabase = oDataReader[ "mime_type" ].AsString( "" );
                 string sFileExtension = oDataReader[ "file_extension" ].AsString( "" );
-                iBinaryData = (byte[ ])oDataReader[ "data" ];
+                abBinaryData = (byte[ ])oDataReader[ "data" ];
                 sCategoryName = oDataReader[ "category_name" ].AsString( "" );
                 sTileName = oDataReader[ "tile_name" ].AsString( "" );
                 sFindingCode = oDataReader[ "finding_code" ].AsString( "" );
@@ -123,7 +123,7 @@ public class AJAX_Attachment_View
             oContext.Response.BufferOutput = false;
             oContext.Response.ContentType = "image/jpeg";
             oContext.Response.AppendHeader( "Content-Disposition", "inline; filename=\"" + oStringBuilder.ToString( ) + "\"" );
-            oContext.Response.BinaryWrite( iBinaryData );
+            oContext.Response.BinaryWrite( abBinaryData );
         }
         else
         {
