@@ -48,7 +48,7 @@ public partial class AJAX_Finding_Delete_Item : System.Web.UI.Page
     
     // The procedure name is built from the suffix, so it must pass the pattern check below before
     // use.
-    string sSelect = ("set_tile_option_" + sType + "_delete");      
+    string sProcedure = ("set_tile_option_" + sType + "_delete");      
     string sMessage = "An error occurred when attempting to delete the option.\n\nThe error is as follows:\n\n";
 
     // Only lowercase letters, digits and underscores are accepted, keeping the built name to those
@@ -67,6 +67,6 @@ public partial class AJAX_Finding_Delete_Item : System.Web.UI.Page
     oParameters.Add("@item_id", iItemId);
     
     // The shared helper runs the procedure and writes the reply.
-    FennoTia.WebApps.IO.SetDatabase(oOperator, sMessage, sSelect, oParameters);    
+    FennoTia.WebApps.IO.SetDatabase(oOperator, sMessage, sProcedure, oParameters);    
   }
 }

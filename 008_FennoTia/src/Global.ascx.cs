@@ -76,12 +76,12 @@ public partial class Controls_Global : System.Web.UI.UserControl
         CatgegoryConfigDefaultVisible.Value = oOperator.Settings.CategoryDefaultVisible ? "1" : "0";
         CatgegoryConfigDefaultParagraph.Value = oOperator.Settings.CategoryDefaultParagraph ? "1" : "0";
 
-        var oEditableTileConfigProperties = DataBase.GetDataTable( "Table",
+        var oCategoryTable = DataBase.GetDataTable( "Table",
                                                                    oOperator.Connection,
                                                                     "exec get_category_list" );
         // The category choices come from the rows returned by get_category_list. An empty result
         // leaves the list with no entries.
-        var oEditableTileConfigCategoryId = new SelectList( oEditableTileConfigProperties );
+        var oEditableTileConfigCategoryId = new SelectList( oCategoryTable );
 
         var oEditableTileConfigIsEnabled = new SelectList();
         var oEditableTileConfigIsApplicable = new SelectList();

@@ -97,8 +97,8 @@ public partial class AJAX_Finding_Set_Item_Order : System.Web.UI.Page
     oParameters.Add("@order_id", iOrderId);
     
     // The suffix was checked against the pattern before reaching here.
-    string sSelect = ("set_tile_option_" + sType + "_order");
-    string sQuery = DataBase.GetQuery(sSelect, oParameters);
+    string sProcedure = ("set_tile_option_" + sType + "_order");
+    string sQuery = DataBase.GetQuery(sProcedure, oParameters);
 
     // Execute the query
     try

@@ -110,8 +110,8 @@ public partial class AJAX_Finding_Set_Order : System.Web.UI.Page
     oParameters.Add("@finding_id", iFindingId);
     oParameters.Add("@order_id", iOrderId);
     
-    string sSelect = "set_project_finding_order";
-    string sQuery = DataBase.GetQuery(sSelect, oParameters);
+    string sProcedure = "set_project_finding_order";
+    string sQuery = DataBase.GetQuery(sProcedure, oParameters);
 
     // Execute the query
     try

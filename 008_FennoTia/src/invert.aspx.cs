@@ -35,7 +35,7 @@ public partial class AJAX_Attachment_Invert: System.Web.UI.Page
 	{
 		// Quality is 80 on the 0-100 JPEG scale. Every inversion re-encodes the image, so detail
 		// is lost each time.
-		int iCompression = 80; // Compress attachment for faster load times and less bandwidth.
+		int iQuality = 80; // Compress attachment for faster load times and less bandwidth.
 
 		try
 		{
@@ -45,19 +45,19 @@ public partial class AJAX_Attachment_Invert: System.Web.UI.Page
 		using (System.Drawing.Bitmap oInputBitmap = (System.Drawing.Bitmap)System.Drawing.Image.FromStream(oInputStream))
 		{
 			// Process inversion...
-			int                                         iHeight, iWidth;
+			int                                         iY, iX;
 			System.Drawing.Color                        oPixel;
 
 			// GetPixel and SetPixel visit every pixel one by one, so the cost grows with width
 			// times height. A 4000x3000 image is 12 million calls.
-			for (iHeight = 0; iHeight < oInputBitmap.Height; iHeight++)
+			for (iY = 0; iY < oInputBitmap.Height; iY++)
 			{
-				for (iWidth = 0; iWidth < oInputBitmap.Width; iWidth++)
+				for (iX = 0; iX < oInputBitmap.Width; iX++)
 				{
-					oPixel = oInputBitmap.GetPixel(iWidth, iHeight);
+					oPixel = oInputBitmap.GetPixel(iX, iY);
 					// Alpha is forced to 255, so any transparency is dropped. Each channel is
 					// mirrored, for example R 30 becomes 225.
-					oInputBitmap.SetPixel(iWidth, iHeight, System.Drawing.Color.FromArgb(255, 255 - oPixel.R, 255 - oPixel.G, 255 - oPixel.B));
+					oInputBitmap.SetPixel(iX, iY, System.Drawing.Color.FromArgb(255, 255 - oPixel.R, 255 - oPixel.G, 255 - oPixel.B));
 				}
 			}
 
@@ -66,11 +66,11 @@ public partial class AJAX_Attachment_Invert: System.Web.UI.Page
 				// If no JPEG codec is found, the image is saved with the default encoder, and
 				// quality 80 is not applied.
 				System.Drawing.Imaging.ImageCodecInfo       oInfo    = Attachment.GetEncoder(System.Drawing.Imaging.ImageFormat.Jpeg);
-				System.Drawing.Imaging.Encoder              oName    = System.Drawing.Imaging.Encoder.Quality;
+				System.Drawing.Imaging.Encoder              oQualityEncoder = System.Drawing.Imaging.Encoder.Quality;
 				System.Drawing.Imaging.EncoderParameters    oParams  = new System.Drawing.Imaging.EncoderParameters(1);
 				byte[]                                      aOutput;
 
-				oParams.Param[0] = new System.Drawing.Imaging.EncoderParameter(oName, iCompression);
+				oParams.Param[0] = new System.Drawing.Imaging.EncoderParameter(oQualityEncoder, iQuality);
 
 				if (ObjectHelper.IsNull(oInfo))
 				{

@@ -40,7 +40,7 @@ public partial class AJAX_Attachment_Rotate: System.Web.UI.Page
 	{
 		// Quality is 80 on the 0-100 JPEG scale. Every rotation decodes and re-encodes the image,
 		// so each turn loses a little more detail.
-		int iCompression = 80; // Compress attachment for faster load times and less bandwidth.
+		int iQuality = 80; // Compress attachment for faster load times and less bandwidth.
 
 		try
 		{
@@ -59,13 +59,13 @@ public partial class AJAX_Attachment_Rotate: System.Web.UI.Page
 			using (System.IO.MemoryStream oOutputStream = new System.IO.MemoryStream())
 			{
 				// If no JPEG codec is found, the image is saved with the default JPEG encoder, and
-				// iCompression is not applied.
+				// iQuality is not applied.
 				System.Drawing.Imaging.ImageCodecInfo       oInfo    = Attachment.GetEncoder(System.Drawing.Imaging.ImageFormat.Jpeg);
-				System.Drawing.Imaging.Encoder              oName    = System.Drawing.Imaging.Encoder.Quality;
+				System.Drawing.Imaging.Encoder              oQualityEncoder = System.Drawing.Imaging.Encoder.Quality;
 				System.Drawing.Imaging.EncoderParameters    oParams  = new System.Drawing.Imaging.EncoderParameters(1);
 				byte[]                                      aOutput;
 
-				oParams.Param[0] = new System.Drawing.Imaging.EncoderParameter(oName, iCompression);
+				oParams.Param[0] = new System.Drawing.Imaging.EncoderParameter(oQualityEncoder, iQuality);
 
 				if (ObjectHelper.IsNull(oInfo))
 				{
