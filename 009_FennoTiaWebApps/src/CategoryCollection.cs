@@ -132,13 +132,13 @@ namespace FennoTia.WebApps
 					_SelectedIndex = i;
 				}
 
-				// Each First* index is set only on its first match and kept after that. The
-				// numeric thresholds 0, 10 and 20 rely on status ids being ordered by progress.
-				_FirstActiveIndex = _FirstActiveIndex < 0 && oCategory.StatusId > 0 ? i : _FirstActiveIndex;
+				// Each First* index is set only on its first match and kept after that. The thresholds
+				// Inactive, NotApplicable and NotStarted rely on status ids being ordered by progress.
+				_FirstActiveIndex = _FirstActiveIndex < 0 && oCategory.StatusId > (int)Statuses.Inactive ? i : _FirstActiveIndex;
 				_FirstNotApplicableIndex = _FirstNotApplicableIndex < 0 && oCategory.Status == Statuses.NotApplicable ? i : _FirstNotApplicableIndex;
-				_FirstApplicableIndex = _FirstApplicableIndex < 0 && oCategory.StatusId > 10 ? i : _FirstApplicableIndex;
+				_FirstApplicableIndex = _FirstApplicableIndex < 0 && oCategory.StatusId > (int)Statuses.NotApplicable ? i : _FirstApplicableIndex;
 				_FirstNotStartedIndex = _FirstNotStartedIndex < 0 && oCategory.Status == Statuses.NotStarted ? i : _FirstNotStartedIndex;
-				_FirstStartedIndex = _FirstStartedIndex < 0 && oCategory.StatusId > 20 ? i : _FirstStartedIndex;
+				_FirstStartedIndex = _FirstStartedIndex < 0 && oCategory.StatusId > (int)Statuses.NotStarted ? i : _FirstStartedIndex;
 				_FirstInProgressIndex = _FirstInProgressIndex < 0 && oCategory.Status == Statuses.InProgress ? i : _FirstInProgressIndex;
 				_FirstCompletedIndex = _FirstCompletedIndex < 0 && oCategory.Status == Statuses.Completed ? i : _FirstCompletedIndex;
 			}

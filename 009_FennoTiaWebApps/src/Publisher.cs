@@ -617,7 +617,7 @@ namespace FennoTia.WebApps
             Div oContainer;
             string sClassType;
             string sIMG;
-            string sNum = "x:0:" + 200 + ":";
+            string sNum = "x:0:" + (int)FennoTia.Common.Properties.CoverPage + ":";
 
             // The title page shows a photo only when there is no cover page, since the cover
             // already shows one.
@@ -627,7 +627,7 @@ namespace FennoTia.WebApps
 
             if( bIncludeTitlePic )
             {
-                oPhotos = _GetPhotoIdList( 200, -1 );
+                oPhotos = _GetPhotoIdList( (int)FennoTia.Common.Properties.CoverPage, -1 );
                 bUseFilm = ( !oPhotos.IsNull() && oPhotos.Count > 0 );
             }
 
@@ -1946,9 +1946,9 @@ namespace FennoTia.WebApps
             Div oDescTable = new Div( true );
             Div oCell2 = new Div( true );
             Span oDesc = new Span( false );
-            List<int> oPhotos = _GetPhotoIdList( 200, -1 );
+            List<int> oPhotos = _GetPhotoIdList( (int)FennoTia.Common.Properties.CoverPage, -1 );
             string sDescription = _Operator.Project.PropertyValues[ FennoTia.Common.Properties.CoverPage ].IfNull( "" ).Trim();
-            string sNum = "p:0:" + 200 + ":";
+            string sNum = "p:0:" + (int)FennoTia.Common.Properties.CoverPage + ":";
             bool bUseFilm = ! oPhotos.IsNull() && oPhotos.Count > 0;
             bool bUseName = !_Operator.Project.QuotedDesignation.IsEmpty() && _Operator.Project.PropertyDisplay[FennoTia.Common.Properties.ProductDesignation];
             // Only a null description is excluded. An empty trimmed string still yields the
