@@ -110,7 +110,7 @@ namespace GALTAVO.Framework.WebApps.Utilities
 		public void SelectListItemByText(object oItemText, bool bSelect = true) { SetSelected(Items.FindByText(oItemText.AsString("")), bSelect); }
 		public void SelectListItemByValue(object oItemValue, bool bSelect = true)
 		{
-			// Booleans match values stored as "1" or "0", as written by the table loader.
+			// Booleans match values stored as "1" or "0".
 			string sItemValue = (oItemValue is bool) ? (((bool)oItemValue) ? "1" : "0") : oItemValue.AsString("");
 			SetSelected(Items.FindByValue(sItemValue), bSelect);
 		}
@@ -126,18 +126,16 @@ namespace GALTAVO.Framework.WebApps.Utilities
 			if ( NoDisplay ) return;
 			
 			if ( TextOnly ) {
-				// Despite its name, bFirst becomes true after the first selected item is written,
-				// so later items get the separator before them.
-				bool bFirst = false;
+				bool bWroteItem = false;
 				foreach ( ListItem oItem in Items ) {
 					if ( oItem.Selected ) {
-						oWriter.Write((bFirst ? TextOnlySeparator : ""));
+						oWriter.Write((bWroteItem ? TextOnlySeparator : ""));
 						oWriter.Write(oItem.Text.ToHtml());
-						bFirst = true;
+						bWroteItem = true;
 					}
 				}
 				// When no item is selected, NullDisplayText is shown instead.
-				if ( !bFirst ) oWriter.Write(NullDisplayText.ToHtml());
+				if ( !bWroteItem ) oWriter.Write(NullDisplayText.ToHtml());
 				return;
 			}
 			

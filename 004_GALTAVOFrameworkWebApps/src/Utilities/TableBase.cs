@@ -911,7 +911,7 @@ namespace GALTAVO.Framework.WebApps.Utilities {
 			return ((bIncludeTableTag) ? "</table>\n\n" : "") + "</body>\n\n</html>";
 		}
 		/// <summary>
-		/// PASSES NEST: Created because of reduncancy caused by including parameter to inform whether or not to include the table tag WITH the call to GetExportStart;
+		/// PASSES NEST: Created because of reduncancy caused by including parameter to inform whether or not to include the table tag WITH the call to GetExportEnd;
 		/// </summary>
 		public virtual string GetExportEnd() { return GetExportEnd(true); }
 
@@ -947,7 +947,7 @@ namespace GALTAVO.Framework.WebApps.Utilities {
 			Column oColumn;
 			StringBuilder oOut = new StringBuilder();
 			string sClass = HeaderContainerClass, sClassName, sSourceCol, sCol, sColNames, sColValue, sColOnClick, sSortDir;
-			bool bSortable, bSortNow;
+			bool bIsSortColumn, bSortNow;
 			oOut.AppendLine("<thead>");
 			oOut.Append("<tr");
 			oOut.Append((IsNull(HeaderRowClass) ? "" : " class=\"" + HeaderRowClass + "\""));
@@ -980,13 +980,11 @@ namespace GALTAVO.Framework.WebApps.Utilities {
 				
 				// For clickable headers.
 				sColNames = (oColumn.IsBound) ? sCol : sSourceCol;
-				// Despite its name, bSortable is true only for the column the table is currently
-				// sorted by, not for every sortable column.
-				bSortable = IsSortColumn(sSourceCol);
+				bIsSortColumn = IsSortColumn(sSourceCol);
 				// The click on the current ascending column asks for descending; a click on any
 				// other column, or on a descending one, asks for ascending. sSortDir holds the
 				// "ascending" value passed to the script, so bSortNow true gives "false".
-				bSortNow = ((bSortable) ? SortAscending : false);
+				bSortNow = ((bIsSortColumn) ? SortAscending : false);
 				sSortDir = ((bSortNow) ? "false" : "true");
 				
 				// For header <td> and <span> classes.
@@ -994,7 +992,7 @@ namespace GALTAVO.Framework.WebApps.Utilities {
 				// The sort container class applies only to the current sort column and only when
 				// the table and the column are both sortable. Otherwise the plain container class
 				// is used.
-				sClass = ((_Sortable && oColumn.Sortable && bSortable && ! IsNull(_HeaderContainerSortClass)) ? _HeaderContainerSortClass : HeaderContainerClass);
+				sClass = ((_Sortable && oColumn.Sortable && bIsSortColumn && ! IsNull(_HeaderContainerSortClass)) ? _HeaderContainerSortClass : HeaderContainerClass);
 				oAlign = ((oColumn.HeaderContentAlign == HeaderAlignTypes.Inherit) ? HeaderContentAlign : oColumn.HeaderContentAlign);
 				sCol = ((HeaderType == HeaderTypes.ColumnNumbers) ? "Column " + iColIndex : sCol);
 				sCol = ((HeaderType == HeaderTypes.CustomNames) ? oColumn.HeaderName : sCol);
@@ -1045,7 +1043,7 @@ namespace GALTAVO.Framework.WebApps.Utilities {
 				// for that direction is blank, no marker span is written.
 				bHasSortCharacterAscending = (SortAscending && ! IsNull(_HeaderSortCharacterAscending));
 				bHasSortCharacterDescending = (! SortAscending && ! IsNull(_HeaderSortCharacterDescending));
-				if (_Sortable && oColumn.Sortable && bSortable) {
+				if (_Sortable && oColumn.Sortable && bIsSortColumn) {
 					if (bHasSortCharacterAscending || bHasSortCharacterDescending) {
 						oOut.Append("<span");
 						oOut.Append((IsNull(_HeaderSortIndicatorClass)) ? "" : " class=\"" + _HeaderSortIndicatorClass.Trim() + "\"");
@@ -1106,13 +1104,13 @@ namespace GALTAVO.Framework.WebApps.Utilities {
 					oOut.Append((IsNull(FooterContentClass) ? "" : " class=\"" + FooterContentClass.Trim() + "\""));
 					oOut.AppendLine(">&nbsp;</div></td>");
 				}
-				bool bColumnSortable;
+				bool bIsSortColumn;
 				for (int iCol = 0; iCol < ColumnList.Count; iCol++) {
 					sSourceCol = ColumnList[iCol];
 					oColumn = ColumnMetaData[sSourceCol];
-					bColumnSortable = IsSortColumn(sSourceCol);
+					bIsSortColumn = IsSortColumn(sSourceCol);
 					sClassName = IsNull(oColumn.FooterContentClass) ? FooterContentClass : oColumn.FooterContentClass;
-					sClass = (_Sortable && oColumn.Sortable && bColumnSortable && ! IsNull(_FooterContainerSortClass)) ?_FooterContainerSortClass
+					sClass = (_Sortable && oColumn.Sortable && bIsSortColumn && ! IsNull(_FooterContainerSortClass)) ?_FooterContainerSortClass
 						 :FooterContainerClass;
 					oOut.Append("<td");
 					oOut.Append((IsNull(sClass) ? "" : " class=\"" + sClass.Trim() + "\""));
@@ -1357,7 +1355,7 @@ namespace GALTAVO.Framework.WebApps.Utilities {
 			oWriter.Flush();
 		}
 		/// <summary>
-		/// PASSES NEST: Created because of reduncancy caused by including parameter to inform whether or bTableOnly an HTML header/shell;
+		/// PASSES NEST: Created because of reduncancy caused by including parameter to inform whether or not to include an HTML header/shell;
 		/// </summary>
 		public virtual void Export(System.IO.Stream oStream) { Export(oStream, false); }
 
@@ -1385,7 +1383,7 @@ namespace GALTAVO.Framework.WebApps.Utilities {
 			}
 		}
 		/// <summary>
-		/// PASSES NEST: Created because of reduncancy caused by including parameter to inform whether or bTableOnly an HTML header/shell;
+		/// PASSES NEST: Created because of reduncancy caused by including parameter to inform whether or not to include an HTML header/shell;
 		/// </summary>
 		public virtual void Export(System.IO.TextWriter oWriter) { Export(oWriter, false); }
 
@@ -1400,7 +1398,7 @@ namespace GALTAVO.Framework.WebApps.Utilities {
 			return oWriter.GetStringBuilder().ToString();
 		}
 		/// <summary>
-		/// PASSES NEST: Created because of reduncancy caused by including parameter to inform whether or bTableOnly an HTML header/shell;
+		/// PASSES NEST: Created because of reduncancy caused by including parameter to inform whether or not to include an HTML header/shell;
 		/// </summary>
 		public string Export() { return Export(false); }
 
