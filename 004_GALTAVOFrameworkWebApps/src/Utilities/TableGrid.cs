@@ -399,10 +399,10 @@
   			// iRow indexes the view after its sort and filter, not the underlying table.
   			DataRowView oDataRow = SourceView[iRow];
   			
-  			// c is the 1-based row number shown to users and passed to handlers. Even values of c
-  			// (rows 2, 4, ...) are the alternate stripe.
-  			int c				= iRow + 1;
-  			bool isAlternate	= ((c % 2)==0);
+  			// iRowNumber is 1-based, as shown to users and passed to handlers. Even row numbers
+  			// (2, 4, ...) are the alternate stripe.
+  			int iRowNumber				= iRow + 1;
+  			bool isAlternate	= ((iRowNumber % 2)==0);
   			
   			// Passed to the hover script as text, so it must be the literal "true" or "false".
   			string sAlternate	= ((AlternateRowClasses && isAlternate)? "true" : "false");
@@ -415,11 +415,6 @@
   			string sRowClickColumn = GetColumnValue(oDataRow, ClickColumnName);
   			string sClientClickColumn = sRowClickColumn.ToScript();
   			
-  			// A replacement map entry keyed by this control character replaces the content of
-  			// every cell in the column, whatever its value. It also replaces the server click
-  			// value.
-  			char m = '\x0001';
-  			
   			List<object> oFormatValues;
   			Column oColumn;
   			string sSourceColumn, sCellValue, sColumnClickColumn, sClientColumnClickColumn, sServerColumnClickColumn, sServerSourceColumnValue, sServerFormatedColumnValue, sServerCellContent, sClientCellContent;
@@ -430,7 +425,7 @@
   			
   			object[] oParams;
   			
-  			int r, iRelativeColumn;
+  			int iColumn, iRelativeColumn;
   			
   			
   			if(bExport)
@@ -442,7 +437,7 @@
   			{
   				// The row handler formats use {0} for the container id, {1} for the row number and
   				// {2} for the script-escaped click value.
-  				oParams					= new object[]{ sClientContainerId, c, sClientClickColumn };
+  				oParams					= new object[]{ sClientContainerId, iRowNumber, sClientClickColumn };
   				// The hover formats take two more arguments: {3} is the sort index and {4} is
   				// "true" on mouseover and "false" on mouseout.
   				string sOnHoverNonSort	= string.Format(this.OnHover.Trim(), oParams[0], oParams[1], sAlternate, this.SortIndex, "true");
@@ -476,22 +471,22 @@
   				{
   					// Falls back to the general cell content class when no auto-number class is
   					// set.
-  					string AutoNumberCellContentClass = ( IsNull(_AutoNumberCellContentClass) ? CellContentClass : _AutoNumberCellContentClass );
+  					string sAutoNumberCellContentClass = ( IsNull(_AutoNumberCellContentClass) ? CellContentClass : _AutoNumberCellContentClass );
   					
   					sb.Append("<td");
   					sb.Append(( IsNull(CellClass) ? "" : " class=\"" + CellClass.Trim() + "\"" ));
   					sb.Append("><div");
-  					sb.Append(( IsNull(AutoNumberCellContentClass) ? "" : " class=\"" + AutoNumberCellContentClass.Trim() + "\"" ));
+  					sb.Append(( IsNull(sAutoNumberCellContentClass) ? "" : " class=\"" + sAutoNumberCellContentClass.Trim() + "\"" ));
   					// Auto-numbering is added only to page rows, never to export rows, so export
   					// rows have one cell fewer.
-  					sb.AppendLine(">" + c + "</div></td>");
+  					sb.AppendLine(">" + iRowNumber + "</div></td>");
   				}
   			}
   			
-  			for(r=0; r<ColumnList.Count; r++)
+  			for(iColumn=0; iColumn<ColumnList.Count; iColumn++)
   			{
-  				iRelativeColumn				= r + 1;
-  				sSourceColumn				= ColumnList[r];
+  				iRelativeColumn				= iColumn + 1;
+  				sSourceColumn				= ColumnList[iColumn];
   				oColumn						= ColumnMetaData[sSourceColumn];
   				oTableCellValue				= GetColumn(oDataRow, sSourceColumn);
   				
@@ -505,9 +500,11 @@
   				
   				isClickReplaced				= false;
   				
-  				sClientValueReplacementToken	= ( oColumn.ReplacementValuesMap.ContainsKey(m.ToString()) ? oColumn.ReplacementValuesMap[m.ToString()].IfNull("") : "" );
+  				// A replacement map entry keyed by NonMatchReplacement replaces the content of every
+  				// cell in the column, whatever its value. It also replaces the server click value.
+  				sClientValueReplacementToken	= ( oColumn.ReplacementValuesMap.ContainsKey(NonMatchReplacement) ? oColumn.ReplacementValuesMap[NonMatchReplacement].IfNull("") : "" );
   				
-  				if(oColumn.ReplacementValuesMap.ContainsKey(m.ToString()))
+  				if(oColumn.ReplacementValuesMap.ContainsKey(NonMatchReplacement))
   				{
   					isClickReplaced = true;
   					sClientCellContent			= sClientValueReplacementToken;
@@ -565,7 +562,7 @@
   				
   				oFormatValues = GetFormatMap
   				(
-  					c,
+  					iRowNumber,
   					iRelativeColumn,
   					HttpUtility.HtmlEncode(sServerSourceColumnValue),
   					(isClickReplaced ? sClientCellContent : HttpUtility.HtmlEncode(sClientCellContent)),
@@ -647,7 +644,7 @@
   				{
   					// The column's OnClick is a function name, called as name(event, this, row,
   					// column, clickValue) with 1-based row and column numbers.
-  					string sCellCode = ((IsNull(oColumn.OnClick) ? "" : " onclick=\""+oColumn.OnClick.Trim()+"( event, this, "+c+", "+iRelativeColumn+", '"+sClientColumnClickColumn+"' );\""));
+  					string sCellCode = ((IsNull(oColumn.OnClick) ? "" : " onclick=\""+oColumn.OnClick.Trim()+"( event, this, "+iRowNumber+", "+iRelativeColumn+", '"+sClientColumnClickColumn+"' );\""));
   					
   					sb.Append("<td");
   					sb.Append(( IsNull(CellClass) ? "" : " class=\"" + CellClass.Trim() + "\"" ));

@@ -664,16 +664,12 @@ namespace GALTAVO.Framework.WebApps.Utilities
             int iRow    // required - row index
             )
         {
-            string sRowHtml = GetRowHtml(iRow, false);
-
-            return sRowHtml;
+            return GetRowHtml(iRow, false);
         }
 
         protected override string _GetExportRow(int iRow)
         {
-            string sRowHtml = GetRowHtml(iRow, true);
-
-            return sRowHtml;
+            return GetRowHtml(iRow, true);
         }
 
         #endregion
@@ -801,24 +797,17 @@ namespace GALTAVO.Framework.WebApps.Utilities
             string sClickCol = GetColumnValue(oDataRowView, ClickColumnName);
             string sClickColJs = sClickCol.ToScript();
 
-            string sColumnNull;
             List<object> oFormatValues;
             Column oColumn;
             object oContent;
             int iColumn;
-            string sColumnName, sColumnValue, sFormattedValue, sContent, sDisplayValue, sClickValue, sOnClickValue, sRowValue, sCellFormattedValue, sCellContentClass, sDataType, sPadding, sIndent, sOutput;
+            string sColumnName, sColumnValue, sFormattedValue, sContent, sDisplayValue, sClickValue, sIncludedValue, sRowValue, sCellFormattedValue, sCellContentClass, sDataType, sPadding, sIndent, sOutput;
             bool bMapped, bDisplayMapped, bDynamicCell, bRenderDynamicColumn, bIndent;
 
             double iMathValue;
 
-            bool bSortColumn, bNodeLastChild;
+            bool bSortColumn, bIsLeaf;
             int iStepIndent;
-
-            // Character code 1 is the replacement-map key for a substitute applied to every cell
-            // of the column. It then serves as the default display value before the per-value
-            // mappings below.
-            char chDelim = (char)1;
-            sColumnNull = chDelim.ToString();
 
             // reset indenting
             if (iRowCount == 1)
@@ -835,18 +824,18 @@ namespace GALTAVO.Framework.WebApps.Utilities
 
             // A row with no deeper next row has no children. It gets the item image and cannot be
             // expanded.
-            bNodeLastChild = (iNextIndentLevel <= iIndentLevel);
-            bool bCollapsedStateDefault = (!StartCollapsed || (StartCollapsed && iIndentLevel < CollapseLevel));
-            bool bExpanded = (HasExpandState ? ExpandState[iRowIdx] : bCollapsedStateDefault);
+            bIsLeaf = (iNextIndentLevel <= iIndentLevel);
+            bool bDefaultExpand = (!StartCollapsed || (StartCollapsed && iIndentLevel < CollapseLevel));
+            bool bExpanded = (HasExpandState ? ExpandState[iRowIdx] : bDefaultExpand);
             string sImageExpaned = (bExpanded ? CollapseImagePath : ExpandImagePath);
-            string sImage = (bNodeLastChild ? ItemImagePath : sImageExpaned);
+            string sImage = (bIsLeaf ? ItemImagePath : sImageExpaned);
 
             // render row?
             bool bRenderRow = iIndentLevel <= DrawLevel;
 
             // Leaves are stored as collapsed, so the encoded state never marks a childless row as
             // expanded.
-            ExpandState[iRowIdx] = (bExpanded && !bNodeLastChild);
+            ExpandState[iRowIdx] = (bExpanded && !bIsLeaf);
 
             // indent levels control
             if (bRenderRow)
@@ -883,7 +872,7 @@ namespace GALTAVO.Framework.WebApps.Utilities
                 // The attributes e (expanded flag, 0 or 1) and l (indent level) are what client
                 // script reads to toggle rows. Hidden rows are still emitted so they can be shown
                 // without a round trip.
-                oRowHtml.Append(Collapsible ? " e=\"" + (bNodeLastChild || !bExpanded ? "0" : "1") + "\" l=\"" + iIndentLevel + "\"" + (bRenderRow ? "" : " style=\"display: none;\"") : "");
+                oRowHtml.Append(Collapsible ? " e=\"" + (bIsLeaf || !bExpanded ? "0" : "1") + "\" l=\"" + iIndentLevel + "\"" + (bRenderRow ? "" : " style=\"display: none;\"") : "");
                 oRowHtml.AppendLine(">");
             }
 
@@ -913,11 +902,12 @@ namespace GALTAVO.Framework.WebApps.Utilities
                 bDynamicCell = iCol == 0 && IndentChildren;
 
                 iStepIndent = (iIndentLevel - IndentStartLevel) * IndentSize;
-                string sReplacement = (oColumn.ReplacementValuesMap.ContainsKey(sColumnNull) ? (oColumn.ReplacementValuesMap[sColumnNull] ?? "").IfNull("") : "");
+                string sReplacement = (oColumn.ReplacementValuesMap.ContainsKey(NonMatchReplacement) ? (oColumn.ReplacementValuesMap[NonMatchReplacement] ?? "").IfNull("") : "");
 
-                // The null-key substitute is applied first. An exact match on the cell value below
-                // then overrides the content but keeps the substituted display value.
-                if (oColumn.ReplacementValuesMap.ContainsKey(sColumnNull))
+                // The NonMatchReplacement entry, a substitute for every cell of the column, is applied
+                // first. An exact match on the cell value below then overrides the content but keeps
+                // the substituted display value.
+                if (oColumn.ReplacementValuesMap.ContainsKey(NonMatchReplacement))
                 {
                     bMapped = true;
 
@@ -974,9 +964,9 @@ namespace GALTAVO.Framework.WebApps.Utilities
                 // and are HTML encoded.
                 foreach (string sIncludedColumn in oColumn.IncludedColumns)
                 {
-                    sOnClickValue = GetColumnValue(oDataRowView, sIncludedColumn);
+                    sIncludedValue = GetColumnValue(oDataRowView, sIncludedColumn);
 
-                    oFormatValues.Add(HttpUtility.HtmlEncode(sOnClickValue));
+                    oFormatValues.Add(HttpUtility.HtmlEncode(sIncludedValue));
                 }
 
                 if (oColumn.SumColumn)
@@ -1047,7 +1037,7 @@ namespace GALTAVO.Framework.WebApps.Utilities
                             oRowHtml.Append("><img src=\"" + sImage.Trim() + "\"");
                             // Only nodes with children get the click handler and id. Leaves show
                             // the item image without a handler.
-                            if (!bNodeLastChild && !IsNull(OnNodeClick))
+                            if (!bIsLeaf && !IsNull(OnNodeClick))
                             {
                                 oRowHtml.Append(" alt=\"\" title=\"Expand/Collapse\" id=\"" + sNodeIdxJs + "\" onclick=\"" + OnNodeClick.Trim() + "( event, this, '" + sTableIdJs + "', " + iRowCount + ", " + RowCount + " );\"");
                                 oRowHtml.Append(IsNull(NodeImageClass) ? "" : " class=\"" + NodeImageClass.Trim() + "\"");
