@@ -32,10 +32,10 @@ public class AJAX_Configuration_Export : Page, IRequiresSessionState
 
 		// set page privileges to Configure
 
-		string sError = "CommonError";
+		string sErrorHandler = "CommonError";
 
 		oOperator.OpenConnection();
-		if (oOperator.IsValidRequest(true, sError, FennoTia.WebApps.Privileges.Configure) == false)
+		if (oOperator.IsValidRequest(true, sErrorHandler, FennoTia.WebApps.Privileges.Configure) == false)
 		{
 			return;
 		}
@@ -48,7 +48,7 @@ public class AJAX_Configuration_Export : Page, IRequiresSessionState
 		// tables in the backup.
 		string[] aTableNames = new string[] {"checklist_options", "categories", "tiles", "tile_options", "tile_reminders", "tile_options_description", "tile_options_recommendation"};
 
-		System.Data.DataSet oDataset = FennoTia.WebApps.IO.ExportData(oOperator, sError, sExportError, sProcedure, aTableNames);
+		System.Data.DataSet oDataset = FennoTia.WebApps.IO.ExportData(oOperator, sErrorHandler, sExportError, sProcedure, aTableNames);
 
 		// A null dataset means the export failed and the error was already reported, so no file is
 		// written.

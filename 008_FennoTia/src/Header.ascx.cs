@@ -213,20 +213,20 @@ public class Controls_Header : UserControl
 	{
 		// If we should, setup project menu and stats
 
-		bool Flag = (!_Operator.IsSettingsMode && !_Operator.IsConfigurationMode && _Operator.HasProject);
-		HeaderToolContainerProject.Visible = (Flag && !_Operator.IsPublishMode);
-		HeaderToolContainerPublish.Visible = (Flag && _Operator.IsPublishMode);
+		bool ShowProject = (!_Operator.IsSettingsMode && !_Operator.IsConfigurationMode && _Operator.HasProject);
+		HeaderToolContainerProject.Visible = (ShowProject && !_Operator.IsPublishMode);
+		HeaderToolContainerPublish.Visible = (ShowProject && _Operator.IsPublishMode);
 		HeaderToolContainerConfig.Visible = (_Operator.IsConfigurationMode && !_Operator.IsSettingsMode);
 		HeaderToolContainerSettings.Visible = _Operator.IsSettingsMode;
 		// The tool container is hidden in project selection mode even when a project is loaded,
 		// while the progress container and stats popup still show.
-		HeaderToolContainer.Visible = (Flag && !_Operator.IsProjectMode);
-		HeaderProgressContainer.Visible = Flag;
-		PopupHeaderStats.Visible = Flag;
+		HeaderToolContainer.Visible = (ShowProject && !_Operator.IsProjectMode);
+		HeaderProgressContainer.Visible = ShowProject;
+		PopupHeaderStats.Visible = ShowProject;
 
 		// Quit if we don't have a valid project
 
-		if (!Flag)
+		if (!ShowProject)
 		{
 			return;
 		}

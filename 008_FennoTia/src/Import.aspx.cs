@@ -31,12 +31,12 @@ public class AJAX_Configuration_Import : Page, IRequiresSessionState
 
 		// set page privileges to Configure
 
-		string sError = "ConfigImportResponse";
+		string sErrorHandler = "ConfigImportResponse";
 
 		// The connection is opened before the privilege check, and the check's failure path
 		// returns without closing it here.
 		oOperator.OpenConnection();
-		if (oOperator.IsValidRequest(true, sError, FennoTia.WebApps.Privileges.Configure) == false)
+		if (oOperator.IsValidRequest(true, sErrorHandler, FennoTia.WebApps.Privileges.Configure) == false)
 		{
 			return;
 		}
@@ -46,7 +46,7 @@ public class AJAX_Configuration_Import : Page, IRequiresSessionState
 
 		// A failed import returns before settings are reloaded, so the previously loaded settings
 		// stay in effect.
-		if (FennoTia.WebApps.IO.ImportData(oOperator, sError, sImportError, oFile) == false)
+		if (FennoTia.WebApps.IO.ImportData(oOperator, sErrorHandler, sImportError, oFile) == false)
 		{
 			return;
 		}
@@ -56,6 +56,6 @@ public class AJAX_Configuration_Import : Page, IRequiresSessionState
 
 		// A null first argument with '$' reports success under the same response key used for
 		// errors.
-		oOperator.SetErrorResponse(null, sError, '$', false);
+		oOperator.SetErrorResponse(null, sErrorHandler, '$', false);
 	}
 }

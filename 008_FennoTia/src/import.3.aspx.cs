@@ -23,11 +23,11 @@ public partial class AJAX_Attachment_Import: System.Web.UI.Page
 	{
 		Operator                                    oOperator       = Operator.Load(this.Page);
 		String                                      sMessage        = "An error occurred when attempting to attach files.\n\nThe error is as follows:\n\n";
-		String                                      sError          = "AttachmentImportResponse";
+		String                                      sErrorHandler   = "AttachmentImportResponse";
 
 		oOperator.OpenConnection();
 
-		if (!oOperator.IsValidRequest(true, sError, Privileges.Logon))
+		if (!oOperator.IsValidRequest(true, sErrorHandler, Privileges.Logon))
 		{
 			return;
 		}
@@ -43,7 +43,7 @@ public partial class AJAX_Attachment_Import: System.Web.UI.Page
 		// Verify database connection.
 		if (iProjectId < 0)
 		{
-			oOperator.SetErrorResponse(sMessage + "An improper request was detected.", sError);
+			oOperator.SetErrorResponse(sMessage + "An improper request was detected.", sErrorHandler);
 			return;
 		}
 
@@ -81,12 +81,12 @@ public partial class AJAX_Attachment_Import: System.Web.UI.Page
 		// Check for error...
 		if (!StringHelper.IsEmpty(sResult))
 		{
-			oOperator.SetErrorResponse(sMessage + sResult, sError);
+			oOperator.SetErrorResponse(sMessage + sResult, sErrorHandler);
 			return;
 		}
 
 		// Determine publishing.
-		bool                                        bProject        = oOperator.Settings.ImagePublishProject;
+		bool                                        bAppendix       = oOperator.Settings.ImagePublishProject;
 		bool                                        bInline         = false;
 
 		// Attachments tied to a tile take their publish flags from ImagePublishInline, which is a
@@ -94,7 +94,7 @@ public partial class AJAX_Attachment_Import: System.Web.UI.Page
 		// both flags.
 		if (iTileId > -1)
 		{
-			bProject = (oOperator.Settings.ImagePublishInline & Settings.ImagePublishing.AppendixOnly) == Settings.ImagePublishing.AppendixOnly;
+			bAppendix = (oOperator.Settings.ImagePublishInline & Settings.ImagePublishing.AppendixOnly) == Settings.ImagePublishing.AppendixOnly;
 			bInline  = (oOperator.Settings.ImagePublishInline & Settings.ImagePublishing.InlineOnly)   == Settings.ImagePublishing.InlineOnly;
 		}
 
@@ -109,7 +109,7 @@ public partial class AJAX_Attachment_Import: System.Web.UI.Page
 		oProps.Add("@mime_type",     "");
 		oProps.Add("@file_extension","");
 		oProps.Add("@is_inline",     bInline);
-		oProps.Add("@is_appendix",   bProject);
+		oProps.Add("@is_appendix",   bAppendix);
 
 		String                                      sBase           = "set_project_attachment";
 		String                                      sQuery;
@@ -172,7 +172,7 @@ public partial class AJAX_Attachment_Import: System.Web.UI.Page
 			// The transaction is rolled back before the error response is sent, so no partial
 			// upload is committed.
 			oTransaction.Rollback();
-			oOperator.SetErrorResponse(sMessage + sResult, sError);
+			oOperator.SetErrorResponse(sMessage + sResult, sErrorHandler);
 			return;
 		}
 
@@ -181,7 +181,7 @@ public partial class AJAX_Attachment_Import: System.Web.UI.Page
 		oOperator.CloseConnection();
 		// On success, the finding id is returned only when one was posted. Otherwise null is
 		// passed as the response.
-		oOperator.SetErrorResponse(bEnumerate ? iFindingId.ToString() : null, sError, '$');
+		oOperator.SetErrorResponse(bEnumerate ? iFindingId.ToString() : null, sErrorHandler, '$');
 	} // Page_Load
 
 	#endregion

@@ -84,7 +84,7 @@ public partial class AJAX_Attachment_Load_Thumbnails: System.Web.UI.Page
 		int                                         iFindingId      = Request.GetFormInteger("Attachment:Load:FindingId", -1);
 		// Without a project id, the error is sent to the common handler instead of the thumbnails
 		// popup.
-		String                                      sError          = (iProjectId < 0)
+		String                                      sErrorHandler   = (iProjectId < 0)
 																	? "CommonError"
 																	: "AttachmentPopupThumbnailsError";
 		String                                      sMessage        = "An error occurred when attempting to load attachment thumbnails.\n\nThe error is as follows:\n\n";
@@ -92,14 +92,14 @@ public partial class AJAX_Attachment_Load_Thumbnails: System.Web.UI.Page
 
 		oOperator.OpenConnection();
 
-		if (!oOperator.IsValidRequest(true, sError, Privileges.Logon))
+		if (!oOperator.IsValidRequest(true, sErrorHandler, Privileges.Logon))
 		{
 			return;
 		}
 
 		if (iProjectId < 0)
 		{
-			oOperator.SetErrorResponse(sMessage + "An improper request was detected.", sError);
+			oOperator.SetErrorResponse(sMessage + "An improper request was detected.", sErrorHandler);
 			return;
 		}
 
@@ -160,7 +160,7 @@ public partial class AJAX_Attachment_Load_Thumbnails: System.Web.UI.Page
 		if (!StringHelper.IsEmpty(sResult))
 		{
 			// The reader is closed before this point. No closing script is written on this path.
-			oOperator.SetErrorResponse(sMessage + sResult, sError);
+			oOperator.SetErrorResponse(sMessage + sResult, sErrorHandler);
 			return;
 		}
 
