@@ -218,11 +218,11 @@ namespace FennoTia.WebApps
 		}
 
 		public static void				SetDatabase( DbTransaction oTransaction, string sProcedure, Dictionary<string, object> oParameters, ref string sError, ref int iTargetId, int iProjectId = 0 ) {
-			string							oCommand				= DataBase.GetQuery( sProcedure, oParameters );
+			string							sQuery					= DataBase.GetQuery( sProcedure, oParameters );
 			DbDataReader					oReader					= null;
 
 			try {
-				oReader						= DataBase.OpenDataReader( oTransaction, oCommand, oParameters );
+				oReader						= DataBase.OpenDataReader( oTransaction, sQuery, oParameters );
 
 				if ( oReader.Read() ) {
 					iTargetId					= iProjectId > 0 ? oReader[ "target_id" ].AsInteger( -1 ) : -1;
@@ -240,12 +240,12 @@ namespace FennoTia.WebApps
 		}
 
 		public static void				WriteDataTable( Operator oOperator, string sMessage, string sProcedure, Dictionary<string, object> oParameters ) {
-			string							oCommand				= DataBase.GetQuery( sProcedure, oParameters );
+			string							sQuery					= DataBase.GetQuery( sProcedure, oParameters );
 			string							sError					= "";
 			DataTable						oDataTable				= null;
 
 			try {
-				oDataTable					= DataBase.GetDataTable( "Table", oOperator.Connection, oCommand, oParameters );
+				oDataTable					= DataBase.GetDataTable( "Table", oOperator.Connection, sQuery, oParameters );
 			}
 			catch ( Exception e ) {
 				sError						= Operator.GetErrorMessage( e );
@@ -265,13 +265,13 @@ namespace FennoTia.WebApps
 		}
 
 		public static DataSet			ExportData( Operator oOperator, string sHandler, string sMessage, string sProcedure, string[ ] oTables ) {
-			string							oCommand				= DataBase.GetQuery( sProcedure );
+			string							sQuery					= DataBase.GetQuery( sProcedure );
 			DataSet							oResult					= new DataSet( "File" );
 			string							sErrorMessage			= "";
 			DbDataReader					oReader					= null;
 
 			try {
-				oReader						= DataBase.OpenDataReader( oOperator.Connection, oCommand );
+				oReader						= DataBase.OpenDataReader( oOperator.Connection, sQuery );
 
 				foreach ( string sTable in oTables ) {
 					_AddDataTable( oResult, oReader, sTable );

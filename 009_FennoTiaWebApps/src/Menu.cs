@@ -81,8 +81,8 @@ namespace FennoTia.WebApps
 		}
 
 		public void				AddSignatureItems( Operator oOperator ) {
-			foreach ( string sIndex in oOperator.Settings.InspectorIds.Values ) {
-				string					sName					= oOperator.Settings.Inspectors[ sIndex ].Name;
+			foreach ( string sKey in oOperator.Settings.InspectorIds.Values ) {
+				string					sName					= oOperator.Settings.Inspectors[ sKey ].Name;
 
 				AddItem( sName + " :: Name", "*EditToolMenuItem" );
 				AddItem( sName + " :: Title", "*EditToolMenuItem" );

@@ -336,15 +336,15 @@ namespace FennoTia.WebApps
             // Placeholders are keyed by the inspector's name, for example "[:Name :: Title:]". Two
             // inspectors with the same name would resolve to whichever is processed first. When
             // settings are null, the text is returned unchanged.
-            foreach( string sId in oSettings.InspectorIds.Values )
+            foreach( string sKey in oSettings.InspectorIds.Values )
             {
                 string sHolder;
-                string sName = oSettings.Inspectors[ sId ].Name;
+                string sName = oSettings.Inspectors[ sKey ].Name;
 
                 sHolder = "[:" + sName + " :: Name:]";
                 sValue = sValue.Replace( sHolder, sName );
 
-                string sTitle = oSettings.Inspectors[ sId ].Title;
+                string sTitle = oSettings.Inspectors[ sKey ].Title;
 
                 sHolder = "[:" + sName + " :: Title:]";
                 sValue = sValue.Replace( sHolder, sTitle );
@@ -360,13 +360,13 @@ namespace FennoTia.WebApps
             string sPath = sDomain + sApp + sAction;
             string sFormat = "<img src=\"{0}\" class=\"publish-signature\" />";
 
-            foreach( string sId in _Operator.Settings.InspectorIds.Values )
+            foreach( string sKey in _Operator.Settings.InspectorIds.Values )
             {
                 string sHolder;
-                string sName = _Operator.Settings.Inspectors[ sId ].Name;
+                string sName = _Operator.Settings.Inspectors[ sKey ].Name;
 
                 sHolder = "[:" + sName + " :: Signature:]";
-                sQueryString = "&i=" + _Operator.Settings.Inspectors[ sId ].Id;
+                sQueryString = "&i=" + _Operator.Settings.Inspectors[ sKey ].Id;
 
                 sName = string.Format( sFormat, sPath.ToUrl( sQueryString ) );
                 sValue = sValue.Replace( sHolder, sName );
@@ -901,10 +901,10 @@ namespace FennoTia.WebApps
                 // The colon prefix is swapped between the two places. Each anchor's own id is the
                 // other's href target, so the main report links down to the appendix and the
                 // appendix links back.
-                string sLinkOWN = _RenderingAppendix ? ":" : "";
-                string sLinkTAR = _RenderingAppendix ? "" : ":";
-                string sLinkOwn = sLinkOWN + "a:" + oNode.TileId + ":" + oNode.FindingId;
-                string sLinkTar = sLinkTAR + "a:" + oNode.TileId + ":" + oNode.FindingId;
+                string sOwnPrefix = _RenderingAppendix ? ":" : "";
+                string sTargetPrefix = _RenderingAppendix ? "" : ":";
+                string sLinkOwn = sOwnPrefix + "a:" + oNode.TileId + ":" + oNode.FindingId;
+                string sLinkTar = sTargetPrefix + "a:" + oNode.TileId + ":" + oNode.FindingId;
                 HtmlAnchor oNumber = new HtmlAnchor();
 
                 oNumber.Attributes[ "href" ] = "#" + sLinkTar;
@@ -1041,12 +1041,12 @@ namespace FennoTia.WebApps
 
             if( !oNode.CategoryIsParagraph )
             {
-                string sHolder = oNode.TileLabel + ":";
+                string sLabel = oNode.TileLabel + ":";
                 string sRightText = _Operator.Settings.PublishCategoryTableLabelsRight ? "-right" : "";
                 string sClass = "publish-tile-table-label" + sRightText;
 
                 _AppendTableRow();
-                _AppendElement( sHolder, sClass, "div" );
+                _AppendElement( sLabel, sClass, "div" );
                 _AppendElementValue( oNode.TileValue, "publish-tile-table-value" );
                 return;
             }

@@ -740,9 +740,9 @@ namespace FennoTia.WebApps
 
     public static Operator Load( System.Web.UI.Page oPage )
     {
-      object @object = oPage.Items[ _Key ];
+      object oItem = oPage.Items[ _Key ];
 
-      Operator oOperator = @object is Operator ? (Operator) @object : new Operator( oPage );
+      Operator oOperator = oItem is Operator ? (Operator) oItem : new Operator( oPage );
 
       return oOperator;
     }
