@@ -107,7 +107,7 @@ public partial class AJAX_Project_Filter : System.Web.UI.Page
         string sDateFormat = bExport ? "dd-MMM-yyyy" : "MMM dd, yyyy";
         string sTimeFormat = bExport ? "HH:mm" : "hh:mm tt";
         string sFormat = sDateFormat + " " + sTimeFormat;
-        var aOptions = oOperator.Settings;
+        var oSettings = oOperator.Settings;
 
         oGrid.Id = "Project";
         // The {n} placeholders are filled per row by the grid; project_id is the click column.
@@ -132,7 +132,7 @@ public partial class AJAX_Project_Filter : System.Web.UI.Page
 
         // Property columns follow the user's naming order; a property missing from the map throws
         // KeyNotFoundException.
-        foreach ( Properties eProperty in aOptions.SupportProjectNamingOrder )
+        foreach ( Properties eProperty in oSettings.SupportProjectNamingOrder )
             this._AddColumn( oOperator, oGrid, aColumnMap, eProperty );
 
         oGrid.AddColumn( "percent_completed", "% Completed", TableGrid.HeaderAlignTypes.Center, "right", "p2" );
@@ -149,7 +149,7 @@ public partial class AJAX_Project_Filter : System.Web.UI.Page
 
     private void _AddColumn( Operator oOperator, TableGrid oGrid, Dictionary<Properties, string> oColumnMap, Properties oProperty )
     {
-        string sColumnName = (string)oColumnMap[oProperty];
+        string sColumnName = oColumnMap[oProperty];
         // The header text comes from the user's own property labels, not the column name.
         string sColumnText = oOperator.Settings.ProjectProperties[oProperty];
 
