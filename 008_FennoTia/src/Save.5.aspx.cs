@@ -22,7 +22,7 @@ public partial class AJAX_Category_Save : System.Web.UI.Page
 		// any failure there ends the handler with no save.
 		Operator oOperator = Operator.Load(Page); oOperator.OpenConnection();
 		if(!oOperator.IsValidRequest(true
-			, null, unchecked((Privileges)(-1))
+			, null, Privileges.SkipValidation
 	)) return;
 
 		int iProjectId = Request.GetFormInteger("Hidden:Category:ProjectId");

@@ -21,7 +21,7 @@ public partial class AJAX_Category_Set_Not_Applicable : System.Web.UI.Page
 		// a failed check ends the handler.
 		Operator oOperator = Operator.Load(Page); oOperator.OpenConnection();
 		if(!oOperator.IsValidRequest(true
-			, null, unchecked((Privileges)(-1))
+			, null, Privileges.SkipValidation
 	)) return;
 
 		int iProjectId = Request.GetFormInteger("ProjectId");
