@@ -47,7 +47,7 @@ namespace FennoTia.WebApps
 		/// For example, a status named NotApplicable becomes "button-not-applicable", assuming
 		/// SeparateWords splits on capitals.
 		/// </summary>
-		protected string   _ClassName      { get { return "button-" + ((Statuses) Status).ToString().SeparateWords().ToLower().Replace(" ", "-"); } }
+		protected string   _ClassName      { get { return "button-" + Status.ToString().SeparateWords().ToLower().Replace(" ", "-"); } }
 		public readonly bool     IsProjectMode;
 		public readonly bool     IsConfigMode;
 		public readonly bool     IsReorderMode;

@@ -61,9 +61,7 @@ namespace FennoTia.WebApps
       {
          _IsSelected = Id == iSelectedId;
 
-         Statuses eStatus = Status;
-
-         if (eStatus == Statuses.New)
+         if (Status == Statuses.New)
          {
             return _RenderNew();
          }

@@ -1606,7 +1606,7 @@ namespace FennoTia.WebApps
         private void _AppendElement( string sValue, string sClassName = null, string sTag = "div" )
         {
             bool bIsTable = sClassName.IfNull( "" ).Equals( "publish-tile-table-value" );
-            HtmlGenericControl oLabel = bIsTable ? (HtmlGenericControl)new Div( false ) : (HtmlGenericControl)new HtmlGenericControl( sTag );
+            HtmlGenericControl oLabel = bIsTable ? (HtmlGenericControl)new Div( false ) : new HtmlGenericControl( sTag );
 
             oLabel.InnerHtml = sValue;
             oLabel.Attributes[ "class" ] = sClassName;

@@ -241,7 +241,7 @@ namespace FennoTia.WebApps
       // The display text comes from the enum member name, so renaming a member changes what users
       // see. For example, InProgress becomes "In Progress". The item value is the numeric code,
       // here "30".
-      oList.AddListItem( ((string) oStatus.ToString()).SeparateWords().Capitalize(), ((int) oStatus).ToString() );
+      oList.AddListItem( oStatus.ToString().SeparateWords().Capitalize(), ((int) oStatus).ToString() );
     }
 
 
