@@ -333,8 +333,7 @@ namespace FennoTia.WebApps
                 return;
             }
 
-            // Placeholders are keyed by the inspector's name, for example "[:Name :: Title:]". Two
-            // inspectors with the same name would resolve to whichever is processed first. When
+            // Placeholders are keyed by the inspector's name, for example "[:Name :: Title:]". When
             // settings are null, the text is returned unchanged.
             foreach( string sKey in oSettings.InspectorIds.Values )
             {
