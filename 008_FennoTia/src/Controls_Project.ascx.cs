@@ -89,7 +89,7 @@ public partial class Controls_Project : UserControl
 
         // setup search column list
         _AddSearchColumn(oOperator, oSearchColumnList, Properties.ProductManufacturer, "make");
-        // The second argument is the filter value stored under "SearchColumn"; the Product entry
+        // The last argument is the filter value stored under "SearchColumn"; the Product entry
         // maps to "designation", which is also the default selected below, so renaming it changes
         // the initial selection.
         _AddSearchColumn(oOperator, oSearchColumnList, Properties.ProductModel, "model");

@@ -98,7 +98,7 @@ public partial class AJAX_Attachment_Export
         oOperator.CloseConnection( );
 
 
-        // attempt to stream the binary data (otherwise, simply stream the error message)
+        // stream the binary data as a file
         var oStringBuilder = new StringBuilder( oOperator.Project.ScreenTitle );
 
         var oExport = new Export( this.Page );

@@ -220,7 +220,7 @@ public partial class Main : System.Web.UI.Page
     // Signed out, the title names the page the log-on control is (Log On).
     PageHeader.Title = PageHelper.GetTitle(this.Page, oOperator.IsAuthenticated ? sTitle : null);  
 
-    // The script code is copied to the page controls after every addition to it.
+    // The script code is copied to the page controls once, after all additions.
     PageDynamic.Code = oRequest.DynamicScriptCode;
     PageLoad.Code = oRequest.GetPageLoadScript();
 

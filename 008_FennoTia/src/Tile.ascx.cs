@@ -18,7 +18,7 @@ public partial class Controls_Tile : UserControl
         // the tile frame even in configuration mode.
         var bIsConfiguration = oOperator.IsConfigurationMode && oOperator.CategoryId == 10;
 
-        //  position the tiles to start at the top of the category rows
+        //  position the tiles to start below the category rows
         var iTop = ( oOperator.Settings.CategoryRows * 35 ) + 108;
         // With 3 category rows the container starts at 3 * 35 + 108 = 213 pixels.
         TileContainer.Style.Value = "top: " + iTop + "px;";

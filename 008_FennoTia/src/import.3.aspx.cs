@@ -40,7 +40,7 @@ public partial class AJAX_Attachment_Import: System.Web.UI.Page
 		bool                                        bEnumerate      = (iFindingId != -1);
 		String                                      sResult         = "";
 
-		// Verify database connection.
+		// Validate the project id.
 		if (iProjectId < 0)
 		{
 			oOperator.SetErrorResponse(sMessage + "An improper request was detected.", sErrorHandler);

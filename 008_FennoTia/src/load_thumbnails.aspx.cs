@@ -103,7 +103,7 @@ public partial class AJAX_Attachment_Load_Thumbnails: System.Web.UI.Page
 			return;
 		}
 
-		// Build query and call list springs...
+		// Build query...
 		Dictionary<String, Object>                  oProps       = new Dictionary<String, Object>();
 
 		oProps.Add("@project_id", iProjectId);
