@@ -28,19 +28,18 @@ namespace GALTAVO.Framework.WebApps.IO
             fSaturation = fSaturation > 100 ? 100 : fSaturation;
             fSaturation = fSaturation / 100F;
                         
-            string sPath1 = Path.Combine(sPath, sFile);
-            string sPath2 = Context.Server.MapPath("~/" + Path.Combine(sPath, sFile));            
+            string sFullPath = Context.Server.MapPath("~/" + Path.Combine(sPath, sFile));            
 
             // Rejects paths that resolve outside the application root, for example through "..". A
             // missing file returns with nothing written.
-            if (!IsInsideApplication(Context, sPath2) || !File.Exists(sPath2))
+            if (!IsInsideApplication(Context, sFullPath) || !File.Exists(sFullPath))
             {
                 return;
             }
 
             // The loaded bitmap is modified in memory before it is sent, so the file on disk is
             // not altered.
-            Bitmap oImage = (Bitmap)Bitmap.FromFile(sPath2);
+            Bitmap oImage = (Bitmap)Bitmap.FromFile(sFullPath);
             try
             {
                 ColorAdjust.Shift(oImage, fHue, fSaturation);

@@ -470,7 +470,7 @@ namespace GALTAVO.Framework.WebApps.Utilities
 			string sClass = ( bHasCssClass ) ? (" class=\"" + sCssClass.ToHtml() + "\"") : "";
 			string sSelected = ( bIsSelected ) ? (" style=\"background-color: #" + _SelectedNodeColor + "\"") : "";
 
-			string sImageType    = "";
+			string sMouseOverAttributes    = "";
 			string sExpandOptions     = "";
 			string sClickAttributes    = "";
 			string sContextMenuAttribute = "";
@@ -506,7 +506,7 @@ namespace GALTAVO.Framework.WebApps.Utilities
 
 			if ( bHasClickHandler || bHasContextMenuHandler )
 			{
-				sImageType = ( ! _HasMouseOverColor ) ? "" : " onmouseover=\"" + ( "_$TreeMouseOverNode( '" + sTreeId + "', '" + sNodeHtmlId + "', true );" ).ToHtml() + "\""
+				sMouseOverAttributes = ( ! _HasMouseOverColor ) ? "" : " onmouseover=\"" + ( "_$TreeMouseOverNode( '" + sTreeId + "', '" + sNodeHtmlId + "', true );" ).ToHtml() + "\""
 															  + " onmouseout=\"" + ( "_$TreeMouseOverNode( '" + sTreeId + "', '" + sNodeHtmlId + "', false );" ).ToHtml() + "\"";
 
 				// The tooltip is a format string where {0} is the node text; tooltips appear only
@@ -537,14 +537,14 @@ namespace GALTAVO.Framework.WebApps.Utilities
 			if ( bHasImage )
 			{
 				_Html.AppendLine("<td><img src=\"" + sImagePathFile + "\" width=\"16\" height=\"16\" alt=\"\""
-								+ sImageType + sClickAttributes + sContextMenuAttribute + sToolTipAttribute
+								+ sMouseOverAttributes + sClickAttributes + sContextMenuAttribute + sToolTipAttribute
 								 + " /></td>");
 
 			} //bHasImage
 
 			// The span id is the child div id prefixed with ':', keeping the two distinct.
 			_Html.AppendLine("<td><span id=\":" + sHtmlId.ToHtml() + "\""
-							 + sClass + sImageType + sClickAttributes + sContextMenuAttribute + sToolTipAttribute + sSelected + ">"
+							 + sClass + sMouseOverAttributes + sClickAttributes + sContextMenuAttribute + sToolTipAttribute + sSelected + ">"
 							 + oThisNode.Text.ToHtml()
 							 + "</span></td>");
 			_Html.AppendLine("</tr>");

@@ -45,7 +45,7 @@ namespace GALTAVO.Framework.WebApps.WebControls
 			 * CSS 
 			 * * * * * * * * * * * * * * * * * */
 
-			string sPrefix = "text-align: left; width: " + ContainerWidth + "px; height: " + ContainerHeight + "px; " + StringHelper.IfNull( Style.Value, "" );
+			string sStyle = "text-align: left; width: " + ContainerWidth + "px; height: " + ContainerHeight + "px; " + StringHelper.IfNull( Style.Value, "" );
 			// A zero width still emits the image but hides it, so an empty bar shows no sliver
 			// while the container keeps its size.
 			string sVisibility = ( _BarWidth == 0 ) ? " visibility: hidden;" : "";
@@ -57,7 +57,7 @@ namespace GALTAVO.Framework.WebApps.WebControls
 
 			oWriter.Write( "<div" );
 			AddAttribute( oWriter, "id", this.ID );
-			AddAttribute( oWriter, "style", sPrefix );
+			AddAttribute( oWriter, "style", sStyle );
 			AddAttributes( oWriter );
 			oWriter.Write( ">" );
 			oWriter.Write( "<img src=\"" );
@@ -293,7 +293,7 @@ namespace GALTAVO.Framework.WebApps.WebControls
 
 			// Settings/Paths
 				
-			string sPFX = StringHelper.IfEmpty( StringHelper.ToPath( StringHelper.IfEmpty( PreProcessorPath, "Framework/Get_PNG.ashx" ), false, false, '/' ), "/" );
+			string sPreProcessorPath = StringHelper.IfEmpty( StringHelper.ToPath( StringHelper.IfEmpty( PreProcessorPath, "Framework/Get_PNG.ashx" ), false, false, '/' ), "/" );
 			string sImagePath = StringHelper.IfEmpty( StringHelper.ToPath( StringHelper.IfEmpty( ImagePath, "Images/Framework/Bar_Chart" ), false, true, '/' ), "/" ); 
 			// For Bevel and Flat the file name comes from the enum name, e.g. Flat gives
 			// "flat.png".
@@ -334,7 +334,7 @@ namespace GALTAVO.Framework.WebApps.WebControls
 					// The handler receives path, root name, hue and saturation joined by '|';
 					// saturation is scaled back to the -100..100 range the property was set in.
 					_Image =
-						Context.Request.AppendToRootPath( sPFX, true ) + "?image=" + sPath + "|" + sImage + "|" + Hue + "|" + ( Saturation * 100 );
+						Context.Request.AppendToRootPath( sPreProcessorPath, true ) + "?image=" + sPath + "|" + sImage + "|" + Hue + "|" + ( Saturation * 100 );
 
 				}
 			}

@@ -36,9 +36,9 @@ namespace GALTAVO.Framework.WebApps.WebControls
 			base.OnLoad(oArgs);
 			if (!IsPostBack)
 			{
-				AppRequest oLastUrl = AppRequest.Load(Page, false);
-				oLastUrl.BaseControlId = this.UniqueID;
-				Session.PushLastUrl(oLastUrl);
+				AppRequest oAppRequest = AppRequest.Load(Page, false);
+				oAppRequest.BaseControlId = this.UniqueID;
+				Session.PushLastUrl(oAppRequest);
 				Get();
 			}
 		}
