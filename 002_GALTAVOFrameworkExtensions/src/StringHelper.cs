@@ -255,13 +255,13 @@ namespace GALTAVO.Framework.Extensions
         /// </summary>
         public static string ToZipCode(this string sInput)
         {
-            string[] sPhoneParts = sInput.ToZipCodeArray();
+            string[] sZipParts = sInput.ToZipCodeArray();
 
             string sZipCode = sInput;
 
-            if (!sPhoneParts[1].IsEmpty())
+            if (!sZipParts[1].IsEmpty())
             {
-                sZipCode = sPhoneParts[0] + "-" + sPhoneParts[1];
+                sZipCode = sZipParts[0] + "-" + sZipParts[1];
             }
 
             return sZipCode;

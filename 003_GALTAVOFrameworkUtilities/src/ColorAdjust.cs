@@ -81,9 +81,8 @@ namespace GALTAVO.Framework.Utilities
 			Int32 iL = Convert.ToInt32(fL * 255);
 			Int32 iX = Convert.ToInt32(fX * 255);
 			Int32 iM = Convert.ToInt32(fM * 255);
-			Int32 iI = iH;
 
-			switch (iI)
+			switch (iH)
 			{
 				case 1:
 					return Color.FromArgb(oHSB.Alpha, iX, iL, iM);
@@ -113,10 +112,10 @@ namespace GALTAVO.Framework.Utilities
 			MemoryStream oStream = new MemoryStream();
 			oImage.Save(oStream, ImageFormat.Png);
 
-			Byte[] bLogo = oStream.ToArray();
+			Byte[] bImage = oStream.ToArray();
 			oStream.Close();
 
-			return Convert.ToBase64String(bLogo);
+			return Convert.ToBase64String(bImage);
 		}
 
 		public static Bitmap Base64ToImage(String sBase64String)

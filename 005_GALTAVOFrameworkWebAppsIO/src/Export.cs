@@ -157,7 +157,6 @@ namespace GALTAVO.Framework.WebApps.IO
             string sSuffixPref = sSuffix.IsEmpty() ? "" : " - " + sSuffix;
 
             string sFileName = this.BaseFileName + sSuffixPref + sFileExt;
-            string ssFileName = sFileName;
 
             string sRespKey = GetExportKey(_Page.Request);
             string sContDispHeader = this.IsAttachment ? "attachment" : "inline";
@@ -168,7 +167,7 @@ namespace GALTAVO.Framework.WebApps.IO
             _Page.Response.BufferOutput = false;
             _Page.Response.ContentType = sMimeType;            
             _Page.Response.AppendHeader("X-Content-Type-Options", "nosniff");
-            _Page.Response.AppendHeader("Content-Disposition", sContDispHeader + "; filename=\"" + ssFileName + "\"");
+            _Page.Response.AppendHeader("Content-Disposition", sContDispHeader + "; filename=\"" + sFileName + "\"");
                         
             if (!sRespKey.IsEmpty())
             {

@@ -30,18 +30,14 @@ namespace GALTAVO.Framework.WebApps.WebControls
 			string sTabIndex	= ( TabIndex == 0 ) ? "" : TabIndex.ToString();
 			string sImageWidth;
 			string sImageHeight;
-			string sStyle;
 
 
 			// A Height or Width set on the control wins; otherwise the raw "height" or "width"
 			// attribute is used.
-			sStyle =	( Height.Value == 0 ) ?
+			sImageHeight =	( Height.Value == 0 ) ?
 							Attributes[ "height" ].IfNull( "" )
 						:
 							Height.Value.ToString();
-
-
-			sImageHeight =	sStyle;
 
 			sImageWidth =	( Width.Value == 0 ) ?
 						Attributes[ "width" ].IfNull( "" ) 
