@@ -777,7 +777,7 @@ namespace GALTAVO.Framework.DataAccess
       ) {
       // Check parameters.
       StringCollection oColumns = new StringCollection();
-      // A null table gives an empty list, so AppendDataRow then adds a row with every cell empty.
+      // A null table gives an empty list.
       if (oTable.IsNull()) {
         // Returning an empty list lets callers iterate the result without a separate null check.
         return oColumns;
@@ -803,7 +803,7 @@ namespace GALTAVO.Framework.DataAccess
         string sTableName,
         SearchResult oSearchResult
       ) {
-      // Call predominant method.
+      // Call the StringCollection overload.
       return Directory.GetNewDataTable(
         sTableName,
         Directory.GetPropertyList(oSearchResult));
@@ -818,7 +818,7 @@ namespace GALTAVO.Framework.DataAccess
         string sTableName,
         DirectoryEntry oConnection
       ) {
-      // Call predominant method.
+      // Call the StringCollection overload.
       return Directory.GetNewDataTable(
         sTableName,
         Directory.GetPropertyList(oConnection));

@@ -248,7 +248,6 @@ namespace GALTAVO.Framework.WebApps.Utilities
 			}
 			else
 			{
-				// Values submitted through a field only change when the page number or sort it not changed.
 				_RecordsPerPage = Request.GetFormValue( GetElementName( "RecordsPerPage" ) ).ToInteger( _DefaultRecordsPerPage );
 			}
 			// A sort change keeps the current page; a plain criteria submit goes back to page 1.

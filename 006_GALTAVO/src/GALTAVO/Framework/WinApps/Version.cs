@@ -71,12 +71,11 @@ namespace GALTAVO.Framework.WinApps
 			string[] arrayVersionParts = _String.Split(new[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
 
 			// Delcaring it zeroed means we don't have to procedurally zero it since the parse can fail.
-			int[] arrayVersionNumbers = new int[4];
-			int[] arrayNumbers = arrayVersionNumbers;
+			int[] arrayNumbers = new int[4];
 
 			for(int iCount=0; iCount<arrayVersionParts.Length && iCount<arrayNumbers.Length; iCount++)
 			{
-				// TryParser only assigns on SUCCESS.
+				// TryParse gives 0 on failure.
 				arrayNumbers[iCount] = int.TryParse(arrayVersionParts[iCount], out arrayNumbers[iCount]) ? arrayNumbers[iCount] : 0;
 			}
 
@@ -175,19 +174,19 @@ namespace GALTAVO.Framework.WinApps
 		// Compares Version1 to Version2 to determine 'less than', 'greater than' or 'is equal to'.
 		private static int Compare(Version oVersion_1, Version oVersion_2)
 		{
-			// Why neither?
+			// Both null: equal.
 			if ((object)oVersion_1 == null && (object)oVersion_2 == null)
 			{
 				return 0;
 			}
 
-			// Why Version1?
+			// Only the first is null: it is the lesser.
 			if ((object)oVersion_1 == null)
 			{
 				return -1;
 			}
 
-			// Why Version2?
+			// Only the second is null: the first is the greater.
 			if ((object)oVersion_2 == null)
 			{
 				return 1;

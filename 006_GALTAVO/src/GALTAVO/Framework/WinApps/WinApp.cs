@@ -112,7 +112,7 @@ namespace GALTAVO.Framework.WinApps
 			// Link into the named EventWaitHandle and initialize the wait state as unsignaled.
 			_SingleInstanceWaitHandle = new EventWaitHandle(false, EventResetMode.AutoReset, sGUID);
 
-			// Networking has no referenced to Mutex or EventWaitHandle so it's not going to ever be garbage collected or released.
+			// Nothing releases the Mutex or EventWaitHandle; both are held in fields for the life of the form.
 			// Use this line to make it abundantly clear that we don't want it to be garbage collected.
 			GC.KeepAlive(_SingleInstanceMutex);
 			#endregion
@@ -194,8 +194,7 @@ namespace GALTAVO.Framework.WinApps
 				GC.Collect();
 				GC.WaitForPendingFinalizers();
 
-				// Under Windows 2000 using 4.0 .NET this won't error but won't accomplish anything either, so only perform
-				// the SetProcessWorkingSetSize on Windows XP, Server 2003 and above.
+				// SetProcessWorkingSetSize is called only on the Windows NT platform.
 				if (Environment.OSVersion.Platform.Equals(PlatformID.Win32NT))
 				{
 					SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle, -1, -1);
@@ -207,7 +206,7 @@ namespace GALTAVO.Framework.WinApps
 		}
 
 		/// <summary>
-		/// Private, non-virtual method, to force calling client methods to call our "version" of dispose, instead of theirs.
+		/// Sealed override, so subclasses hook in through PreDispose instead of overriding Dispose.
 		/// </summary>
 		protected sealed override void Dispose(bool bDisposing)
 		{
