@@ -203,8 +203,6 @@ public partial class AJAX_Settings_Save : System.Web.UI.Page
 		// A non-empty strDatabaseError holds the database error text for the failed call.
 		if ( !strDatabaseError.IsEmpty() )
 		{
-			if ( oTransaction.Connection != null )
-				oTransaction.Rollback();
 			operatorData.SetErrorResponse( strError + strDatabaseError, null, '!' );
 			return;
 		}
@@ -267,8 +265,6 @@ public partial class AJAX_Settings_Save : System.Web.UI.Page
 
             if (!strDatabaseError.IsEmpty())
 			{
-				if ( oTransaction.Connection != null )
-					oTransaction.Rollback();
 				operatorData.SetErrorResponse( strError + strDatabaseError, null, '!' );
 				return;
 			}

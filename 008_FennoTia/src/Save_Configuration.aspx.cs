@@ -89,8 +89,6 @@ public partial class AJAX_Tile_Save_Configuration : System.Web.UI.Page
     FennoTia.WebApps.IO.SetDatabase(oTransaction, sProcedure, oDictionary, ref sMessage, ref iResult);
     if (!sMessage.IsEmpty())
     {
-      if (oTransaction.Connection != null)
-        oTransaction.Rollback();
       oOperator.SetErrorResponse(sError + sMessage);
       return;
     }

@@ -200,8 +200,6 @@ namespace FennoTia.WebApps
 			SetDatabase( oTransaction, sProcedure, oParameters, ref sError, ref iTargetId, iProjectId );
 
 			if ( !sError.IsEmpty() ) {
-				if ( oTransaction.Connection != null )
-					oTransaction.Rollback();
 				oOperator.SetErrorResponse( sMessage + sError );
 				return false;
 			}
@@ -230,6 +228,11 @@ namespace FennoTia.WebApps
 				}
 
 				DataBase.CloseDataReader( oReader );
+
+				// A message from the procedure fails the call as an error does: the transaction is rolled back.
+				if ( !sError.IsEmpty() ) {
+					oTransaction.Rollback();
+				}
 			}
 			catch ( Exception e ) {
 				DataBase.CloseDataReader( oReader );
