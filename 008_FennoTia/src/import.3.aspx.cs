@@ -156,10 +156,7 @@ public partial class AJAX_Attachment_Import: System.Web.UI.Page
 			}
 			catch (Exception oError)
 			{
-				if (oReader != null && !oReader.IsClosed)
-				{
-					DataBase.CloseDataReader(oReader);
-				}
+				DataBase.CloseDataReader(oReader);
 
 				sResult = Operator.GetErrorMessage(oError);
 				break;

@@ -1265,7 +1265,7 @@ namespace GALTAVO.Framework.WebApps.Utilities {
 			SortAscending = ((sDirection.Length < 1) || ! (sDirection[0] == 'd'));
 			// A bracketed name drops its first and last characters, so "[order date]" becomes
 			// "order date". A name with only an opening bracket drops just that bracket.
-			SortColumn = (sColumnName.StartsWith("[")) ? sColumnName.Substring(1, sColumnName.Length - ((sColumnName.EndsWith("]") && sColumnName.Length > 1) ? 2 : 1)) : sColumnName;
+			SortColumn = (sColumnName.StartsWith("[")) ? sColumnName.Substring(1, sColumnName.Length - (sColumnName.EndsWith("]") ? 2 : 1)) : sColumnName;
 			// SortIndex is one-based and is 0 when no listed column matches, since FindIndex
 			// returns -1 on a miss. Example: a sort column third in ColumnList gives 3.
 			SortIndex = ColumnList.FindIndex(this.IsSortColumn) + 1;

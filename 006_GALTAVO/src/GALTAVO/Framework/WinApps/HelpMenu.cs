@@ -201,12 +201,7 @@ namespace GALTAVO.Framework.WinApps
                 using (var oResponse = oWebRequest.GetResponse())
                 using (var oTextReader = new StreamReader(oResponse.GetResponseStream()))
                 {
-                    var sTemp = oTextReader.ReadToEnd().Trim();
-
-                    oTextReader.Close();
-                    oResponse.Close();
-
-                    return sTemp;
+                    return oTextReader.ReadToEnd().Trim();
                 }
             }
             catch
