@@ -38,6 +38,8 @@ public partial class AJAX_Project_Import : System.Web.UI.Page
 
         var oTransaction = oOperator.Connection.BeginTransaction();
         int iProjectId = -1;
+        // The tables that a project export (FennoTia.Common.ProjectExport) writes; the file may hold no other.
+        var aTables = new string[] { "project", "project_categories", "project_tiles", "project_checklist_items", "project_finding", "project_attachment" };
 
         // The import map table is set up inside the transaction before any data tables are
         // written.
@@ -53,7 +55,10 @@ public partial class AJAX_Project_Import : System.Web.UI.Page
 
             // iProjectId is passed by ref so tables after the first can use the project id it
             // yields.
-            sErrorDetail = IX.SetImportDataTable( oTransaction, oProjectData, sTable, oOperator.UserId, ref iProjectId );
+            if ( Array.IndexOf( aTables, sTable ) < 0 )
+                sErrorDetail = "The file holds a table that this import does not take: " + oTable.TableName;
+            else
+                sErrorDetail = IX.SetImportDataTable( oTransaction, oProjectData, sTable, oOperator.UserId, ref iProjectId );
 
             if ( !sErrorDetail.IsNull() )
                 {

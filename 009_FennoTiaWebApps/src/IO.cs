@@ -294,7 +294,7 @@ namespace FennoTia.WebApps
 			return oResult;
 		}
 
-		public static bool				ImportData( Operator oOperator, string sHandler, string sMessage, HttpPostedFile oPostedFile ) {
+		public static bool				ImportData( Operator oOperator, string sHandler, string sMessage, HttpPostedFile oPostedFile, string[ ] oTables ) {
 			string							sErrorMessage;
 			DataSet							oDataSet				= GetImportDataSet( oPostedFile, out sErrorMessage );
 			if ( !sErrorMessage.IsNull() ) {
@@ -311,6 +311,13 @@ namespace FennoTia.WebApps
 				// These are in the file, but shouldn't be imported to the DB
 				if ( sTable.EndsWith( "_schema" ) )
 					continue;
+
+				// Only the tables that the matching export writes are taken; any other refuses the file.
+				if ( Array.IndexOf( oTables, sTable ) < 0 ) {
+					oTransaction.Rollback();
+					oOperator.SetErrorResponse( sMessage + "The file holds a table that this import does not take: " + oTable.TableName, sHandler );
+					return false;
+				}
 
 				string							sQuotedTable			= _QuoteName( sTable );
 

@@ -325,6 +325,9 @@ namespace FennoTia.Tests
 
             Assert.Contains("parent.ConfigImportResponse( '!An error occurred", _Import(abFile).Text);
             Assert.Equal(sBefore, _Configuration());
+
+            // a settings file is refused by its first table, before anything of it is deleted
+            Assert.Contains("The file holds a table that this import does not take: settings' );", _Import(_Client.Post("AJAX/Settings/Export.aspx").Body).Text);
         }
     }
 }

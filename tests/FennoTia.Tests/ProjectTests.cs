@@ -216,6 +216,9 @@ namespace FennoTia.Tests
         {
             string sReply = _Import(Encoding.UTF8.GetBytes("not a project file")).Text;
             Assert.Contains("parent.ProjectImportResponse( '!An error occurred when attempting to import the project.\\n\\nThe error is as follows:\\n\\n", sReply);
+
+            // a configuration file holds no project table
+            Assert.Contains("The file holds a table that this import does not take: checklist_options' );", _Import(_Client.Post("AJAX/Configuration/Export.aspx").Body).Text);
         }
     }
 }
