@@ -53,7 +53,16 @@ namespace FennoTia.WebApps
 				oFileStream.Close();
 				oDataStream.Position		= 0;
 
-				oDataSet.ReadXml( oDataStream );
+				// The schema is read first: a column of a type that no export writes refuses the file
+				// before any value of it is read.
+				oDataSet.ReadXmlSchema( oDataStream );
+				foreach ( DataTable oTable in oDataSet.Tables )
+					foreach ( DataColumn oColumn in oTable.Columns )
+						if ( !_IsImportType( oColumn.DataType ) )
+							throw new InvalidDataException( "The file holds a column of a type that can't be imported: " + oColumn.DataType.FullName );
+
+				oDataStream.Position		= 0;
+				oDataSet.ReadXml( oDataStream, XmlReadMode.IgnoreSchema );
 				oDataStream.Close();
 
 				return oDataSet;
@@ -358,6 +367,11 @@ namespace FennoTia.WebApps
 
 			oDataSet.Tables.Add( oSchemaTable );
 			oDataSet.Tables.Add( oDataTable );
+		}
+
+		private static bool				_IsImportType( Type oType ) {
+			return oType.IsPrimitive || oType.IsEnum || oType == typeof( string ) || oType == typeof( decimal ) || oType == typeof( DateTime ) || oType == typeof( DateTimeOffset )
+				|| oType == typeof( TimeSpan ) || oType == typeof( Guid ) || oType == typeof( byte[ ] ) || oType == typeof( Type );
 		}
 
 		private static string			_QuoteName( string sName ) {
