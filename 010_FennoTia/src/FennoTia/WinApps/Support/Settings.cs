@@ -23,7 +23,7 @@ namespace FennoTia.WinApps.Support
 	/// </summary>
 	internal sealed class Settings
 	{
-		internal static readonly string UpdateAddress = ConfigurationManager.AppSettings["Update:Address"] ?? "http://updates.example/Update/";
+		internal static readonly string UpdateAddress = ConfigurationManager.AppSettings["Update:Address"] ?? "https://updates.example/Update/";
 		internal static readonly string Password = ConfigurationManager.AppSettings["Update:Password"];
 
 		internal readonly int AutoBackupInterval = 4;
