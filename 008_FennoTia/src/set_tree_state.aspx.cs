@@ -19,9 +19,11 @@ public partial class AJAX_Publish_Set_Tree_State : System.Web.UI.Page
 	{
         const String NODE_STATES  = "App:PublishNodeStates";
         const String NODE_FOCUS   = "App:PublishFocusNode";
+        // Far beyond any report's tree; a larger id reads as none, as the loop below fills one state per id.
+        const Int32  MAX_NODE_ID  = 100000;
 
         Boolean boState   = Request.GetFormValue("State").ToBoolean(false);
-        Int32   iLastId   = Request.GetFormInteger("LastNodeId", -1, Int32.MinValue, Int32.MaxValue);
+        Int32   iLastId   = Request.GetFormInteger("LastNodeId", -1, Int32.MinValue, MAX_NODE_ID);
         if(iLastId < 0)
         {
             return;
