@@ -59,13 +59,13 @@ protected void Page_Load(
 	// Handle invalid provider
 	if ( oProvider == null )
 		{
-		oOperator.CloseConnection();
 		// The "0|" prefix marks the reply as a popup message instead of importer UI.
 		Response.Write( "0|" );
 		Response.Write(
 				DataLayer.QueryString( oOperator.DataConnection, "common_popup_message", "@message",
 				String.Format( strCannotContinuePattern, "<span class=\"normal\">The import provider was not valid.</span>" ) )
 				);
+		oOperator.CloseConnection();
 		Response.End();
 		return;
 		}
@@ -195,12 +195,12 @@ protected void Page_Load(
 	else
 		{
 		// Respond with valid providers
-		oOperator.CloseConnection();
 		// A failed upload reports the operator's error message in the same popup form as an
 		// invalid provider.
 		Response.Write( "0|" );
 		Response.Write( DataLayer.QueryString( oOperator.DataConnection, "common_popup_message",
 				"@message", String.Format( strCannotContinuePattern, "<span class=\"normal\">" + oOperator.Error + "</span>" ) ) );
+		oOperator.CloseConnection();
 		Response.End();
 		return;
 		}
