@@ -70,7 +70,7 @@ namespace GALTAVO.Framework.DataAccess
             MemoryStream oStream = null;
             try { oStream = new MemoryStream(oByteArray); }
             catch { }
-            object oValue = Load(oObject, oStream);
+            object oValue = Load(oObject, oStream, SerializationFormat.Binary);
             try { oStream.Close(); } catch { }
             return oValue;
         }
