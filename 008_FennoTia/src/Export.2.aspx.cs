@@ -34,7 +34,7 @@ public partial class AJAX_Settings_Export : System.Web.UI.Page
 		string strError = "An error occurred when attempting to export the global settings.\n\nThe error is as follows:\n\n";
 		string strProcedure = "get_settings_export";
 		// The stored procedure's result tables are named in order: settings, then inspectors.
-		string[] tables = new string[] { "settings", "inspectors" };
+		string[] tables = IO.SettingsTables;
 
 		DataSet exportSet = IO.ExportData( operatorData, strErrorResponse, strError, strProcedure, tables );
 

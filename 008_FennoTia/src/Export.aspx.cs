@@ -46,7 +46,7 @@ public class AJAX_Configuration_Export : Page, IRequiresSessionState
 		string sProcedure = "get_configuration_export";
 		// Order and count must match the procedure's result sets; a mismatch mislabels or drops
 		// tables in the backup.
-		string[] aTableNames = new string[] {"checklist_options", "categories", "tiles", "tile_options", "tile_reminders", "tile_options_description", "tile_options_recommendation"};
+		string[] aTableNames = FennoTia.WebApps.IO.ConfigurationTables;
 
 		System.Data.DataSet oDataset = FennoTia.WebApps.IO.ExportData(oOperator, sErrorHandler, sExportError, sProcedure, aTableNames);
 

@@ -28,12 +28,10 @@ public partial class AJAX_Settings_Import : System.Web.UI.Page
 
 		string strError = "An error occurred when attempting to import the global settings.\n\nThe error is as follows:\n\n";
 		System.Web.HttpPostedFile oUploadFile = Request.Files["Settings:Import:File"];
-		// The tables that the settings export writes; the file may hold no other.
-		string[] tables = new string[] { "settings", "inspectors" };
 
 		// ImportData writes its own error response and returns false on failure, so the page stops
 		// here with nothing more to write.
-		if ( !IO.ImportData( operatorData, strErrorResponse, strError, oUploadFile, tables ) )
+		if ( !IO.ImportData( operatorData, strErrorResponse, strError, oUploadFile, IO.SettingsTables ) )
 			return;
 
 

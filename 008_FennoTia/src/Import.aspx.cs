@@ -43,12 +43,10 @@ public class AJAX_Configuration_Import : Page, IRequiresSessionState
 
 		string sImportError = "An error occurred when attempting to import the configuration.\n\nThe error is as follows:\n\n";
 		System.Web.HttpPostedFile oFile = Request.Files["Configuration:Import:File"];
-		// The tables that Export.aspx writes; the file may hold no other.
-		string[] aTableNames = new string[] {"checklist_options", "categories", "tiles", "tile_options", "tile_reminders", "tile_options_description", "tile_options_recommendation"};
 
 		// A failed import returns before settings are reloaded, so the previously loaded settings
 		// stay in effect.
-		if (FennoTia.WebApps.IO.ImportData(oOperator, sErrorHandler, sImportError, oFile, aTableNames) == false)
+		if (FennoTia.WebApps.IO.ImportData(oOperator, sErrorHandler, sImportError, oFile, FennoTia.WebApps.IO.ConfigurationTables) == false)
 		{
 			return;
 		}

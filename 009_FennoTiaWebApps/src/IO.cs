@@ -18,6 +18,11 @@ using FennoTia.Common;
 namespace FennoTia.WebApps
 {
 	public static class IO {
+		/// <summary>The tables of a configuration file, in the order of get_configuration_export's result sets.</summary>
+		public static readonly string[ ]	ConfigurationTables		= { "checklist_options", "categories", "tiles", "tile_options", "tile_reminders", "tile_options_description", "tile_options_recommendation" };
+		/// <summary>The tables of a settings file, in the order of get_settings_export's result sets.</summary>
+		public static readonly string[ ]	SettingsTables			= { "settings", "inspectors" };
+
 		public static void				ExportFile( Page Page, DataSet oDataSet, string sBaseFileName, string sFileExtension ) {
 			Export							oExport				= new Export( Page );
 			oExport.FileExtension				= Export.Extension.Unknown;
@@ -321,16 +326,13 @@ namespace FennoTia.WebApps
 				if ( sTable.EndsWith( "_schema" ) )
 					continue;
 
-				// Only the tables that the matching export writes are taken; any other refuses the file.
-				if ( Array.IndexOf( oTables, sTable ) < 0 ) {
-					oTransaction.Rollback();
-					oOperator.SetErrorResponse( sMessage + "The file holds a table that this import does not take: " + oTable.TableName, sHandler );
-					return false;
-				}
-
 				string							sQuotedTable			= _QuoteName( sTable );
 
 				try {
+					// Only the tables that the matching export writes are taken; any other refuses the file.
+					if ( Array.IndexOf( oTables, sTable ) < 0 )
+						throw new InvalidDataException( "The file holds a table that this import does not take: " + oTable.TableName );
+
 					DataBase.Execute( oTransaction, "delete " + sQuotedTable );
 					DataBase.Execute( oTransaction, "if objectproperty( object_id( '" + sQuotedTable.Replace( "'", "''" ) + "' ), 'TableHasIdentity' ) = 1 set identity_insert " + sQuotedTable + " on" );
 				}
